@@ -67,6 +67,20 @@ namespace Obrefen.MivaLix.PluginApp.LogCoordinator
 		[DllImport("advapi32.dll")] public static extern bool SetSecurityDescriptorDacl(IntPtr pSecurityDescriptor, bool bDaclPresent, IntPtr pDacl, bool bDaclDefaulted);
 		[DllImport("kernel32.dll", SetLastError=true)] static extern IntPtr OpenEvent (int desiredAccess, bool inheritHandle, string name);
 		[DllImport("Kernel32.dll")] static extern bool SetEvent(IntPtr handle);
+
+		// Without kernel32 (Mono on Linux) a named event is a process-wide managed event, kept by name
+		static readonly bool noKernel32 = Environment.OSVersion.Platform == PlatformID.Unix;
+		static readonly System.Collections.Hashtable namedEvents = new System.Collections.Hashtable();
+		class HandleWaiter : System.Threading.WaitHandle {
+			public HandleWaiter(IntPtr handle) { SafeWaitHandle = new Microsoft.Win32.SafeHandles.SafeWaitHandle(handle, false); }
+		}
+		static System.Threading.EventWaitHandle NamedEvent(string eventName) {
+			lock (namedEvents) {
+				if (namedEvents[eventName] == null)
+					namedEvents[eventName] = new System.Threading.AutoResetEvent(false);
+				return (System.Threading.EventWaitHandle)namedEvents[eventName];
+			}
+		}
 		
 		/// <summary>
 		/// Create a new global event
@@ -74,6 +88,8 @@ namespace Obrefen.MivaLix.PluginApp.LogCoordinator
 		/// <param name="eventName">Name of the global event</param>
 		/// <returns>handle to the global event</returns>
 		public static IntPtr CreateEvent(string eventName) {
+			if (noKernel32)
+				return NamedEvent(eventName).Handle;
 			IntPtr pSD = Marshal.AllocHGlobal(SECURITY_DESCRIPTOR.SizeOf);
 			IntPtr pSA = Marshal.AllocHGlobal(SECURITY_ATTRIBUTES.SizeOf);
 			IntPtr handle = IntPtr.Zero;
@@ -106,6 +122,8 @@ namespace Obrefen.MivaLix.PluginApp.LogCoordinator
 		/// <param name="timeout">timeout in ms, -1 for INFINITE</param>
 		/// <returns>True if event was triggered</returns>
 		public static bool Wait(IntPtr globalEvent, int timeout) {
+			if (noKernel32)
+				return new HandleWaiter(globalEvent).WaitOne(timeout);
 			int ret = WaitForSingleObject(globalEvent, timeout);
 			if (ret == WAIT_TIMEOUT) {
 				return false;
@@ -122,6 +140,12 @@ namespace Obrefen.MivaLix.PluginApp.LogCoordinator
 		/// array</param>
 		/// <returns></returns>
 		public static int WaitAny(IntPtr[] events, int timeout) {
+			if (noKernel32) {
+				System.Threading.WaitHandle[] waiters = new System.Threading.WaitHandle[events.Length];
+				for (int i = 0; i < events.Length; i++)
+					waiters[i] = new HandleWaiter(events[i]);
+				return System.Threading.WaitHandle.WaitAny(waiters, timeout);
+			}
 			int ret = WaitForMultipleObjects(events.Length, events, false, timeout);
 			return ret;
 		}
@@ -131,6 +155,8 @@ namespace Obrefen.MivaLix.PluginApp.LogCoordinator
 		/// </summary>
 		/// <param name="globalEvent"></param>		
 		public static void CloseEvent(IntPtr globalEvent) {
+			if (noKernel32)
+				return;
 			try {
 				CloseHandle(globalEvent);
 			}
@@ -142,6 +168,10 @@ namespace Obrefen.MivaLix.PluginApp.LogCoordinator
 		/// </summary>
 		/// <param name="eventName">Event's name</param>
 		public static void SetEvent(string eventName) {
+			if (noKernel32) {
+				NamedEvent(eventName).Set();
+				return;
+			}
 			try {
 				IntPtr globalEvent;
 				globalEvent = OpenEvent(0x00000002, false, eventName);			
