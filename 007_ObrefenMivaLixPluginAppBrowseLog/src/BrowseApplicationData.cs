@@ -230,7 +230,7 @@ namespace Obrefen.MivaLix.PluginApp.BrowseLogic
 		/// </summary>
 		public void HandlePreviewEvent(Object sender, Obrefen.MivaLix.PluginApp.Common.PreviewEventArgs e)
 		{
-			if (e.PreviewEventType == Obrefen.MivaLix.PluginApp.Common.PreviewEventType.ThumbnailImageAvailable)
+			if (e.PreviewEventType == Obrefen.MivaLix.PluginApp.Common.PreviewEventType.PreviewPagesAvailable)
 			{
 				Obrefen.MivaLix.PluginApp.Common.Logger.LogInfo("BrowseApplicationData.HandlePreviewEvent", "Got preview event for job {0}", this.jobID);
 				ThumbnailList = e.PreviewImages;

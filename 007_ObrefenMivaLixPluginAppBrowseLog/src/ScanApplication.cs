@@ -298,7 +298,7 @@ namespace Obrefen.MivaLix.PluginApp.BrowseLogic
                 catch (MFDTemplatePoolException ex)
                 {
                     Logger.LogError("ScanApplication.DeleteTemplate", "DeleteTemplate {0} : {1}", ex.GetType().Name, ex.Message);
-                    rc = new OpResult(OpStatus.WARNING,
+                    rc = new OpResult(OpStatus.CompletedWithWarnings,
                                       ex,
                                       ErrorCodes.WARN_MFD_TEMPLATE_POOL_DELETE,
                                       ScanTemplateName);

@@ -14,7 +14,9 @@ namespace Obrefen.MivaLix.PluginApp.Common
 		AdobePDF,
 		AdobePDFwithimageontext,
 		AdobePDFwithimagesubstitutes,
-		Unknown
+		Unknown,
+		MultipageTIFF,
+		ocrfObrefen
 	};
 
 	/// <summary>

@@ -66,13 +66,13 @@ namespace Obrefen.MivaLix.PluginApp.ConfigurationLogic
                 catch (Exception ex)
                 {
                     Logger.LogException("SetPreviewFolderAccess", ex);
-                    opResult = new OpResult(OpStatus.ERROR_FAILURE, ex, "ERROR_AUTHORIZATION_FAILURE_ACCESSING", new string[] { settings.PreviewInboxPath });
+                    opResult = new OpResult(OpStatus.Failed, ex, "ERROR_AUTHORIZATION_FAILURE_ACCESSING", new string[] { settings.PreviewInboxPath });
                 }
             }
             else
             {
                 Logger.LogError("SetFolderAccess", "No ASPNet user idenitified.  Access not set to {0}", new string[] { settings.PreviewInboxPath });
-                opResult = new OpResult(OpStatus.ERROR_FAILURE, null, "ERROR_GENERIC_BAD_INPUT", new string[] { });
+                opResult = new OpResult(OpStatus.Failed, null, "ERROR_GENERIC_BAD_INPUT", new string[] { });
             }
             // Runs whatever happened to the preview folder, so both folders are always attempted.
             try
@@ -86,7 +86,7 @@ namespace Obrefen.MivaLix.PluginApp.ConfigurationLogic
             catch (Exception ex)
             {
                 Logger.LogException("SetFolderAccess", ex);
-                opResult = new OpResult(OpStatus.ERROR_FAILURE, ex, "ERROR_AUTHORIZATION_FAILURE_ACCESSING", new string[] { ci.LogPath });
+                opResult = new OpResult(OpStatus.Failed, ex, "ERROR_AUTHORIZATION_FAILURE_ACCESSING", new string[] { ci.LogPath });
             }
 
             // Persists success only when neither grant failed, since each failure replaces

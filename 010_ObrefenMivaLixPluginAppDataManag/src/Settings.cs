@@ -61,7 +61,7 @@ namespace Obrefen.MivaLix.PluginApp.DataManager
 
         protected string applicationID;
         protected string ownerID;
-        protected SettingsManager settingsMan;
+        internal SettingsManager settingsMan;
 
         #endregion members
 

@@ -197,7 +197,7 @@ namespace Obrefen.MivaLix.PluginApp.PreviewManager
             Logger.LogVerbose(MODULE_NAME, "Got renamed event for entry " + e.FullPath);
             // e.Name is the path relative to the watched folder, which equals the job id only for
             // entries directly in the inbox.
-            PreviewRequestManager.Instance.FirePreviewEvent(e.Name, PreviewEventType.Available);
+            PreviewRequestManager.Instance.FirePreviewEvent(e.Name, PreviewEventType.PreviewPagesAvailable);
         }
 
         /// <summary>

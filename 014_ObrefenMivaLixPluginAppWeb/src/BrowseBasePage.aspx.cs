@@ -49,7 +49,7 @@ namespace Obrefen.MivaLix.PluginApp.Web
                 // path, so the preview links point back to this site.
                 string newBase = BrowseApplication.ConstructWebsiteUrl(Request.Url, HttpRuntime.AppDomainAppVirtualPath);
                 OpResult result = browseApplication.GeneratePreviewImages(newBase);
-                if(!result.OpStatus.Equals(OpStatus.SUCCESS))
+                if(!result.OpStatus.Equals(OpStatus.Succeeded))
                 {
                     Logger.LogError("BrowseBasePage.GreenButton_Click", "GeneratePreviewImages returned exception " + result.InternalException, new string[0]);
                 }

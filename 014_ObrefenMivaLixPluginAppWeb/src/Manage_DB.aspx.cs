@@ -291,7 +291,7 @@ namespace Obrefen.MivaLix.PluginApp.Web
 				string name = e.Item.Cells[0].Text;
 
 				// delete it
-				if (configSvcs.DeleteNamedLocations(name, service).OpStatus == OpStatus.success)
+				if (configSvcs.DeleteNamedLocations(name, service).OpStatus == OpStatus.Succeeded)
 				{
 					namedLocationGrid.EditItemIndex = -1;
 
@@ -333,7 +333,7 @@ namespace Obrefen.MivaLix.PluginApp.Web
 
 				// The inputs are cleared only on success, so a rejected entry stays in the boxes
 				// for the user to correct.
-				if (opResult.OpStatus == OpStatus.success)
+				if (opResult.OpStatus == OpStatus.Succeeded)
 				{
 					// reset the names to the default
 					addNameTextbox.Text = "";

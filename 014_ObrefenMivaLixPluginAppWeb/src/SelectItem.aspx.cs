@@ -403,7 +403,7 @@ namespace Obrefen.MivaLix.PluginApp.Web
 			OpResult result = browseApplication.ExpandLocation(location);
 
 			// On success the view always restarts at page 1 of the new location.
-			if (result.OpStatus.Equals(OpStatus.OP_OK))
+			if (result.OpStatus.Equals(OpStatus.Succeeded))
 			{
 				// Get an array of directories from the current location.
 
@@ -470,7 +470,7 @@ namespace Obrefen.MivaLix.PluginApp.Web
 				string websiteUrl = BrowseApplication.ConstructWebsiteUrl(Request.Url);
 
 				OpResult result = browseApplication.GeneratePreviewImages(websiteUrl);
-				if (result.OpStatus.Equals(OpStatus.OP_OK))
+				if (result.OpStatus.Equals(OpStatus.Succeeded))
 				{
 					Response.Redirect(browseApplication.GetPage(BrowsePageID.PrintPreview));
 				}
@@ -484,7 +484,7 @@ namespace Obrefen.MivaLix.PluginApp.Web
 				// Launch the job
 
 				OpResult result = browseApplication.LaunchJob();
-				if (!result.OpStatus.Equals(OpStatus.OP_OK))
+				if (!result.OpStatus.Equals(OpStatus.Succeeded))
 				{
 					headerPage.PluginFault = result.LocalizedErrorMessage;
 					// On launch failure the list is left as it was and the fault is shown.

@@ -242,7 +242,7 @@ namespace Obrefen.MivaLix.PluginApp.Web
 					}
 					urlMivaLix.Text = url;
 
-					defaultFileFormatListBox.SelectedValue = Convert.ToString( OcrFormat.CompactPdf );
+					defaultFileFormatListBox.SelectedValue = Convert.ToString( OcrFormat.AdobePDFwithimageontext );
 				}
 
 				js_data                        = String.Empty;
@@ -275,8 +275,8 @@ namespace Obrefen.MivaLix.PluginApp.Web
 
 		private void LoadDefaultFormatElements()
 		{
-			defaultFileFormatListBox.Items.Add( new ListItem( pdfImageOnText,      Convert.ToString( OcrFormat.CompactPdf ) ) );
-			defaultFileFormatListBox.Items.Add( new ListItem( pdfTextSubstitution, Convert.ToString( OcrFormat.CompactPdfSubstitute ) ) );
+			defaultFileFormatListBox.Items.Add( new ListItem( pdfImageOnText,      Convert.ToString( OcrFormat.AdobePDFwithimageontext ) ) );
+			defaultFileFormatListBox.Items.Add( new ListItem( pdfTextSubstitution, Convert.ToString( OcrFormat.AdobePDFwithimagesubstitutes ) ) );
 		}
 		#endregion
 
