@@ -443,7 +443,7 @@ namespace Obrefen.MivaLix.PluginApp.BrowseLogic
                         // The accessor is rebuilt around a clone of its node-handle XML, so
                         // checking the service ID never touches the location's own element.
                         SSServiceNodeAccessor clonedAccessor = new SSServiceNodeAccessor(accessor.ServiceID, (XmlElement)accessor.NodeHandleXml.Clone());
-                        if (clonedAccessor.ServiceID == DocuShareServiceID)
+                        if (clonedAccessor.ServiceID == DocusShareServiceID)
                         {
                             result = CheckDocuShareFileCredentials(location);
                         }

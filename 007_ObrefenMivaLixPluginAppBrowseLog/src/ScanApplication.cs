@@ -68,7 +68,7 @@ namespace Obrefen.MivaLix.PluginApp.BrowseLogic
                 Logger.LogInfo(methodName, "start method for job='{0}; user='{1}'.", JobID, username);
                 // The colour mode passed to the publication comes from what the device UI reports
                 // it supports.
-                string colorMode = deviceUISupportsColor;
+                bool colorMode = deviceUISupportsColor;
 
                 WfMgrConnection wfMgr = new WfMgrConnection(credentials);
                 string ssPubName = string.Empty;
@@ -288,7 +288,7 @@ namespace Obrefen.MivaLix.PluginApp.BrowseLogic
             // downgraded to a warning so cleanup still reports completion.
             if (ScanTemplateName != String.Empty)
             {
-                MFDConnection mfd = new MFDConnection(MfdData, credentials);
+                MFDConnection.MFDConnection mfd = new MFDConnection.MFDConnection(MfdData, credentials);
                 Logger.LogInfo("ScanApplication.DeleteTemplate", "templateName {0}, devName {1}, devAdd {2}",
                                ScanTemplateName, MfdData.DeviceName, MfdData.DeviceAddress);
                 try
@@ -341,7 +341,7 @@ namespace Obrefen.MivaLix.PluginApp.BrowseLogic
             if (!IsDeviceVirtual)
             {
 
-                MFDConnection mfd = new MFDConnection(MfdData, credentials);
+                MFDConnection.MFDConnection mfd = new MFDConnection.MFDConnection(MfdData, credentials);
                 Logger.LogInfo("PushTemplate", "devUrl {0}, devName {1}, devAdd {2}",
                                MfdData.DeviceURL,
                                MfdData.DeviceName, MfdData.DeviceAddress);
@@ -386,7 +386,7 @@ namespace Obrefen.MivaLix.PluginApp.BrowseLogic
             {
                 try
                 {
-                    MFDConnection mfd = new MFDConnection(MfdData, credentials);
+                    MFDConnection.MFDConnection mfd = new MFDConnection.MFDConnection(MfdData, credentials);
                     mfd.TemplateSvcNoOp();
                     pingSuccessful = true;
                 }
