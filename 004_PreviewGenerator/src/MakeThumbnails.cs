@@ -141,7 +141,7 @@ namespace PreviewGenerator
                 }
                 // Any leftover temporary folder from an earlier run is wiped so old thumbnails
                 // cannot mix into this run's output.
-                directoryInfo = new DirectoryInfo(MasterFolderPath + "\\" + TemporaryThumbnailFolderName);
+                directoryInfo = new DirectoryInfo(MasterFolderPath + Path.DirectorySeparatorChar + TemporaryThumbnailFolderName);
                 if (directoryInfo.Exists == true)
                 {
                     directoryInfo.Delete(true);
@@ -154,7 +154,7 @@ namespace PreviewGenerator
                 return (int)ReturnTypes.CREATE_FOLDER_FAILED;
             }
 
-            string PreviewStatusFilePath = MasterFolderPath + "\\" + TemporaryThumbnailFolderName + "\\PreviewStatus.xml";
+            string PreviewStatusFilePath = MasterFolderPath + Path.DirectorySeparatorChar + TemporaryThumbnailFolderName + Path.DirectorySeparatorChar + "PreviewStatus.xml";
             bool hasFailure = false; // is set to true if the program encounters any failures.
             string imageFileName = System.IO.Path.GetFileNameWithoutExtension(SrcFileURL);
             XmlDocument PreviewStatusXML = new XmlDocument();
@@ -235,15 +235,15 @@ namespace PreviewGenerator
                 // thumbnail but still succeeds.
                 if (firstpageindex <= 1)
                 {
-                    if (File.Exists(MasterFolderPath + "\\" + TemporaryThumbnailFolderName + "\\" + imageFileName + "-0.jpeg"))
+                    if (File.Exists(MasterFolderPath + Path.DirectorySeparatorChar + TemporaryThumbnailFolderName + Path.DirectorySeparatorChar + imageFileName + "-0.jpeg"))
                     {
-                        File.Delete(MasterFolderPath + "\\" + TemporaryThumbnailFolderName + "\\" + imageFileName + "-000.jpeg");
+                        File.Delete(MasterFolderPath + Path.DirectorySeparatorChar + TemporaryThumbnailFolderName + Path.DirectorySeparatorChar + imageFileName + "-000.jpeg");
                     }
                     // The JPEG preview is always named with page number 000.
-                    if (!FreeImage.Save(FREE_IMAGE_FORMAT.FIF_JPEG, ThumbnailDib, MasterFolderPath + "\\" + TemporaryThumbnailFolderName + "\\" + imageFileName + "-000.jpeg", ((int)LoadSaveFlags.Default)))
+                    if (!FreeImage.Save(FREE_IMAGE_FORMAT.FIF_JPEG, ThumbnailDib, MasterFolderPath + Path.DirectorySeparatorChar + TemporaryThumbnailFolderName + Path.DirectorySeparatorChar + imageFileName + "-000.jpeg", ((int)LoadSaveFlags.Default)))
                     {
                         PreviewTrace.Error("PreviewGenerator", "Failed to save the Thumbnail for image " + SrcFileURL);
-                        WriteErrorInStatusXML(ref PreviewStatusXML, imageFileName+"-000.jpeg", MasterFolderPath + "\\" + TemporaryThumbnailFolderName + "\\" + imageFileName + "-1.jpeg", "SAVE_FILE_FAILED", "Could not save the Thumbnail image", "1");
+                        WriteErrorInStatusXML(ref PreviewStatusXML, imageFileName+"-000.jpeg", MasterFolderPath + Path.DirectorySeparatorChar + TemporaryThumbnailFolderName + Path.DirectorySeparatorChar + imageFileName + "-1.jpeg", "SAVE_FILE_FAILED", "Could not save the Thumbnail image", "1");
                         savePreviewStatusFile(PreviewStatusXML, PreviewStatusFilePath);
                         return (int)ReturnTypes.SAVE_FILE_FAILED;
                     }
@@ -328,7 +328,7 @@ namespace PreviewGenerator
                     // Padding keeps file names sortable: index 7 becomes "007", so file names
                     // match page order. Indexes of 1000 or more simply grow wider.
                     paddedPageNumber = paddedPageNumber.PadLeft( 3, '0' );
-                    string currentThumbnailFilePath = MasterFolderPath + "\\" + TemporaryThumbnailFolderName + "\\" + imageFileName + "-" + paddedPageNumber + ".jpeg";
+                    string currentThumbnailFilePath = MasterFolderPath + Path.DirectorySeparatorChar + TemporaryThumbnailFolderName + Path.DirectorySeparatorChar + imageFileName + "-" + paddedPageNumber + ".jpeg";
 
                     //Removing the file in the thumbnailfilepath to avoid duplicates
                     if( File.Exists( currentThumbnailFilePath ) )
@@ -513,7 +513,7 @@ namespace PreviewGenerator
             {
                 // A failed copy is only logged; the status file is still saved and the folder
                 // still renamed.
-                File.Copy(SrcFileURL, MasterFolderPath + "\\" + TemporaryThumbnailFolderName + "\\" + Path.GetFileName(SrcFileURL), true);
+                File.Copy(SrcFileURL, MasterFolderPath + Path.DirectorySeparatorChar + TemporaryThumbnailFolderName + Path.DirectorySeparatorChar + Path.GetFileName(SrcFileURL), true);
             }
             catch(Exception ex)
             {
@@ -542,19 +542,19 @@ namespace PreviewGenerator
             {
                 // An existing result folder of the same name is removed so the move can take its
                 // place; this is the point where the previous results are replaced.
-                if (Directory.Exists(MasterFolderPath + "\\" + ThumbnailFolderName))
+                if (Directory.Exists(MasterFolderPath + Path.DirectorySeparatorChar + ThumbnailFolderName))
                 {
-                    Directory.Delete(MasterFolderPath + "\\" + ThumbnailFolderName, true);
+                    Directory.Delete(MasterFolderPath + Path.DirectorySeparatorChar + ThumbnailFolderName, true);
                 }
 
                 // The rename is the final step, so the folder under its real name only appears
                 // once the status file and copy are in place.
-                Directory.Move(MasterFolderPath + "\\" + TemporaryThumbnailFolderName, MasterFolderPath + "\\" + ThumbnailFolderName);
+                Directory.Move(MasterFolderPath + Path.DirectorySeparatorChar + TemporaryThumbnailFolderName, MasterFolderPath + Path.DirectorySeparatorChar + ThumbnailFolderName);
             }
             catch (Exception ex)
             {
                 PreviewTrace.Error("PreviewGenerator", "Failed to rename the output folder :" + ex.Message);
-                WriteErrorInStatusXML(ref statusXmldoc, ThumbnailFolderName, MasterFolderPath + "\\" + ThumbnailFolderName, "FOLDER_RENAME_FAILED", "Unable to rename the folder.","");
+                WriteErrorInStatusXML(ref statusXmldoc, ThumbnailFolderName, MasterFolderPath + Path.DirectorySeparatorChar + ThumbnailFolderName, "FOLDER_RENAME_FAILED", "Unable to rename the folder.","");
                 // The status file is still in the temporary folder after a failed rename, so the
                 // error is written there.
                 statusXmldoc.Save(statusFilePath);

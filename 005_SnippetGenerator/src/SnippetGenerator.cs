@@ -228,7 +228,7 @@ namespace SnippetGenerator
                                 // strip number is padded to two digits, so strips 1 to 99 sort in
                                 // order. Files already in the folder with the same names are
                                 // replaced.
-                                if (!FreeImage.Save(FREE_IMAGE_FORMAT.FIF_JPEG, CopiedBitmap, strOutputFolderPath + "\\" + System.IO.Path.GetFileNameWithoutExtension(strFilePath) + "-" + pageNumber + "-" + Snippet.ToString().PadLeft(2, '0') + ".jpg", 0))
+                                if (!FreeImage.Save(FREE_IMAGE_FORMAT.FIF_JPEG, CopiedBitmap, strOutputFolderPath + Path.DirectorySeparatorChar + System.IO.Path.GetFileNameWithoutExtension(strFilePath) + "-" + pageNumber + "-" + Snippet.ToString().PadLeft(2, '0') + ".jpg", 0))
                                 {
                                     RotatingLog.Error("SnippetGenerator", "Failed to save the snippet number " + Snippet);
                                 }
