@@ -1,0 +1,1 @@
+<%@ Application Inherits="Obrefen.MivaLix.PluginApp.Web.Global" Language="C#" %>
