@@ -17,6 +17,5 @@ using System.Runtime.CompilerServices;
 [assembly: AssemblyVersion("1.0.19.1")]
 [assembly: AssemblyFileVersion("1.0.19.1")]
 [assembly: CLSCompliant(true)]
-[assembly: AssemblyCulture("en")]
 
 #endregion Build dependencies
