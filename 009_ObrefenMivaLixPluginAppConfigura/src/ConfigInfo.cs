@@ -2,6 +2,7 @@ namespace Obrefen.MivaLix.PluginApp.ConfigurationLogic
 {
     using System;
     using System.Diagnostics;
+    using TraceLevel = System.Diagnostics.TraceLevel;
 
     using Obrefen.MivaLix.PluginApp.Common;
     using Obrefen.MivaLix.PluginApp.DataManager;

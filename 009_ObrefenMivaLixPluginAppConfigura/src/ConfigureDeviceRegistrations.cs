@@ -475,7 +475,7 @@ namespace Obrefen.MivaLix.PluginApp.ConfigurationLogic
             }
             else if (string.Compare(a_strOrderBy, "DeviceIPAddress", true) == 0)
             {
-                orderBy = RegistrationsOrderBy.DeviceIPAddress;
+                orderBy = RegistrationsOrderBy.DeviceAddress;
             }
             return orderBy;
         }
