@@ -188,21 +188,21 @@ namespace Obrefen.MivaLix.PluginApp.Web
             browseApplication.initMfdData(Request.UserHostName, Request.UserHostAddress);
 
             // The title page and the select page both map to the application's own SelectPage.
-            app.BindPage(BrowsePageID.TITLE_PAGE, app.SelectPage);
-            app.BindPage(BrowsePageID.CREDENTIALS_PAGE, "Credentials.aspx");
-            app.BindPage(BrowsePageID.SELECT_PAGE, app.SelectPage);
-            app.BindPage(BrowsePageID.PREVIEW_PAGE, "Preview.aspx");
-            app.BindPage(BrowsePageID.OPTIONS_PAGE, "Options.aspx");
-            app.BindPage(BrowsePageID.LARGE_PREVIEW_PAGE, "LargePreview.aspx");
-            app.BindPage(BrowsePageID.GET_LOCATION_CREDENTIALS_PAGE, "GetLocationCredentials.aspx");
+            app.BindPage(BrowsePageID.Startup, app.SelectPage);
+            app.BindPage(BrowsePageID.Login, "Credentials.aspx");
+            app.BindPage(BrowsePageID.SelectLocation, app.SelectPage);
+            app.BindPage(BrowsePageID.Preview, "Preview.aspx");
+            app.BindPage(BrowsePageID.Options, "Options.aspx");
+            app.BindPage(BrowsePageID.LargePreview, "LargePreview.aspx");
+            app.BindPage(BrowsePageID.GetLocationCredentials, "GetLocationCredentials.aspx");
             // n.b. the following may call the set credentials page
 
-            string newPage = app.GetPage(BrowsePageID.CREDENTIALS_PAGE);
+            string newPage = app.GetPage(BrowsePageID.Login);
             // The credentials page is skipped only when usable defaults were applied. Otherwise
             // the user must enter credentials first.
             if (app.SetDefaultOrProvidedCredentials(username,password,domain))
             {
-                newPage = app.GetPage(BrowsePageID.SELECT_PAGE);  // at least username and password are set
+                newPage = app.GetPage(BrowsePageID.SelectLocation);  // at least username and password are set
             }
 
             return newPage;

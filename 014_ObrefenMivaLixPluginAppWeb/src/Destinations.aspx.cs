@@ -834,17 +834,17 @@ namespace Obrefen.MivaLix.PluginApp.Web {
                     a_validator.IsValid = true;
                     break;
 
-                case ConfigureDestinations.DestinationValidationStatus.Empty:
+                case ConfigureDestinations.DestinationValidationStatus.EMPTY:
                     a_validator.IsValid = false;
                     a_validator.ErrorMessage = rm.GetString("RES_VALIDATION_NO_DESTINATION");
                     break;
 
-                case ConfigureDestinations.DestinationValidationStatus.InvalidUri:
+                case ConfigureDestinations.DestinationValidationStatus.INVALID_URI:
                     a_validator.IsValid = false;
                     a_validator.ErrorMessage = rm.GetString("RES_VALIDATION_INVALID_URI");
                     break;
 
-                case ConfigureDestinations.DestinationValidationStatus.UnsupportedFileType:
+                case ConfigureDestinations.DestinationValidationStatus.UNSUPPORTED_DOCUMENT_TYPE:
                     a_validator.IsValid = false;
                     a_validator.ErrorMessage = rm.GetString("RES_VALIDATION_UNSUPPORTED_FILE_TYPE");
                     break;

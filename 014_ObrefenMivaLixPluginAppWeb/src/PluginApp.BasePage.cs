@@ -4,8 +4,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.SessionState;
 using System.Resources;
-using com.obrefen.FreeFlowDesignCenter.webservices.widgets;
-using Obrefen.MivaLix.Common;
 using Obrefen.MivaLix.PluginApp.BrowseLogic;
 using Obrefen.MivaLix.PluginApp.ConfigurationLogic;
 using Obrefen.MivaLix.PluginApp.PluginAppResources;

@@ -133,7 +133,7 @@ namespace Obrefen.MivaLix.PluginApp.Web
 					string login = this.Request.UrlReferrer.ToString();
 					// A plain substring test, so any referrer URL that contains the credential
 					// page path counts as a return from it.
-					int pos = login.IndexOf(browseApplication.GetPage(BrowsePageID.Credential));
+					int pos = login.IndexOf(browseApplication.GetPage(BrowsePageID.GetLocationCredentials));
 					if (pos == -1)
 					{
 						browseApplication.ResetJob();
@@ -175,7 +175,7 @@ namespace Obrefen.MivaLix.PluginApp.Web
 
 			// Quoted here because the value is written straight into page script as a string
 			// literal.
-			if (browseApplication.BrowseType == BrowseTypeID.File)
+			if (browseApplication.BrowseType == BrowseTypeID.BrowseFiles)
 			{
 				js_browseType = "\"file\"";
 			}
@@ -426,7 +426,7 @@ namespace Obrefen.MivaLix.PluginApp.Web
 					// here.
 					Logger.LogException("SelectItem.ExpandLocation", result.InternalException, "Failure for location '{0}'", location.DisplayFullName);
 					((BrowseApplicationData)browseApplication).SelectedLocation = location;
-					Response.Redirect(browseApplication.GetPage(BrowsePageID.Credential));
+					Response.Redirect(browseApplication.GetPage(BrowsePageID.GetLocationCredentials));
 				}
 				else
 				{
@@ -472,7 +472,7 @@ namespace Obrefen.MivaLix.PluginApp.Web
 				OpResult result = browseApplication.GeneratePreviewImages(websiteUrl);
 				if (result.OpStatus.Equals(OpStatus.Succeeded))
 				{
-					Response.Redirect(browseApplication.GetPage(BrowsePageID.PrintPreview));
+					Response.Redirect(browseApplication.GetPage(BrowsePageID.Preview));
 				}
 				else
 				{
@@ -620,7 +620,7 @@ namespace Obrefen.MivaLix.PluginApp.Web
 					((BrowseApplicationData)browseApplication).GettingBrowseCredentials = true;
 					// Redirect ends the request here; the job is then launched from Page_Load once
 					// GettingBrowseCredentials comes back set.
-					Response.Redirect(browseApplication.GetPage(BrowsePageID.Credential));
+					Response.Redirect(browseApplication.GetPage(BrowsePageID.GetLocationCredentials));
 				}
 
 				LaunchJobOrPreviewImages();

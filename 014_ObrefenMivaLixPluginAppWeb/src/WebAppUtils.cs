@@ -67,7 +67,7 @@ namespace Obrefen.MivaLix.PluginApp.Web
                 // anyway.
                 if ((opr.InternalException is AccessDeniedException) || (opr.InternalException is FileWatcherStartException))
                 {
-                    throw new ConfigurationException(opr.LocalizedErrorMessage);
+                    throw new Common.ConfigurationException(opr.LocalizedErrorMessage);
                 }
                 return;
             }

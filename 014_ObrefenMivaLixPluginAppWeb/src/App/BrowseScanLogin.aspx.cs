@@ -29,7 +29,7 @@ namespace Obrefen.MivaLix.PluginApp.Web.App
 	}
 
 
-	public class BrowseScanLogin : Obrefen.MivaLix.PluginApp.Web.App.BrowseBasePage
+	public class BrowseScanLogin : Obrefen.MivaLix.PluginApp.Web.BrowseBasePage
 	{
 		protected System.Web.UI.WebControls.TextBox passwordTextBox;
 		protected System.Web.UI.WebControls.Label testLabel;

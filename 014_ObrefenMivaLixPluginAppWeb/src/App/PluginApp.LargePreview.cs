@@ -8,13 +8,11 @@ namespace Obrefen.MivaLix.PluginApp.Web.App
     using System.Web.UI;
     using System.Web.UI.WebControls;
     using System.Web.UI.HtmlControls;
-    using Obrefen.MivaLix.Common;
     using Obrefen.MivaLix.PluginApp.BrowseLogic;
     using Obrefen.MivaLix.PluginApp.ConfigurationLogic;
     using Obrefen.MivaLix.PluginApp.Common;
     using Obrefen.MivaLix.PluginApp.PluginAppResources;
     using Obrefen.MivaLix.PluginApp.LogCoordinator;
-    using com.obrefen.FreeFlowDesignCenter.webservices.widgets;
 
     /// <summary>
     /// Controller for the PPS Plugin Application Zoom Image page.
@@ -50,7 +48,7 @@ namespace Obrefen.MivaLix.PluginApp.Web.App
         {
             // Runs before the strings and image are set, since both read browseApplication, which
             // this call restores for the page.
-            ReinstateApplication(BrowsePageID.LargePreviewPage, BrowsePageID.ScanPreviewPage);
+            ReinstateApplication(BrowsePageID.LargePreview, BrowsePageID.Preview);
             LoadStrings();
             InitializeZoomImageUI();
         }
@@ -137,7 +135,7 @@ namespace Obrefen.MivaLix.PluginApp.Web.App
         private void closeHiddenButton_Click(object sender, System.EventArgs e)
         {
             // need to go back to preview page
-            Response.Redirect(browseApplication.GetPage(BrowsePageID.ScanPreviewPage));
+            Response.Redirect(browseApplication.GetPage(BrowsePageID.Preview));
         }
 
         /// <summary>

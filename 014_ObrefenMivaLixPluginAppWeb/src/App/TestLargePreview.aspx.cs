@@ -42,7 +42,7 @@ namespace Obrefen.MivaLix.PluginApp.Web.App
 			InitializeApplication(new ScanApplication());
 
 			// Launch the selected page
-			Server.Transfer(browseApplication.GetPage(BrowsePageID.HTMLScan));
+			Server.Transfer(browseApplication.GetPage(BrowsePageID.Preview));
 		}
 	
 
