@@ -106,7 +106,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 			if (HtmlComments) writer.Write("\r\n\t\t<!-- Title Start -->\r\n");
 			// The cast cannot fail here because CheckParentsAndChildren has already thrown for any
 			// other parent type.
-			if (((BoundBox)Parent).Type == BoundBoxType.Collapsible) RenderHeader_Collapsible(writer);
+			if (((BoundBox)Parent).Type != CollapseType.NonCollapsible) RenderHeader_Collapsible(writer);
 			else RenderHeader_Fixed(writer);
 			// The empty span carries this control's own ClientID, because every other element in
 			// the header uses the parent's id.
@@ -190,10 +190,10 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 			writer.Write("BoundBox");
 			if (InternalSettings_RegionDark) writer.Write("Dark");
 			if (((BoundBox)Parent).Internal_TitleBarShown)
-				if (((BoundBox)Parent).IndicatorType == IndicatorType.Triangle) writer.Write("_Tr_");
+				if (((BoundBox)Parent).IndicatorType == CollapseIndicatorType.DisclosureTriangle) writer.Write("_Tr_");
 				else writer.Write("_Plus_");
 			else
-			if (((BoundBox)Parent).IndicatorType == IndicatorType.Triangle) writer.Write("NT_Tr_");
+			if (((BoundBox)Parent).IndicatorType == CollapseIndicatorType.DisclosureTriangle) writer.Write("NT_Tr_");
 			else writer.Write("NT_Plus_");
 			// The initial image follows the box's current state, Open or Closed.
 			if (((BoundBox)Parent).Internal_CurrentlyMaximized) writer.Write("Open.gif");
@@ -469,8 +469,8 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 					"\t\t\t\t</td>\r\n");
 			}
 
-			// The drag handle appears only when the box is a plain Box with Dragger enabled.
-			if (((BoundBox)Parent).Dragger && ((BoundBox)Parent).BoxType == BoundBoxType.Box)
+			// The drag handle appears only when the box is AllBoxed with Dragger enabled.
+			if (((BoundBox)Parent).Dragger && ((BoundBox)Parent).BoxType == BoxSurroundType.AllBoxed)
 			{
 				writer.Write(
 					"\r\n" +
@@ -707,7 +707,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 					"\t\t\t\t</td>\r\n");
 			}
 
-			if (((BoundBox)Parent).Dragger && ((BoundBox)Parent).BoxType == BoundBoxType.Box)
+			if (((BoundBox)Parent).Dragger && ((BoundBox)Parent).BoxType == BoxSurroundType.AllBoxed)
 			{
 				writer.Write(
 					"\r\n" +

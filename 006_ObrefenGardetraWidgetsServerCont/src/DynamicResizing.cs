@@ -110,9 +110,9 @@ public class DynamicResizing {
 	/// not balance.
 	/// </summary>
 	public static void RenderScrollStart(Control ctl, string ctlId, HtmlTextWriter writer, string CSSClass) {			
-		// Adapted or On with at least one percentage size: the td and div get ids ending in _outer
+		// Auto or On with at least one percentage size: the td and div get ids ending in _outer
 		// and _inner, which the resize script looks up by ctlId.
-		if (((IDynamicallyResizable)ctl).Scrollable == ScrollType.Adapted &&
+		if (((IDynamicallyResizable)ctl).Scrollable == ScrollType.Auto &&
 			((!((IDynamicallyResizable)ctl).Width.IsEmpty && ((IDynamicallyResizable)ctl).Width.Type == UnitType.Percentage) ||
 				(!((IDynamicallyResizable)ctl).Height.IsEmpty && ((IDynamicallyResizable)ctl).Height.Type == UnitType.Percentage))) {
 				writer.Write("\r\n\t\t<td");
@@ -162,7 +162,7 @@ public class DynamicResizing {
 				else 
 					writer.Write(" display:none;\">");
 			}
-			else if (((IDynamicallyResizable)ctl).Scrollable == ScrollType.Adapted) {				
+			else if (((IDynamicallyResizable)ctl).Scrollable == ScrollType.Auto) {				
 				writer.Write("\r\n\t\t<td");
 				RenderCSSClass(writer, CSSClass);
 				writer.Write(" valign=\"top\"");
@@ -223,7 +223,7 @@ public class DynamicResizing {
 	/// prefixed by ctlId, so ctlId must be a valid JavaScript identifier and unique on the page.
 	/// </summary>
 	public static void RenderScrollAdjustmentJavascript(Control ctl, string ctlId, HtmlTextWriter writer) {
-			if ((((IDynamicallyResizable)ctl).Scrollable == ScrollType.Adapted || ((IDynamicallyResizable)ctl).Scrollable == ScrollType.On) &&
+			if ((((IDynamicallyResizable)ctl).Scrollable == ScrollType.Auto || ((IDynamicallyResizable)ctl).Scrollable == ScrollType.On) &&
 				((!((IDynamicallyResizable)ctl).Width.IsEmpty && ((IDynamicallyResizable)ctl).Width.Type == UnitType.Percentage) ||
 					(!((IDynamicallyResizable)ctl).Height.IsEmpty && ((IDynamicallyResizable)ctl).Height.Type == UnitType.Percentage))){
 

@@ -1,8 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Web.UI;
-using Obrefen.Gardetra.Js.Client;
-using Obrefen.Gardetra.Js.Server;
 
 namespace Obrefen.Gardetra.WidgetsServerControls
 {

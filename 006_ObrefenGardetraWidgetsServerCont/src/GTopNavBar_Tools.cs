@@ -119,11 +119,11 @@ namespace Obrefen.Gardetra.WidgetsServerControls
                                 writer.Write("\r\n</td>\r\n<td width=\"4px\"><img alt=\"\" src=\"");
                                 writer.Write(Internal_CommonImagePath);
                                 writer.Write("spacer.gif\" width=\"4px\" height=\"18px\" border=\"0\"/></td>\r\n<td>\r\n");
-                                // The child's Type is changed in place before rendering. NotSet
+                                // The child's Type is changed in place before rendering. Standard
                                 // becomes StandardSmall, and Extended with a Default image becomes
                                 // ExtendedSmall; explicit small types are left alone.
                                 if (Controls[i] is StyledButton
-                                    && ((StyledButton) Controls[i]).Type == ButtonType.NotSet)
+                                    && ((StyledButton) Controls[i]).Type == ButtonType.Standard)
                                     ((StyledButton) Controls[i]).Type = ButtonType.StandardSmall;
                                 else if (Controls[i] is StyledButton
                                     && ((StyledButton) Controls[i]).Type == ButtonType.Extended

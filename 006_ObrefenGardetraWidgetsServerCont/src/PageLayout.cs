@@ -51,9 +51,9 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 		//Public Properties//
 		////////////////////
 		
-		[DefaultValue(WidgetWithSkin_TextButton.ButtonAction.None), Bindable(true), Category("Behavior"), 
+		[DefaultValue(ButtonAction.None), Bindable(true), Category("Behavior"), 
 		 Description("Action to Perform. {None, Event, URL, JavaScript, FileDownload, Refresh}. The default is None.")]
-		public override WidgetWithSkin_TextButton.ButtonAction Action
+		public override ButtonAction Action
 		{
 			get
 			{
@@ -249,10 +249,10 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 				if (!foundCollapsibleHead)
 					return true;
 
-				// The collapse type decides first: None and ForceOpen always show the header open,
+				// The collapse type decides first: NonCollapsible and ForceOpen always show the header open,
 				// and ForceClose always shows it closed. Only the two default types consult the
 				// cookie.
-				if (((PageLayout_Head) Controls[foundHeadIndex]).Type==CollapseType.ForceOpen||((PageLayout_Head) Controls[foundHeadIndex]).Type==CollapseType.None)
+				if (((PageLayout_Head) Controls[foundHeadIndex]).Type==CollapseType.ForceOpen||((PageLayout_Head) Controls[foundHeadIndex]).Type==CollapseType.NonCollapsible)
 					return true;
 
 				if (((PageLayout_Head) Controls[foundHeadIndex]).Type==CollapseType.ForceClose)
@@ -287,7 +287,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 				if (!foundCollapsibleLeft)
 					return true;
 
-				if (((PageLayout_Left) Controls[foundLeftIndex]).Type==CollapseType.ForceOpen||((PageLayout_Left) Controls[foundLeftIndex]).Type==CollapseType.None)
+				if (((PageLayout_Left) Controls[foundLeftIndex]).Type==CollapseType.ForceOpen||((PageLayout_Left) Controls[foundLeftIndex]).Type==CollapseType.NonCollapsible)
 					return true;
 
 				if (((PageLayout_Left) Controls[foundLeftIndex]).Type==CollapseType.ForceClose)
@@ -495,7 +495,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 							foundSomeContent=true;
 							foundHead=true;
 							foundHeadIndex=i;
-							if (((PageLayout_Head) Controls[i]).Type!=CollapseType.None)
+							if (((PageLayout_Head) Controls[i]).Type!=CollapseType.NonCollapsible)
 								foundCollapsibleHead=true;
 						}
 						if (Controls[i] is PageLayout_NavBar && Controls[i].Visible)
@@ -509,7 +509,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 							foundSomeContent=true;
 							foundLeft=true;
 							foundLeftIndex=i;
-							if (((PageLayout_Left) Controls[i]).Type!=CollapseType.None)
+							if (((PageLayout_Left) Controls[i]).Type!=CollapseType.NonCollapsible)
 								foundCollapsibleLeft=true;
 						}
 						if (Controls[i] is PageLayout_Body && Controls[i].Visible)

@@ -6,7 +6,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.SessionState;
 
-using WmsCommon.Rpc;
 
 namespace Obrefen.Gardetra.WidgetsServerControls
 {

@@ -63,9 +63,9 @@ namespace Obrefen.Gardetra.WidgetsServerControls {
 		public override bool Enabled {
 			get {
 				bool rights = true;
-				// Rights are consulted only for a non-empty RightsString with Rights.Control
+				// Rights are consulted only for a non-empty RightsString with RightsBehaviorType.Disable
 				// behaviour. A page that does not implement IRightsInfo grants them.
-				if (RightsString != null && RightsString.Length > 0 && RightsBehavior == Rights.Control) {
+				if (RightsString != null && RightsString.Length > 0 && RightsBehavior == RightsBehaviorType.Disable) {
 					IRightsInfo iri = Page as IRightsInfo;
 					if (iri != null) {
 						rights = iri.rightsGranted(RightsString, this);

@@ -6,7 +6,6 @@ using System.ComponentModel.Design;
 using System.Drawing;
 using System.Drawing.Design;
 
-using Obrefen.Gardetra.IvfTranslation ;
 
 namespace Obrefen.Gardetra.WidgetsServerControls
 {

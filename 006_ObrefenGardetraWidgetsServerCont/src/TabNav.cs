@@ -9,7 +9,6 @@ using System.Web.SessionState;
 using System.Web.UI.HtmlControls;
 using System.ComponentModel.Design;
 using System.Security.Permissions;
-using Obrefen.Gardetra.WidgetsUtility;
 
 namespace Obrefen.Gardetra.WidgetsServerControls {
 		/// <summary>

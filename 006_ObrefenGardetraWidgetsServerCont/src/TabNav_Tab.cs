@@ -694,9 +694,9 @@ namespace Obrefen.Gardetra.WidgetsServerControls {
 				}
 			}
 			// With no visible sub tabs, one placeholder cell keeps the row from being empty. Its
-			// class depends on the parent's TabType.
+			// class depends on the parent's Type.
 			if(!hasSubTabs) {
-				if(((TabNav)Parent).Type == TabType.single) writer.Write("<td class=\"HTabSubItemEnabled\">&nbsp;</td>");
+				if(((TabNav)Parent).Type == TabNavType.Standard) writer.Write("<td class=\"HTabSubItemEnabled\">&nbsp;</td>");
 				else writer.Write("<td class=\"HTabTopSubItemEnabled\">&nbsp;</td>");
 			}
 			// A spacer as tall as the mark image keeps the sub tab row at least that tall.

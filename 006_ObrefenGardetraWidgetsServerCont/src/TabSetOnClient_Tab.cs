@@ -236,7 +236,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls {
 			}
 			else if (!Enabled)
 				RenderDissTab(writer);
-			else if (((TabSetOnClient)Parent).Internal_Rendering == TabSetOnClient.RenderType.TabOn)
+			else if (((TabSetOnClient)Parent).Internal_Rendering == TabSetOnClient.RenderType.HeadOn)
 				RenderOnTab(writer);
 			else
 				RenderOffTab(writer);

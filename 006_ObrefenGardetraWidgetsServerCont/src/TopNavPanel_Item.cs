@@ -37,13 +37,13 @@ public class TopNavPanel_Item : WidgetWithSkin_TextButtonSelectable,
    /// </summary>
    public TopNavPanel_Item(string text, string navigateUrl) : this(){
       Text = text;
-      Action = WidgetWithSkin_Button.ButtonAction.URL;
+      Action = ButtonAction.URL;
       NavigateUrl = navigateUrl;
    }
 
    public TopNavPanel_Item(string text, string navigateUrl, string target) : this(){
       Text = text;
-      Action = WidgetWithSkin_Button.ButtonAction.URL;
+      Action = ButtonAction.URL;
       NavigateUrl = navigateUrl;
       Target = target;
    }

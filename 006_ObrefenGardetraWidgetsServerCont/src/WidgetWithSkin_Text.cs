@@ -177,7 +177,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 
 		virtual protected void RenderTooltip(HtmlTextWriter writer, char quoteCharacter, bool replaceBr, bool encodeHTML) 
 		{
-			if (this.InDesignMode) 
+			if (InDesignMode) 
 			{
 				// Design mode ignores replaceBr and localization.
 				if (ToolTip == null || ToolTip.Length == 0)
