@@ -119,7 +119,7 @@ namespace Obrefen.MivaLix.PluginApp.Web
 		{
 			// Rebuilds the browse application state for this page before anything else reads
 			// browseApplication, so every later step in Page_Load depends on it.
-			ReinstateApplication(BrowsePageID.SelectItem, BrowsePageID.None);
+			ReinstateApplication(BrowsePageID.SelectLocation, BrowsePageID.None);
 
 				// This code is meant to prevent users from mis-using the Back button when navigating.
 
