@@ -1,0 +1,2 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Obrefen.MivaLix.PluginApp.Web.About" %>
+<html><body>About test</body></html>
