@@ -6,10 +6,12 @@
 # addresses 127.0.0.1 - 127.0.0.30 and localhost, so any of those addresses can act as a device.
 # Each address is named twice, as IP and as DNS name: Mono's TLS (btls) checks an address typed
 # in a URL against the DNS names only.
-# Then makes Mono trust the CA: cert-sync into Mono's machine store (/usr/share/.mono/new-certs,
+# Then makes Mono trust the CA: adds it to Mono's machine store (/usr/share/.mono/new-certs,
 # which HttpWebRequest reads under any account; only when run as root) and into the user store of
 # the account that runs it (~/.config/.mono/new-certs). The app's certificate policy rejects
-# self-signed certificates, hence the CA. Safe to run again.
+# self-signed certificates, hence the CA. Safe to run again. The CA name carries its creation time:
+# Mono keeps trusted roots in files named by the hash of the name, so two CAs (two state dirs)
+# of one name would replace each other.
 set -eu
 if [ $# -ne 1 ]; then
 	echo "usage: $0 <state dir>" >&2
@@ -22,7 +24,7 @@ umask 077
 if [ ! -s "$tls/ca.pem" ] || [ ! -s "$tls/ca.key" ]; then
 	openssl req -x509 -newkey rsa:2048 -nodes -sha256 -days 3650 \
 		-keyout "$tls/ca.key" -out "$tls/ca.pem" \
-		-subj "/O=MivaLix stand-ins/CN=MivaLix device stand-in CA" \
+		-subj "/O=MivaLix stand-ins/CN=MivaLix device stand-in CA $(date +%s)" \
 		-addext "basicConstraints=critical,CA:TRUE" \
 		-addext "keyUsage=critical,keyCertSign,cRLSign" 2>/dev/null
 	rm -f "$tls/device.pem"
@@ -44,9 +46,13 @@ if [ ! -s "$tls/device.pem" ] || [ ! -s "$tls/device.key" ] \
 fi
 chmod 644 "$tls/ca.pem" "$tls/device.pem"
 
-# cert-sync only adds certificates; one already in the store is left as it is.
+# Mono's TLS reads trusted roots from new-certs/Trust/<subject hash>.0. cert-sync would make the
+# store hold this one file only, so the CA is added beside what is there.
+hash=$(openssl x509 -in "$tls/ca.pem" -noout -subject_hash)
 if [ "$(id -u)" = 0 ]; then
-	cert-sync --quiet "$tls/ca.pem"
+	mkdir -p /usr/share/.mono/new-certs/Trust
+	install -m 644 "$tls/ca.pem" "/usr/share/.mono/new-certs/Trust/$hash.0"
 fi
-cert-sync --quiet --user "$tls/ca.pem"
+mkdir -p "$HOME/.config/.mono/new-certs/Trust"
+install -m 644 "$tls/ca.pem" "$HOME/.config/.mono/new-certs/Trust/$hash.0"
 echo "device TLS: CA $tls/ca.pem, certificate $tls/device.pem, key $tls/device.key"
