@@ -438,11 +438,15 @@ namespace Obrefen.MivaLix.PluginApp.ConfigurationLogic
                 bool bReturnVal = false;
                 try
                 {
-                    // This check always uses Windows authentication against the target database
-                    // itself, whatever ConnectExternal is set to.
+                    // The check connects to the target database itself, with the login GetInitDB
+                    // chooses.
                     string connectionString = String.Format( "database={0};server={1};Trusted_Connection=true", settings.ConnectDB, settings.ConnectServer );
+                    if (ConnectExternal)
+                    {
+                        connectionString = String.Format( "database={0};server={1};User ID={2};Password={3}", settings.ConnectDB, settings.ConnectServer, ConnectUsername, ConnectPassword );
+                    }
 
-                    Logger.LogInfo( "InstalledDB", "Check {0}", connectionString );
+                    Logger.LogInfo( "InstalledDB", "Check {0}", connectionString.Replace("Password=" + ConnectPassword, "Password=****") );
 
                     InitDB iDb = new InitDB(connectionString);
                     Logger.LogInfo( "InstalledDB", "InitDB {0}", (iDb != null).ToString() );

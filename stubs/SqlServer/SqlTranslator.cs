@@ -12,7 +12,7 @@ namespace MivaLix.Stubs.SqlServer
 	public static class SqlTranslator
 	{
 		private static readonly Regex UseStatement = new Regex(
-			@"^\s*use\s+(?:\[(?<db>[^\]]+)\]|""(?<db>[^""]+)""|(?<db>[A-Za-z_][\w$#@]*))\s*;?",
+			@"\G\s*use\s+(?:\[(?<db>[^\]]+)\]|""(?<db>[^""]+)""|(?<db>[A-Za-z_][\w$#@]*))\s*;?",
 			RegexOptions.IgnoreCase);
 
 		private static readonly Regex Identifier = new Regex(@"[A-Za-z_][A-Za-z0-9_]*");
@@ -20,7 +20,25 @@ namespace MivaLix.Stubs.SqlServer
 		/// <summary>Splits a leading USE statement off a batch.</summary>
 		public static bool TryParseUse(string sql, out string database, out string rest)
 		{
-			Match m = UseStatement.Match(sql);
+			// comments before it
+			int start = 0;
+			while (true)
+			{
+				while (start < sql.Length && char.IsWhiteSpace(sql[start])) start++;
+				if (string.CompareOrdinal(sql, start, "--", 0, 2) == 0)
+				{
+					int end = sql.IndexOf('\n', start);
+					start = end < 0 ? sql.Length : end + 1;
+				}
+				else if (string.CompareOrdinal(sql, start, "/*", 0, 2) == 0)
+				{
+					int end = sql.IndexOf("*/", start + 2, StringComparison.Ordinal);
+					start = end < 0 ? sql.Length : end + 2;
+				}
+				else
+					break;
+			}
+			Match m = UseStatement.Match(sql, start);
 			if (!m.Success)
 			{
 				database = null;
@@ -28,7 +46,7 @@ namespace MivaLix.Stubs.SqlServer
 				return false;
 			}
 			database = m.Groups["db"].Value;
-			rest = sql.Substring(m.Length);
+			rest = sql.Substring(m.Index + m.Length);
 			return true;
 		}
 

@@ -583,7 +583,7 @@ namespace MivaLix.Stubs.SqlServer
 				cmd.CommandText = info.ReturnsVoid
 					? string.Format("SELECT {0}({1})", QuoteIdent(info.Name), args)
 					: string.Format("SELECT * FROM {0}({1})", QuoteIdent(info.Name), args);
-				long affected = Run(w, cmd, null, 0xFF, info.ReturnsVoid);
+				Run(w, cmd, null, 0xFF, info.ReturnsVoid);
 				ReturnStatus(w, 0);
 				Done(w, 0xFE, 0, 0, 0);
 			}

@@ -42,7 +42,7 @@ fi
 pgdata=$pgroot/pgdata
 sockdir=$pgroot/run
 if [ ${#sockdir} -gt 90 ]; then
-	sockdir=/tmp/mivalix-pg-$(printf '%s' "$state" | cksum | cut -d' ' -f1)
+	sockdir=${TMPDIR:-/tmp}/mivalix-pg-$(printf '%s' "$state" | cksum | cut -d' ' -f1)
 fi
 pglog=$pgroot/pglog
 mkdir -p "$pgdata" "$sockdir" "$pglog"
@@ -79,10 +79,10 @@ SQL
 # the TDS server, built when its sources are newer than the copy it runs from
 bindir=$state/bin
 if [ ! -f "$bindir/SqlServerStandIn.dll" ] || [ -n "$(find "$here" -maxdepth 1 \( -name '*.cs' -o -name '*.csproj' \) -newer "$bindir/SqlServerStandIn.dll")" ]; then
-	dotnet build "$here/SqlServerStandIn.csproj" -nologo -v q -c Release >"$state/build.log" 2>&1 \
+	dotnet build "$here/SqlServerStandIn.csproj" -nologo -v q >"$state/build.log" 2>&1 \
 		|| { cat "$state/build.log" >&2; exit 1; }
 	rm -rf "$bindir"
-	cp -r "$here/bin/Release" "$bindir"
+	cp -r "$here/bin/Debug" "$bindir"
 fi
 
 if [ -s "$state/sqlserver.pid" ] && kill -0 "$(cat "$state/sqlserver.pid")" 2>/dev/null; then
