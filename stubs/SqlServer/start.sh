@@ -14,7 +14,7 @@ state=$(cd "$1" && pwd)/sqlserver
 mkdir -p "$state"
 pgbin=${PG_BIN:-$(ls -d /usr/lib/postgresql/*/bin 2>/dev/null | sort -V | tail -n 1)}
 [ -x "$pgbin/pg_ctl" ] || { echo "PostgreSQL server not found (apt-get install postgresql)" >&2; exit 1; }
-pgport=${MIVALIX_PG_PORT:-5432}
+pgport=${MIVALIX_PG_PORT:-5432}  # the first free one from here
 listen=${MIVALIX_SQL_LISTEN:-127.0.0.1}
 sqlport=${MIVALIX_SQL_PORT:-1433}
 admin=${MIVALIX_SQL_USER:-sa}
@@ -61,7 +61,15 @@ HBA
 	chown postgres: "$pgdata/pg_hba.conf"
 fi
 
-if ! as_pg "$pgbin/pg_ctl" -D "$pgdata" status >/dev/null 2>&1; then
+if as_pg "$pgbin/pg_ctl" -D "$pgdata" status >/dev/null 2>&1; then
+	pgport=$(cat "$state/pgport" 2>/dev/null || echo "$pgport")
+else
+	# another server on the port (Debian's own cluster, say): the next free one
+	for _ in $(seq 1 10); do
+		(exec 3<>"/dev/tcp/$listen/$pgport") 2>/dev/null || break
+		pgport=$((pgport + 1))
+	done
+	echo "$pgport" > "$state/pgport"
 	as_pg "$pgbin/pg_ctl" -D "$pgdata" -l "$pglog/postgres.log" -w -t 60 \
 		-o "-c listen_addresses=$listen -c port=$pgport -c unix_socket_directories=$sockdir" start >/dev/null \
 		|| { tail -n 20 "$pglog/postgres.log" >&2; exit 1; }
@@ -93,11 +101,11 @@ nohup dotnet "$bindir/SqlServerStandIn.dll" --listen "$listen" --port "$sqlport"
 	>>"$state/sqlserver.log" 2>&1 </dev/null &
 echo $! > "$state/sqlserver.pid"
 for _ in $(seq 1 100); do
+	sleep 0.2
+	kill -0 "$(cat "$state/sqlserver.pid")" 2>/dev/null || break
 	if (exec 3<>"/dev/tcp/$listen/$sqlport") 2>/dev/null; then
 		exit 0
 	fi
-	kill -0 "$(cat "$state/sqlserver.pid")" 2>/dev/null || break
-	sleep 0.2
 done
 echo "the SQL Server stand-in did not start; see $state/sqlserver.log" >&2
 tail -n 20 "$state/sqlserver.log" >&2
