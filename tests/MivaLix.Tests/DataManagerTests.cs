@@ -20,6 +20,7 @@ namespace MivaLix.Tests
 
 		public StandInDatabase()
 		{
+			MonoConfig.Ensure();
 			Settings settings = new Settings();
 			Server = settings.ConnectServer;
 			Name = settings.ConnectDB;
