@@ -165,6 +165,86 @@ namespace Obrefen.Gardetra.WidgetsServerControls {
                     }
                 return false;
                 }
+            /// <summary>
+            /// Reads one skin's settings file into skinSettings under the skin name, replacing an
+            /// entry of the same name. Settings the file leaves out read as false, or 0 for the
+            /// indent.
+            /// </summary>
+            private static void skinXmlRead(String skinName,XmlElement root,Boolean resourceSkin) {
+                skinSettingsType settings = new skinSettingsType();
+                settings.SkinName = skinName;
+                settings.ResourceSkin = resourceSkin;
+                settings.TabSetLeftIndent = skinIntXmlRead(root,"Layout","TabSetLeftIndent");
+                settings.CustomIconsSkinSpecific = skinBoolXmlRead(root,"Layout","CustomIconsSkinSpecific");
+                settings.CmdButtonSelectable_Dark = skinBoolXmlRead(root,"Buttons","CmdButtonSelectable_Dark");
+                settings.CmdButtonOver_Dark = skinBoolXmlRead(root,"Buttons","CmdButtonOver_Dark");
+                settings.BoxButtonSelectable_Dark = skinBoolXmlRead(root,"Buttons","BoxButtonSelectable_Dark");
+                settings.BoxButtonOver_Dark = skinBoolXmlRead(root,"Buttons","BoxButtonOver_Dark");
+                settings.PageHeader_Dark = skinBoolXmlRead(root,"Regions","PageHeader_Dark");
+                settings.PageLeftNav_Dark = skinBoolXmlRead(root,"Regions","PageLeftNav_Dark");
+                settings.PageBody_Dark = skinBoolXmlRead(root,"Regions","PageBody_Dark");
+                settings.PageFooter_Dark = skinBoolXmlRead(root,"Regions","PageFooter_Dark");
+                settings.GTopNavBar_Dark = skinBoolXmlRead(root,"Regions","GTopNavBar_Dark");
+                settings.BoundBoxHeader_Dark = skinBoolXmlRead(root,"Regions","BoundBoxHeader_Dark");
+                settings.BoundBoxBody_Dark = skinBoolXmlRead(root,"Regions","BoundBoxBody_Dark");
+                settings.LeftNavPanelHeader_Dark = skinBoolXmlRead(root,"Regions","LeftNavPanelHeader_Dark");
+                settings.LeftNavPanelBody_Dark = skinBoolXmlRead(root,"Regions","LeftNavPanelBody_Dark");
+                settings.Tab_Body_Dark = skinBoolXmlRead(root,"Regions","Tab_Body_Dark");
+                settings.TabNavHead_Standard_Dark = skinBoolXmlRead(root,"Regions","TabNavHead_Standard_Dark");
+                settings.TabNavSubHead_Standard_Dark = skinBoolXmlRead(root,"Regions","TabNavSubHead_Standard_Dark");
+                settings.TabNavHead_PageHead_Dark = skinBoolXmlRead(root,"Regions","TabNavHead_PageHead_Dark");
+                settings.TabNavSubHead_PageHead_Dark = skinBoolXmlRead(root,"Regions","TabNavSubHead_PageHead_Dark");
+                settings.Custom1_Dark = skinBoolXmlRead(root,"Regions","Custom1_Dark");
+                settings.Custom2_Dark = skinBoolXmlRead(root,"Regions","Custom2_Dark");
+                settings.Custom3_Dark = skinBoolXmlRead(root,"Regions","Custom3_Dark");
+                settings.Custom4_Dark = skinBoolXmlRead(root,"Regions","Custom4_Dark");
+                settings.Custom5_Dark = skinBoolXmlRead(root,"Regions","Custom5_Dark");
+                settings.Custom6_Dark = skinBoolXmlRead(root,"Regions","Custom6_Dark");
+                settings.Custom7_Dark = skinBoolXmlRead(root,"Regions","Custom7_Dark");
+                settings.Custom8_Dark = skinBoolXmlRead(root,"Regions","Custom8_Dark");
+                settings.Custom9_Dark = skinBoolXmlRead(root,"Regions","Custom9_Dark");
+                settings.Custom10_Dark = skinBoolXmlRead(root,"Regions","Custom10_Dark");
+                skinSettings[skinName] = settings;
+                }
+            /// <summary>
+            /// Fills skinSettings once per application domain, before any widget can read it: first
+            /// the skins embedded in this assembly (loader form), as SkinSelector lists them, then
+            /// the skin_* folders of the assets folder that hold configuration/settings.xml (folder
+            /// form), so a folder skin replaces an embedded one of the same name. The assets folder
+            /// is the AssetPath app setting, or "assets/", under the application's physical path;
+            /// outside a web application only the embedded skins are read. A behavior file in the
+            /// assets folder's all/scripts sets the matching externalJavaScriptFile flag.
+            /// </summary>
+            static WidgetWithSkin() {
+                Int32 loop,start;
+                String str,skinName,appPath;
+                XmlElement root;
+                skinSettings = new Hashtable();
+                String[] res = Assembly.GetExecutingAssembly().GetManifestResourceNames();
+                for(loop = 0;loop < res.Length;loop++) {
+                    if (res[loop].IndexOf(".skin_") != -1 && res[loop].EndsWith(".configuration.settings.xml")) {
+                        start = res[loop].IndexOf(".skin_") + ".skin_".Length;
+                        skinName = res[loop].Substring(start,res[loop].IndexOf(".",start) - start);
+                        root = OpenInternalSettingsFile(skinName,res);
+                        if (root != null) skinXmlRead(skinName,root,true);
+                        }
+                    }
+                appPath = HttpRuntime.AppDomainAppPath;
+                if (appPath != null) {
+                    str = _S.StringUtils.WebConfigAppSettings(GlobalConstants.configurationFileAssetPathKey);
+                    if (str == null || str.Length == 0) str = GlobalConstants.defaultAssetPath;
+                    System.IO.DirectoryInfo assets = new System.IO.DirectoryInfo(System.IO.Path.Combine(appPath,str));
+                    if (assets.Exists) {
+                        foreach(System.IO.DirectoryInfo dir in assets.GetDirectories("skin_*")) {
+                            root = OpenExternalSettingsFile(dir);
+                            if (root != null) skinXmlRead(dir.Name.Substring(5),root,false);
+                            }
+                        externalJavaScriptFile = System.IO.File.Exists(System.IO.Path.Combine(assets.FullName,"all/scripts/gardetra_ui_behavior.js"));
+                        externalJavaScriptFile_commented = System.IO.File.Exists(System.IO.Path.Combine(assets.FullName,"all/scripts/gardetra_ui_behavior_commented.js"));
+                        }
+                    }
+                skinCount = skinSettings.Count;
+                }
         #endregion
         #region Commented JavaScript Switching Control
             private static Boolean varInternal_UseCommentedJSFile = false;
