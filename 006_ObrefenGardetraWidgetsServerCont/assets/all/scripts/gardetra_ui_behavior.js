@@ -37,11 +37,11 @@ function KDisplay(id) {
 // ---------------------------------------------------------------------------------------------
 // Settings cookie: UserPreferences=key1=value1&key2=value2, an ASP.NET multi-value cookie.
 // ---------------------------------------------------------------------------------------------
-var Settings = {
+var KSettings = {
 	cookieName: "UserPreferences",
 
 	Read: function (key) {
-		var values = Settings.Values();
+		var values = KSettings.Values();
 		return (values[key] == null) ? "" : values[key];
 	},
 
@@ -50,8 +50,8 @@ var Settings = {
 		var cookies = document.cookie.split(";");
 		for (var i = 0; i < cookies.length; i++) {
 			var c = cookies[i].replace(/^\s+/, "");
-			if (c.indexOf(Settings.cookieName + "=") != 0) continue;
-			var pairs = c.substring(Settings.cookieName.length + 1).split("&");
+			if (c.indexOf(KSettings.cookieName + "=") != 0) continue;
+			var pairs = c.substring(KSettings.cookieName.length + 1).split("&");
 			for (var j = 0; j < pairs.length; j++) {
 				var at = pairs[j].indexOf("=");
 				if (at > 0) values[decodeURIComponent(pairs[j].substring(0, at))] = decodeURIComponent(pairs[j].substring(at + 1));
@@ -61,13 +61,13 @@ var Settings = {
 	},
 
 	Write: function (key, value) {
-		var values = Settings.Values();
+		var values = KSettings.Values();
 		var pairs = [];
 		values[key] = value;
 		for (var k in values) pairs.push(encodeURIComponent(k) + "=" + encodeURIComponent(values[k]));
 		var expires = new Date();
 		expires.setFullYear(expires.getFullYear() + 1);
-		document.cookie = Settings.cookieName + "=" + pairs.join("&") + "; expires=" + expires.toUTCString() + "; path=/";
+		document.cookie = KSettings.cookieName + "=" + pairs.join("&") + "; expires=" + expires.toUTCString() + "; path=/";
 	}
 };
 
@@ -95,7 +95,7 @@ var WaitForPage = {
 	Start: function (disablePage, enableScript) {
 		WaitForPage.Stop();
 		WaitForPage.waiting = disablePage;
-		WaitForPage.enableScript = enableScript ? enableScript.replace(/&quot;/g, "'") : null;
+		WaitForPage.enableScript = enableScript || null;
 		if (getO("page_busy")) WaitForPage.timer = setTimeout(WaitForPage.Show, WaitForPage.waitDelay * 1000);
 	},
 
@@ -129,12 +129,12 @@ var PageLoad = {
 
 	Loaded: function () {
 		var secs = (new Date().getTime() - PageLoad.started) / 1000;
-		if (secs > PageLoad.excessiveDelay && getO("page_excess") && Settings.Read(PageLoad.hideKey) != "F") KCenter(getO("page_excess"));
+		if (secs > PageLoad.excessiveDelay && getO("page_excess") && KSettings.Read(PageLoad.hideKey) != "F") KCenter(getO("page_excess"));
 	},
 
 	SaveExcessWait: function () {
 		var c = getO("page_excess_c");
-		Settings.Write(PageLoad.hideKey, (c && c.checked) ? "F" : "T");
+		KSettings.Write(PageLoad.hideKey, (c && c.checked) ? "F" : "T");
 	},
 
 	CloseExcessWait: function () {
@@ -282,7 +282,7 @@ var BoundBox = {
 		if (mn) mn.style.display = open ? "none" : "";
 		var tr = getO(id + "_triangle");
 		if (tr) tr.src = open ? tr.src.replace("_Closed.gif", "_Open.gif") : tr.src.replace("_Open.gif", "_Closed.gif");
-		Settings.Write(id, open ? "T" : "F");
+		KSettings.Write(id, open ? "T" : "F");
 		PageChangeActions.Run();
 	},
 
@@ -338,7 +338,7 @@ var TopPanel = {
 			case "toggle":
 				open = (action == "toggle") ? !open : (action == "open");
 				if (row) row.style.display = open ? "" : "none";
-				Settings.Write("kTopHeader", open ? "T" : "F");
+				KSettings.Write("kTopHeader", open ? "T" : "F");
 				TopPanel.DisplayProductNameAndToolBar(!open);
 				if (img) img.src = img.src.replace(open ? "PanelMin_Down_" : "PanelMin_Up_", open ? "PanelMin_Up_" : "PanelMin_Down_");
 				PageChangeActions.Run();
