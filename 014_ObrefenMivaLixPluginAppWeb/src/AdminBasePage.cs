@@ -65,7 +65,7 @@
 
 					// Transfer throws ThreadAbortException by design; it is swallowed so the error
 					// page still renders.
-					this.Page.Server.Transfer("InformationalPage.aspx", false);
+					this.Page.Server.Transfer("~/InformationalPage.aspx", false);
 				}
 				catch (ThreadAbortException )
 				{
