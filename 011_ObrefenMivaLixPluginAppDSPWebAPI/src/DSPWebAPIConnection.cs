@@ -72,7 +72,7 @@ namespace Obrefen.MivaLix.PluginApp.DSPWebAPIConnection
                 {
                     // If a Fault has no faultstring, InnerText throws here. The catch below then
                     // returns the whole top-level message instead of any partial text.
-                    XmlElement faultString = (XmlElement)faultNode.SelectSingleNode("soap-env:faultstring", nsMgr);
+                    XmlElement faultString = (XmlElement)faultNode.SelectSingleNode("faultstring");
                     msg.Append(faultString.InnerText + Environment.NewLine);
                 }
                 // Braces become brackets so that service text cannot be read as a placeholder by

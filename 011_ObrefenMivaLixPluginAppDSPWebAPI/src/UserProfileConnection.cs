@@ -141,9 +141,8 @@ namespace Obrefen.MivaLix.PluginApp.DSPWebAPIConnection
             // are in-directly thrown from this web service during calling SaveCredentials.
             catch (WebException wEx)
             {
-                // Only the text of the message identifies a certificate trust failure. A match at
-                // index 0 is not caught, because the test is > 0.
-                if (wEx.Message.IndexOf("trust relationship") > 0)
+                // The status identifies a certificate trust failure.
+                if (wEx.Status == WebExceptionStatus.TrustFailure)
                 {
                     Logger.LogError(NODE, "Caught WebException for bad trust relationship: " + wEx);
                     throw new CertificateNotTrustedException(wEx.Message);

@@ -617,17 +617,16 @@ namespace Obrefen.MivaLix.PluginApp.DSPWebAPIConnection
       }
       catch ( WebException we )
       {
-        if ( we.Message != null )
+        if ( we.Response is HttpWebResponse )
         {
-          // Matches status text in the exception message, and it must appear after position 0. A
-          // 401 means bad credentials, a 404 means a bad server URL, and anything else is logged
-          // and rethrown.
-          if ( we.Message.ToLower().IndexOf("status 401:") > 0 )
+          // Tests the HTTP status of the response. A 401 means bad credentials, a 404 means a bad
+          // server URL, and anything else is logged and rethrown.
+          if ( ((HttpWebResponse)we.Response).StatusCode == HttpStatusCode.Unauthorized )
           {
             throw new CommonServices.BadCredentialsException(we.Message);
           }
 
-          if ( we.Message.ToLower().IndexOf("status 404:") > 0 )
+          if ( ((HttpWebResponse)we.Response).StatusCode == HttpStatusCode.NotFound )
           {
             throw new CommonServices.BadServerUrlException(we.Message);
           }

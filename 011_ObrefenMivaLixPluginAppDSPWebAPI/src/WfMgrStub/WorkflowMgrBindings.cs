@@ -10,7 +10,7 @@ namespace Obrefen.MivaLix.PluginApp.DSPWebAPIConnection.WfMgrStub {
     /// Every shape shares this namespace, and it must match the server's schema namespace or the
     /// elements will not bind.
     /// </summary>
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://dsp.example/office/dsp/api-data")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.obrefen.com/office/dsp/api-data")]
     public class WorkflowMetadata {
         
         public AccessInfo accessInfo;
@@ -36,7 +36,7 @@ namespace Obrefen.MivaLix.PluginApp.DSPWebAPIConnection.WfMgrStub {
         public WorkflowType workflowType = WorkflowType.OBREFEN_MIVALIX_PROGRAMMATIC;
     }
     
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://dsp.example/office/dsp/api-data")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.obrefen.com/office/dsp/api-data")]
     public class Workflow {
         
         public WorkflowMetadata workflowMetadata;
@@ -66,7 +66,7 @@ namespace Obrefen.MivaLix.PluginApp.DSPWebAPIConnection.WfMgrStub {
         public bool schemaVersionSpecified;
     }
     
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://dsp.example/office/dsp/api-data")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.obrefen.com/office/dsp/api-data")]
     public class DestinationData {
         
         [System.Xml.Serialization.XmlAttributeAttribute()]
@@ -82,7 +82,7 @@ namespace Obrefen.MivaLix.PluginApp.DSPWebAPIConnection.WfMgrStub {
         public string serviceID;
     }
     
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://dsp.example/office/dsp/api-data")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.obrefen.com/office/dsp/api-data")]
     public class WorkflowData {
         
         [System.Xml.Serialization.XmlAttributeAttribute()]
