@@ -30,6 +30,9 @@ namespace MivaLix.Tests
 
 		public DspFixture()
 		{
+			// a database whose MivaLixURL names the stand-in, as ConfigureDB.CreateDB writes it
+			new StandInDatabase();
+			new Obrefen.MivaLix.PluginApp.DataManager.Settings().MivaLixURL = "http://localhost/MivaLix";
 			State = Environment.GetEnvironmentVariable("MIVALIX_DSP_STATE");
 			if (State == null || State.Length == 0)
 				State = "/var/lib/mivalix/dsp";
