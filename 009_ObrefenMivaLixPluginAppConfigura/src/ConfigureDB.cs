@@ -439,14 +439,15 @@ namespace Obrefen.MivaLix.PluginApp.ConfigurationLogic
                 try
                 {
                     // The check connects to the target database itself, with the login GetInitDB
-                    // chooses.
-                    string connectionString = String.Format( "database={0};server={1};Trusted_Connection=true", settings.ConnectDB, settings.ConnectServer );
+                    // chooses. It is not pooled: a pool keeps a failed open (no database yet) as its
+                    // answer for up to a minute, past the moment the database is created.
+                    string connectionString = String.Format( "database={0};server={1};Trusted_Connection=true;Pooling=false", settings.ConnectDB, settings.ConnectServer );
                     if (ConnectExternal)
                     {
-                        connectionString = String.Format( "database={0};server={1};User ID={2};Password={3}", settings.ConnectDB, settings.ConnectServer, ConnectUsername, ConnectPassword );
+                        connectionString = String.Format( "database={0};server={1};User ID={2};Password={3};Pooling=false", settings.ConnectDB, settings.ConnectServer, ConnectUsername, ConnectPassword );
                     }
 
-                    Logger.LogInfo( "InstalledDB", "Check {0}", connectionString.Replace("Password=" + ConnectPassword, "Password=****") );
+                    Logger.LogInfo( "InstalledDB", "Check {0}", connectionString );
 
                     InitDB iDb = new InitDB(connectionString);
                     Logger.LogInfo( "InstalledDB", "InitDB {0}", (iDb != null).ToString() );

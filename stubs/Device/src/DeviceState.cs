@@ -71,13 +71,16 @@ namespace DeviceStandIn
 		}
 
 		/// <summary>
-		/// Folder holding one sub-folder per device address (appSetting DeviceStateFolder).
+		/// Folder holding one sub-folder per device address (appSetting DeviceStateFolder, or the
+		/// environment variable MIVALIX_DEVICE_STATE when set).
 		/// </summary>
 		public static string StateRoot
 		{
 			get
 			{
-				string root = ConfigurationManager.AppSettings["DeviceStateFolder"];
+				string root = Environment.GetEnvironmentVariable("MIVALIX_DEVICE_STATE");
+				if (root == null || root.Length == 0)
+					root = ConfigurationManager.AppSettings["DeviceStateFolder"];
 				if (root == null || root.Length == 0)
 				{
 					throw new ConfigurationErrorsException("appSetting DeviceStateFolder is not set");

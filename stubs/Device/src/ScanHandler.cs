@@ -1,6 +1,7 @@
 // Device stand-in (stubs/Device): the scan button. POST https://<device>/scan?template=<name>&image=<file>
 // with the page image as the request body scans that page with the device's pooled template
-// <name>: the image goes with the template to the DSP server's inbox (appSetting DspInboxFolder)
+// <name>: the image goes with the template to the DSP server's inbox (appSetting DspInboxFolder, or
+// the environment variable MIVALIX_DSP_INBOX when set)
 // the way VirtualScan (007 ScanApplication.cs) drops a scan there: a <base>.lck folder first,
 // then <base>.xst (the template, naming the document) and <base>.<image extension>, then the
 // .lck folder is removed. <base> is the image file's name without its extension.
@@ -37,7 +38,9 @@ namespace DeviceStandIn
 				context.Response.Write("usage: POST /scan?template=<pooled template name>&image=<image file name>, the image as the body\n");
 				return;
 			}
-			string inbox = ConfigurationManager.AppSettings["DspInboxFolder"];
+			string inbox = Environment.GetEnvironmentVariable("MIVALIX_DSP_INBOX");
+			if (inbox == null || inbox.Length == 0)
+				inbox = ConfigurationManager.AppSettings["DspInboxFolder"];
 			if (inbox == null || inbox.Length == 0)
 			{
 				context.Response.StatusCode = 500;
