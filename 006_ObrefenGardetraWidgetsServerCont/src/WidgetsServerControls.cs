@@ -1088,12 +1088,21 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 		}
 	}
 
+	/// <summary>
+	/// Design-time view shared by the designers below: a box naming the control and its id.
+	/// </summary>
 	[AspNetHostingPermission(SecurityAction.Demand, Level=AspNetHostingPermissionLevel.Minimal), 
 	AspNetHostingPermission(SecurityAction.InheritanceDemand, Level=AspNetHostingPermissionLevel.Minimal)]
-	public class ImageWellDesigner : System.Web.UI.Design.ControlDesigner
+	public abstract class WidgetPlaceholderDesigner : System.Web.UI.Design.ControlDesigner
 	{
+		private readonly Type controlType;
+
+		protected WidgetPlaceholderDesigner(Type controlType)
+		{
+			this.controlType = controlType;
+		}
+
 		public override string GetDesignTimeHtml() {
-			ImageWell myControl = (ImageWell)this.Component;
 			string dthmlOut = String.Empty;
 			try
 			{
@@ -1107,8 +1116,8 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 					padding-left: 8px;
 					padding-right: 8px;
 					padding-top: 4px;
-					padding-bottom: 4px;"">ImageWell ("
-					+ myControl.ClientID + ")" + @"
+					padding-bottom: 4px;"">" + controlType.Name + " ("
+					+ ((Control)this.Component).ClientID + ")" + @"
 				</div>";
 			} 
 			catch (Exception x)
@@ -1131,584 +1140,72 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 
 		public override void Initialize(IComponent component)
 		{
-			if (!(component is ImageWell))
+			if (!controlType.IsInstanceOfType(component))
 			{
-				throw new ArgumentException("Component must be a ImageWell", "component");
+				throw new ArgumentException("Component must be a " + controlType.Name, "component");
 			}
 
 			base.Initialize(component);
 		}
-	}// ImageWellDesigner
+	}// WidgetPlaceholderDesigner
 
-	[AspNetHostingPermission(SecurityAction.Demand, Level=AspNetHostingPermissionLevel.Minimal), 
-	AspNetHostingPermission(SecurityAction.InheritanceDemand, Level=AspNetHostingPermissionLevel.Minimal)]
-	public class LeftNavPanelDesigner : System.Web.UI.Design.ControlDesigner
+	public class ImageWellDesigner : WidgetPlaceholderDesigner
 	{
-		public override string GetDesignTimeHtml() {
-			LeftNavPanel myControl = (LeftNavPanel)this.Component;
-			string dthmlOut = String.Empty;
-			try
-			{
-				dthmlOut = @"
-				<div style=""
-					font-family: Verdana, Arial, Helvetica, sans-serif;
-					font-size: 0.70em;
-					color: Black;
-					border: 1px solid black;
-					background-color: #FFFF00;
-					padding-left: 8px;
-					padding-right: 8px;
-					padding-top: 4px;
-					padding-bottom: 4px;"">LeftNavPanel ("
-					+ myControl.ClientID + ")" + @"
-				</div>";
-			} 
-			catch (Exception x)
-			{
-				dthmlOut = GetErrorDesignTimeHtml(x);
-			}
+		public ImageWellDesigner() : base(typeof(ImageWell)) {}
+	}
 
-			return dthmlOut;
-		}
-
-		protected override string GetEmptyDesignTimeHtml()
-		{
-			return CreatePlaceHolderDesignTimeHtml("Add contents below.");
-		}
-
-		protected override string GetErrorDesignTimeHtml(Exception e)
-		{
-			return CreatePlaceHolderDesignTimeHtml("There was an error rendering the control.");
-		}
-
-		public override void Initialize(IComponent component)
-		{
-			if (!(component is LeftNavPanel))
-			{
-				throw new ArgumentException("Component must be a LeftNavPanel", "component");
-			}
-
-			base.Initialize(component);
-		}
-	}// LeftNavPanelDesigner
-
-	[AspNetHostingPermission(SecurityAction.Demand, Level=AspNetHostingPermissionLevel.Minimal), 
-	AspNetHostingPermission(SecurityAction.InheritanceDemand, Level=AspNetHostingPermissionLevel.Minimal)]
-	public class LeftNavPanel_ItemDesigner : System.Web.UI.Design.ControlDesigner
+	public class LeftNavPanelDesigner : WidgetPlaceholderDesigner
 	{
-		public override string GetDesignTimeHtml() {
-			LeftNavPanel_Item myControl = (LeftNavPanel_Item)this.Component;
-			string dthmlOut = String.Empty;
-			try
-			{
-				dthmlOut = @"
-				<div style=""
-					font-family: Verdana, Arial, Helvetica, sans-serif;
-					font-size: 0.70em;
-					color: Black;
-					border: 1px solid black;
-					background-color: #FFFF00;
-					padding-left: 8px;
-					padding-right: 8px;
-					padding-top: 4px;
-					padding-bottom: 4px;"">LeftNavPanel_Item ("
-					+ myControl.ClientID + ")" + @"
-				</div>";
-			} 
-			catch (Exception x)
-			{
-				dthmlOut = GetErrorDesignTimeHtml(x);
-			}
+		public LeftNavPanelDesigner() : base(typeof(LeftNavPanel)) {}
+	}
 
-			return dthmlOut;
-		}
-
-		protected override string GetEmptyDesignTimeHtml()
-		{
-			return CreatePlaceHolderDesignTimeHtml("Add contents below.");
-		}
-
-		protected override string GetErrorDesignTimeHtml(Exception e)
-		{
-			return CreatePlaceHolderDesignTimeHtml("There was an error rendering the control.");
-		}
-
-		public override void Initialize(IComponent component)
-		{
-			if (!(component is LeftNavPanel_Item))
-			{
-				throw new ArgumentException("Component must be a LeftNavPanel_Item", "component");
-			}
-
-			base.Initialize(component);
-		}
-	}// LeftNavPanel_ItemDesigner
-
-	[AspNetHostingPermission(SecurityAction.Demand, Level=AspNetHostingPermissionLevel.Minimal), 
-	AspNetHostingPermission(SecurityAction.InheritanceDemand, Level=AspNetHostingPermissionLevel.Minimal)]
-	public class LeftNavPanel_SubHeadDesigner : System.Web.UI.Design.ControlDesigner
+	public class LeftNavPanel_ItemDesigner : WidgetPlaceholderDesigner
 	{
-		public override string GetDesignTimeHtml() {
-			LeftNavPanel_SubHead myControl = (LeftNavPanel_SubHead)this.Component;
-			string dthmlOut = String.Empty;
-			try
-			{
-				dthmlOut = @"
-				<div style=""
-					font-family: Verdana, Arial, Helvetica, sans-serif;
-					font-size: 0.70em;
-					color: Black;
-					border: 1px solid black;
-					background-color: #FFFF00;
-					padding-left: 8px;
-					padding-right: 8px;
-					padding-top: 4px;
-					padding-bottom: 4px;"">LeftNavPanel_SubHead ("
-					+ myControl.ClientID + ")" + @"
-				</div>";
-			} 
-			catch (Exception x)
-			{
-				dthmlOut = GetErrorDesignTimeHtml(x);
-			}
+		public LeftNavPanel_ItemDesigner() : base(typeof(LeftNavPanel_Item)) {}
+	}
 
-			return dthmlOut;
-		}
-
-		protected override string GetEmptyDesignTimeHtml()
-		{
-			return CreatePlaceHolderDesignTimeHtml("Add contents below.");
-		}
-
-		protected override string GetErrorDesignTimeHtml(Exception e)
-		{
-			return CreatePlaceHolderDesignTimeHtml("There was an error rendering the control.");
-		}
-
-		public override void Initialize(IComponent component)
-		{
-			if (!(component is LeftNavPanel_SubHead))
-			{
-				throw new ArgumentException("Component must be a LeftNavPanel_SubHead", "component");
-			}
-
-			base.Initialize(component);
-		}
-	}// LeftNavPanel_SubHeadDesigner
-
-	[AspNetHostingPermission(SecurityAction.Demand, Level=AspNetHostingPermissionLevel.Minimal), 
-	AspNetHostingPermission(SecurityAction.InheritanceDemand, Level=AspNetHostingPermissionLevel.Minimal)]
-	public class PageLayoutDesigner : System.Web.UI.Design.ControlDesigner
+	public class LeftNavPanel_SubHeadDesigner : WidgetPlaceholderDesigner
 	{
-		public override string GetDesignTimeHtml() {
-			PageLayout myControl = (PageLayout)this.Component;
-			string dthmlOut = String.Empty;
-			try
-			{
-				dthmlOut = @"
-				<div style=""
-					font-family: Verdana, Arial, Helvetica, sans-serif;
-					font-size: 0.70em;
-					color: Black;
-					border: 1px solid black;
-					background-color: #FFFF00;
-					padding-left: 8px;
-					padding-right: 8px;
-					padding-top: 4px;
-					padding-bottom: 4px;"">PageLayout ("
-					+ myControl.ClientID + ")" + @"
-				</div>";
-			} 
-			catch (Exception x)
-			{
-				dthmlOut = GetErrorDesignTimeHtml(x);
-			}
+		public LeftNavPanel_SubHeadDesigner() : base(typeof(LeftNavPanel_SubHead)) {}
+	}
 
-			return dthmlOut;
-		}
-
-		protected override string GetEmptyDesignTimeHtml()
-		{
-			return CreatePlaceHolderDesignTimeHtml("Add contents below.");
-		}
-
-		protected override string GetErrorDesignTimeHtml(Exception e)
-		{
-			return CreatePlaceHolderDesignTimeHtml("There was an error rendering the control.");
-		}
-
-		public override void Initialize(IComponent component)
-		{
-			if (!(component is PageLayout))
-			{
-				throw new ArgumentException("Component must be a PageLayout", "component");
-			}
-
-			base.Initialize(component);
-		}
-	}// PageLayoutDesigner
-
-	[AspNetHostingPermission(SecurityAction.Demand, Level=AspNetHostingPermissionLevel.Minimal), 
-	AspNetHostingPermission(SecurityAction.InheritanceDemand, Level=AspNetHostingPermissionLevel.Minimal)]
-	public class PageLayout_BodyDesigner : System.Web.UI.Design.ControlDesigner
+	public class PageLayoutDesigner : WidgetPlaceholderDesigner
 	{
-		public override string GetDesignTimeHtml() {
-			PageLayout_Body myControl = (PageLayout_Body)this.Component;
-			string dthmlOut = String.Empty;
-			try
-			{
-				dthmlOut = @"
-				<div style=""
-					font-family: Verdana, Arial, Helvetica, sans-serif;
-					font-size: 0.70em;
-					color: Black;
-					border: 1px solid black;
-					background-color: #FFFF00;
-					padding-left: 8px;
-					padding-right: 8px;
-					padding-top: 4px;
-					padding-bottom: 4px;"">PageLayout_Body ("
-					+ myControl.ClientID + ")" + @"
-				</div>";
-			} 
-			catch (Exception x)
-			{
-				dthmlOut = GetErrorDesignTimeHtml(x);
-			}
+		public PageLayoutDesigner() : base(typeof(PageLayout)) {}
+	}
 
-			return dthmlOut;
-		}
-
-		protected override string GetEmptyDesignTimeHtml()
-		{
-			return CreatePlaceHolderDesignTimeHtml("Add contents below.");
-		}
-
-		protected override string GetErrorDesignTimeHtml(Exception e)
-		{
-			return CreatePlaceHolderDesignTimeHtml("There was an error rendering the control.");
-		}
-
-		public override void Initialize(IComponent component)
-		{
-			if (!(component is PageLayout_Body))
-			{
-				throw new ArgumentException("Component must be a PageLayout_Body", "component");
-			}
-
-			base.Initialize(component);
-		}
-	}// PageLayout_BodyDesigner
-
-	[AspNetHostingPermission(SecurityAction.Demand, Level=AspNetHostingPermissionLevel.Minimal), 
-	AspNetHostingPermission(SecurityAction.InheritanceDemand, Level=AspNetHostingPermissionLevel.Minimal)]
-	public class PageLayout_FootDesigner : System.Web.UI.Design.ControlDesigner
+	public class PageLayout_BodyDesigner : WidgetPlaceholderDesigner
 	{
-		public override string GetDesignTimeHtml() {
-			PageLayout_Foot myControl = (PageLayout_Foot)this.Component;
-			string dthmlOut = String.Empty;
-			try
-			{
-				dthmlOut = @"
-				<div style=""
-					font-family: Verdana, Arial, Helvetica, sans-serif;
-					font-size: 0.70em;
-					color: Black;
-					border: 1px solid black;
-					background-color: #FFFF00;
-					padding-left: 8px;
-					padding-right: 8px;
-					padding-top: 4px;
-					padding-bottom: 4px;"">PageLayout_Foot ("
-					+ myControl.ClientID + ")" + @"
-				</div>";
-			} 
-			catch (Exception x)
-			{
-				dthmlOut = GetErrorDesignTimeHtml(x);
-			}
+		public PageLayout_BodyDesigner() : base(typeof(PageLayout_Body)) {}
+	}
 
-			return dthmlOut;
-		}
-
-		protected override string GetEmptyDesignTimeHtml()
-		{
-			return CreatePlaceHolderDesignTimeHtml("Add contents below.");
-		}
-
-		protected override string GetErrorDesignTimeHtml(Exception e)
-		{
-			return CreatePlaceHolderDesignTimeHtml("There was an error rendering the control.");
-		}
-
-		public override void Initialize(IComponent component)
-		{
-			if (!(component is PageLayout_Foot))
-			{
-				throw new ArgumentException("Component must be a PageLayout_Foot", "component");
-			}
-
-			base.Initialize(component);
-		}
-	}// PageLayout_FootDesigner
-
-	[AspNetHostingPermission(SecurityAction.Demand, Level=AspNetHostingPermissionLevel.Minimal), 
-	AspNetHostingPermission(SecurityAction.InheritanceDemand, Level=AspNetHostingPermissionLevel.Minimal)]
-	public class PageLayout_Foot_VersionDesigner : System.Web.UI.Design.ControlDesigner
+	public class PageLayout_FootDesigner : WidgetPlaceholderDesigner
 	{
-		public override string GetDesignTimeHtml() {
-			PageLayout_Foot_Version myControl = (PageLayout_Foot_Version)this.Component;
-			string dthmlOut = String.Empty;
-			try
-			{
-				dthmlOut = @"
-				<div style=""
-					font-family: Verdana, Arial, Helvetica, sans-serif;
-					font-size: 0.70em;
-					color: Black;
-					border: 1px solid black;
-					background-color: #FFFF00;
-					padding-left: 8px;
-					padding-right: 8px;
-					padding-top: 4px;
-					padding-bottom: 4px;"">PageLayout_Foot_Version ("
-					+ myControl.ClientID + ")" + @"
-				</div>";
-			} 
-			catch (Exception x)
-			{
-				dthmlOut = GetErrorDesignTimeHtml(x);
-			}
+		public PageLayout_FootDesigner() : base(typeof(PageLayout_Foot)) {}
+	}
 
-			return dthmlOut;
-		}
-
-		protected override string GetEmptyDesignTimeHtml()
-		{
-			return CreatePlaceHolderDesignTimeHtml("Add contents below.");
-		}
-
-		protected override string GetErrorDesignTimeHtml(Exception e)
-		{
-			return CreatePlaceHolderDesignTimeHtml("There was an error rendering the control.");
-		}
-
-		public override void Initialize(IComponent component)
-		{
-			if (!(component is PageLayout_Foot_Version))
-			{
-				throw new ArgumentException("Component must be a PageLayout_Foot_Version", "component");
-			}
-
-			base.Initialize(component);
-		}
-	}// PageLayout_Foot_VersionDesigner
-
-	[AspNetHostingPermission(SecurityAction.Demand, Level=AspNetHostingPermissionLevel.Minimal), 
-	AspNetHostingPermission(SecurityAction.InheritanceDemand, Level=AspNetHostingPermissionLevel.Minimal)]
-	public class PageLayout_HeadDesigner : System.Web.UI.Design.ControlDesigner
+	public class PageLayout_Foot_VersionDesigner : WidgetPlaceholderDesigner
 	{
-		public override string GetDesignTimeHtml() {
-			PageLayout_Head myControl = (PageLayout_Head)this.Component;
-			string dthmlOut = String.Empty;
-			try
-			{
-				dthmlOut = @"
-				<div style=""
-					font-family: Verdana, Arial, Helvetica, sans-serif;
-					font-size: 0.70em;
-					color: Black;
-					border: 1px solid black;
-					background-color: #FFFF00;
-					padding-left: 8px;
-					padding-right: 8px;
-					padding-top: 4px;
-					padding-bottom: 4px;"">PageLayout_Head ("
-					+ myControl.ClientID + ")" + @"
-				</div>";
-			} 
-			catch (Exception x)
-			{
-				dthmlOut = GetErrorDesignTimeHtml(x);
-			}
+		public PageLayout_Foot_VersionDesigner() : base(typeof(PageLayout_Foot_Version)) {}
+	}
 
-			return dthmlOut;
-		}
-
-		protected override string GetEmptyDesignTimeHtml()
-		{
-			return CreatePlaceHolderDesignTimeHtml("Add contents below.");
-		}
-
-		protected override string GetErrorDesignTimeHtml(Exception e)
-		{
-			return CreatePlaceHolderDesignTimeHtml("There was an error rendering the control.");
-		}
-
-		public override void Initialize(IComponent component)
-		{
-			if (!(component is PageLayout_Head))
-			{
-				throw new ArgumentException("Component must be a PageLayout_Head", "component");
-			}
-
-			base.Initialize(component);
-		}
-	}// PageLayout_HeadDesigner
-
-	[AspNetHostingPermission(SecurityAction.Demand, Level=AspNetHostingPermissionLevel.Minimal), 
-	AspNetHostingPermission(SecurityAction.InheritanceDemand, Level=AspNetHostingPermissionLevel.Minimal)]
-	public class PageLayout_LeftDesigner : System.Web.UI.Design.ControlDesigner
+	public class PageLayout_HeadDesigner : WidgetPlaceholderDesigner
 	{
-		public override string GetDesignTimeHtml() {
-			PageLayout_Left myControl = (PageLayout_Left)this.Component;
-			string dthmlOut = String.Empty;
-			try
-			{
-				dthmlOut = @"
-				<div style=""
-					font-family: Verdana, Arial, Helvetica, sans-serif;
-					font-size: 0.70em;
-					color: Black;
-					border: 1px solid black;
-					background-color: #FFFF00;
-					padding-left: 8px;
-					padding-right: 8px;
-					padding-top: 4px;
-					padding-bottom: 4px;"">PageLayout_Left ("
-					+ myControl.ClientID + ")" + @"
-				</div>";
-			} 
-			catch (Exception x)
-			{
-				dthmlOut = GetErrorDesignTimeHtml(x);
-			}
+		public PageLayout_HeadDesigner() : base(typeof(PageLayout_Head)) {}
+	}
 
-			return dthmlOut;
-		}
-
-		protected override string GetEmptyDesignTimeHtml()
-		{
-			return CreatePlaceHolderDesignTimeHtml("Add contents below.");
-		}
-
-		protected override string GetErrorDesignTimeHtml(Exception e)
-		{
-			return CreatePlaceHolderDesignTimeHtml("There was an error rendering the control.");
-		}
-
-		public override void Initialize(IComponent component)
-		{
-			if (!(component is PageLayout_Left))
-			{
-				throw new ArgumentException("Component must be a PageLayout_Left", "component");
-			}
-
-			base.Initialize(component);
-		}
-	}// PageLayout_LeftDesigner
-
-	[AspNetHostingPermission(SecurityAction.Demand, Level=AspNetHostingPermissionLevel.Minimal), 
-	AspNetHostingPermission(SecurityAction.InheritanceDemand, Level=AspNetHostingPermissionLevel.Minimal)]
-	public class PageLayout_NavBarDesigner : System.Web.UI.Design.ControlDesigner
+	public class PageLayout_LeftDesigner : WidgetPlaceholderDesigner
 	{
-		public override string GetDesignTimeHtml() {
-			PageLayout_NavBar myControl = (PageLayout_NavBar)this.Component;
-			string dthmlOut = String.Empty;
-			try
-			{
-				dthmlOut = @"
-				<div style=""
-					font-family: Verdana, Arial, Helvetica, sans-serif;
-					font-size: 0.70em;
-					color: Black;
-					border: 1px solid black;
-					background-color: #FFFF00;
-					padding-left: 8px;
-					padding-right: 8px;
-					padding-top: 4px;
-					padding-bottom: 4px;"">PageLayout_NavBar ("
-					+ myControl.ClientID + ")" + @"
-				</div>";
-			} 
-			catch (Exception x)
-			{
-				dthmlOut = GetErrorDesignTimeHtml(x);
-			}
+		public PageLayout_LeftDesigner() : base(typeof(PageLayout_Left)) {}
+	}
 
-			return dthmlOut;
-		}
-
-		protected override string GetEmptyDesignTimeHtml()
-		{
-			return CreatePlaceHolderDesignTimeHtml("Add contents below.");
-		}
-
-		protected override string GetErrorDesignTimeHtml(Exception e)
-		{
-			return CreatePlaceHolderDesignTimeHtml("There was an error rendering the control.");
-		}
-
-		public override void Initialize(IComponent component)
-		{
-			if (!(component is PageLayout_NavBar))
-			{
-				throw new ArgumentException("Component must be a PageLayout_NavBar", "component");
-			}
-
-			base.Initialize(component);
-		}
-	}// PageLayout_NavBarDesigner
-
-	[AspNetHostingPermission(SecurityAction.Demand, Level=AspNetHostingPermissionLevel.Minimal), 
-	AspNetHostingPermission(SecurityAction.InheritanceDemand, Level=AspNetHostingPermissionLevel.Minimal)]
-	public class PageLayout_WatermarkDesigner : System.Web.UI.Design.ControlDesigner
+	public class PageLayout_NavBarDesigner : WidgetPlaceholderDesigner
 	{
-		public override string GetDesignTimeHtml() {
-			PageLayout_Watermark myControl = (PageLayout_Watermark)this.Component;
-			string dthmlOut = String.Empty;
-			try
-			{
-				dthmlOut = @"
-				<div style=""
-					font-family: Verdana, Arial, Helvetica, sans-serif;
-					font-size: 0.70em;
-					color: Black;
-					border: 1px solid black;
-					background-color: #FFFF00;
-					padding-left: 8px;
-					padding-right: 8px;
-					padding-top: 4px;
-					padding-bottom: 4px;"">PageLayout_Watermark ("
-					+ myControl.ClientID + ")" + @"
-				</div>";
-			} 
-			catch (Exception x)
-			{
-				dthmlOut = GetErrorDesignTimeHtml(x);
-			}
+		public PageLayout_NavBarDesigner() : base(typeof(PageLayout_NavBar)) {}
+	}
 
-			return dthmlOut;
-		}
-
-		protected override string GetEmptyDesignTimeHtml()
-		{
-			return CreatePlaceHolderDesignTimeHtml("Add contents below.");
-		}
-
-		protected override string GetErrorDesignTimeHtml(Exception e)
-		{
-			return CreatePlaceHolderDesignTimeHtml("There was an error rendering the control.");
-		}
-
-		public override void Initialize(IComponent component)
-		{
-			if (!(component is PageLayout_Watermark))
-			{
-				throw new ArgumentException("Component must be a PageLayout_Watermark", "component");
-			}
-
-			base.Initialize(component);
-		}
-	}// PageLayout_WatermarkDesigner
+	public class PageLayout_WatermarkDesigner : WidgetPlaceholderDesigner
+	{
+		public PageLayout_WatermarkDesigner() : base(typeof(PageLayout_Watermark)) {}
+	}
 }
