@@ -15,7 +15,7 @@ namespace Obrefen.MivaLix.PluginApp.ConfigurationLogic
         /// escaping.
         /// </summary>
         private const string HANDLE_FORMAT =
-            "<ssServiceNodeAccessor serviceID=\"{0}\"><dspdata:Handle xmlns:dspdata=\"http://dsp.example/office/dsp/api-data\" xsi:type=\"dspdata:URLHandle\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"><dspdata:url>{1}</dspdata:url></dspdata:Handle></ssServiceNodeAccessor>";
+            "<ssServiceNodeAccessor serviceID=\"{0}\"><dspdata:Handle xmlns:dspdata=\"http://www.obrefen.com/office/dsp/api-data\" xsi:type=\"dspdata:URLHandle\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"><dspdata:url>{1}</dspdata:url></dspdata:Handle></ssServiceNodeAccessor>";
 
         public enum DestinationValidationStatus
         {
