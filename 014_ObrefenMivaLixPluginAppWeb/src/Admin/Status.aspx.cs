@@ -1002,6 +1002,7 @@ namespace Obrefen.MivaLix.PluginApp.Web.Admin
         /// <param name="e"></param>
         protected void ResetAppButton_Click( object sender, EventArgs e)
         {
+            HttpRuntime.UnloadAppDomain();
         }
         #endregion
     }
