@@ -100,14 +100,14 @@ namespace Obrefen.MivaLix.PluginApp.Common
 
         public MultiValueCollection()
         {
-            _dictionary = new HybridDictionary();
+            _dictionary = new SortedList();
         }
 
         public MultiValueCollection(int initialSize)
         {
-            _dictionary = new HybridDictionary(initialSize);
+            _dictionary = new SortedList(initialSize);
         }
 
-        HybridDictionary _dictionary = null;
+        SortedList _dictionary = null;
     }
 }
