@@ -2,9 +2,9 @@
 // mode="Windows" it gives an empty GenericPrincipal). After an HTTP (Basic) login with the host
 // account's name and the password set in Web.config (appSetting WindowsSignIn.Password), the
 // request runs as the host account: a WindowsPrincipal over WindowsIdentity.GetCurrent().
-// Requests without that login stay anonymous. GET <app>/signin asks the browser for the login
-// and then sends it on to ReturnUrl (or the admin Status page); a 401 from the URL authorization
-// of Web.config asks for it too.
+// Requests without that login stay anonymous. GET <app>/signin asks the browser for the login,
+// keeps it in a cookie for the life of the app and sends the browser on to ReturnUrl (or the admin
+// Status page); a 401 from the URL authorization of Web.config asks for it too.
 using System;
 using System.Configuration;
 using System.Security.Principal;
@@ -16,6 +16,8 @@ namespace WindowsSignIn
 	public class SignInModule : IHttpModule
 	{
 		const string Realm = "MivaLix";
+		const string CookieName = "WindowsSignIn";
+		static readonly string ticket = Guid.NewGuid().ToString("N");
 
 		public void Init(HttpApplication application)
 		{
@@ -29,6 +31,9 @@ namespace WindowsSignIn
 
 		static bool IsSignedIn(HttpRequest request)
 		{
+			HttpCookie cookie = request.Cookies[CookieName];
+			if (cookie != null && cookie.Value == ticket)
+				return true;
 			string header = request.Headers["Authorization"];
 			if (header == null || !header.StartsWith("Basic ", StringComparison.OrdinalIgnoreCase))
 				return false;
@@ -62,6 +67,10 @@ namespace WindowsSignIn
 			{
 				if (signedIn)
 				{
+					HttpCookie cookie = new HttpCookie(CookieName, ticket);
+					cookie.Path = context.Request.ApplicationPath;
+					cookie.HttpOnly = true;
+					context.Response.Cookies.Add(cookie);
 					string returnUrl = context.Request.QueryString["ReturnUrl"];
 					context.Response.Redirect((returnUrl != null && returnUrl.StartsWith("/")) ? returnUrl : VirtualPathUtility.ToAbsolute("~/Admin/Status.aspx"), false);
 				}
