@@ -196,8 +196,16 @@ namespace Obrefen.MivaLix.PluginApp.PreviewManager
         {
             Logger.LogVerbose(MODULE_NAME, "Got renamed event for entry " + e.FullPath);
             // e.Name is the path relative to the watched folder, which equals the job id only for
-            // entries directly in the inbox.
-            PreviewRequestManager.Instance.FirePreviewEvent(e.Name, PreviewEventType.PreviewPagesAvailable);
+            // entries directly in the inbox. This runs on the watcher's thread, where an exception
+            // from a listener would end the process, so it is logged here.
+            try
+            {
+                PreviewRequestManager.Instance.FirePreviewEvent(e.Name, PreviewEventType.PreviewPagesAvailable);
+            }
+            catch (Exception ex)
+            {
+                Logger.LogError(MODULE_NAME, "Preview event for entry '{0}' failed: {1}", e.Name, ex.ToString());
+            }
         }
 
         /// <summary>

@@ -194,7 +194,7 @@ namespace Obrefen.MivaLix.PluginApp.PreviewManager
 					//
 					if (_thumbnailFilenameExpr.IsMatch(filename.ToLower()))
 					{
-						string imageUri = "file:///" + (filename.Replace("\\", "/"));
+						string imageUri = new Uri(filename).AbsoluteUri;
 							previewImageList.Add(imageUri);
 					}
 					else if (filename.EndsWith("PreviewStatus.xml"))
@@ -220,7 +220,7 @@ namespace Obrefen.MivaLix.PluginApp.PreviewManager
 					}
 					else
 					{
-						sourceFileUri = "file:///" + (filename.Replace("\\", "/"));
+						sourceFileUri = new Uri(filename).AbsoluteUri;
 					}
 				}
 				// A missing source file is only logged; listeners are still notified with an empty

@@ -150,7 +150,7 @@ namespace Obrefen.MivaLix.PluginApp.PreviewManager
 
                 foreach (string fileName in snippetFileList)
                 {
-                    dirListing.Add("file:///" + fileName.Replace("\\", "/"));
+                    dirListing.Add(new Uri(fileName).AbsoluteUri);
                 }
                 // sort the list alphabetically
                 dirListing.Sort();

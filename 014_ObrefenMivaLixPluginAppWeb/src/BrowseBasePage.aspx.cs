@@ -186,6 +186,8 @@ namespace Obrefen.MivaLix.PluginApp.Web
             // Device data comes from the requesting client's host name and address, meaning the
             // device that hosts the browser.
             browseApplication.initMfdData(Request.UserHostName, Request.UserHostAddress);
+            // The device's browser reports its screen in a request header; colour previews follow it.
+            browseApplication.SetDeviceUIColorSupport(Request.Headers);
 
             // The title page and the select page both map to the application's own SelectPage.
             app.BindPage(BrowsePageID.Startup, app.SelectPage);

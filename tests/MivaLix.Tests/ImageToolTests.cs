@@ -115,7 +115,7 @@ namespace MivaLix.Tests
 		/// <summary>
 		/// Writes an uncompressed 1-bit TIFF, as a scanner does, of pages with a black bar each.
 		/// </summary>
-		private static void WriteBilevelTiff(string path, int pages, int width, int height)
+		internal static void WriteBilevelTiff(string path, int pages, int width, int height)
 		{
 			int rowBytes = (width + 7) / 8;
 			using (BinaryWriter w = new BinaryWriter(File.Create(path)))

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="false" %><%@ Import Namespace="Obrefen.MivaLix.PluginApp.BrowseLogic" %><% new Obrefen.MivaLix.PluginApp.Web.DisplayTextCodebehind().ProcessRequest(Context, PrintApplication.c_AppID); %><%-- DisplayTextHandler_RDir of the print application: its display text (label), read by a device. --%>
