@@ -1,5 +1,4 @@
 using System;
-using System.Data.SqlClient;
 using System.IO;
 using System.Net;
 using System.Resources;
@@ -101,17 +100,17 @@ namespace MivaLix.Tests
 
 	/// <summary>
 	/// The state the device pages need, made through the admin pages: the database (initialized
-	/// here if it is not yet, and dropped again afterwards so the app is left as it was found), the
-	/// device stand-in registered, and a destination on the DSP stand-in's seeded repository folder.
+	/// here if it is not yet; the test classes run in the order of their names, so the admin page
+	/// tests see it before), the device stand-in registered, and a destination on the DSP
+	/// stand-in's seeded repository folder.
 	/// </summary>
-	public class DeviceSetup : IDisposable
+	public class DeviceSetup
 	{
 		public const string DestinationUrl = @"\\fileserver\scans";
 		public readonly string DspState = Browser.Env("MIVALIX_DSP_STATE", "/var/lib/mivalix/dsp");
 		public readonly string Device = Browser.Env("MIVALIX_TEST_SCAN_DEVICE", "127.0.0.2");
 		public readonly ResourceManager Rm = ClassFactory.CreateResourceManager();
 		private readonly Browser admin = new Browser(Environment.UserName + ":" + SignInPassword(), null);
-		private readonly bool initialized;
 
 		public DeviceSetup()
 		{
@@ -119,7 +118,6 @@ namespace MivaLix.Tests
 			if (html.Contains(Rm.GetString("RES_DB_STATUS_NOT_INIT")))
 			{
 				Assert.Contains(Rm.GetString("RES_DB_STATUS_OK"), admin.Submit(html, "__EVENTTARGET", "initDBButton"));
-				initialized = true;
 			}
 			html = admin.Get("Devices.aspx");
 			admin.Submit(html, "__EVENTTARGET", "addButton", "deviceInputTextBox", Device, "adminUsernameTextbox", "admin", "adminPasswordTextBox", "1111");
@@ -155,20 +153,6 @@ namespace MivaLix.Tests
 			Match delete;
 			for (int i = 0; i < 10 && (delete = Regex.Match(html, "__doPostBack\\(&#39;(namedLocationGrid[^&]*DeleteButtonId)&#39;")).Success; i++)
 				html = admin.Submit(html, "__EVENTTARGET", delete.Groups[1].Value);
-		}
-
-		public void Dispose()
-		{
-			if (!initialized)
-				return;
-			// the admin SQL login of the SQL Server stand-in, as DataManagerTests use it
-			string connection = string.Format("database=Master;server=localhost;User ID={0};Password={1}",
-				Browser.Env("MIVALIX_SQL_USER", "sa"), Browser.Env("MIVALIX_SQL_PASSWORD", "MivaLix.Admin1"));
-			using (SqlConnection sql = new SqlConnection(connection))
-			{
-				sql.Open();
-				new SqlCommand("DROP DATABASE IF EXISTS MivaLixPluginApp WITH (FORCE)", sql).ExecuteNonQuery();
-			}
 		}
 	}
 
