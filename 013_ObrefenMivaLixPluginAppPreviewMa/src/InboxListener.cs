@@ -196,8 +196,8 @@ namespace Obrefen.MivaLix.PluginApp.PreviewManager
         {
             Logger.LogVerbose(MODULE_NAME, "Got renamed event for entry " + e.FullPath);
             // e.Name is the path relative to the watched folder, which equals the job id only for
-            // entries directly in the inbox. This runs on the watcher's thread, where an exception
-            // from a listener would end the process, so it is logged here.
+            // entries directly in the inbox. This runs on the watcher's thread, where nothing else
+            // would catch or log a listener's failure, so it is caught and logged here.
             try
             {
                 PreviewRequestManager.Instance.FirePreviewEvent(e.Name, PreviewEventType.PreviewPagesAvailable);
