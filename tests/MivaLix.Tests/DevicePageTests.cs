@@ -99,10 +99,9 @@ namespace MivaLix.Tests
 	}
 
 	/// <summary>
-	/// The state the device pages need, made through the admin pages: the database (initialized
-	/// here if it is not yet; the test classes run in the order of their names, so the admin page
-	/// tests see it before), the device stand-in registered, and a destination on the DSP
-	/// stand-in's seeded repository folder.
+	/// The state the device pages need, made through the admin pages: the database installed and
+	/// current, the device stand-in registered, and a destination on the DSP stand-in's seeded
+	/// repository folder.
 	/// </summary>
 	public class DeviceSetup
 	{
@@ -110,29 +109,13 @@ namespace MivaLix.Tests
 		public readonly string DspState = Browser.Env("MIVALIX_DSP_STATE", "/var/lib/mivalix/dsp");
 		public readonly string Device = Browser.Env("MIVALIX_TEST_SCAN_DEVICE", "127.0.0.2");
 		public readonly ResourceManager Rm = ClassFactory.CreateResourceManager();
-		private readonly Browser admin = new Browser(Environment.UserName + ":" + SignInPassword(), null);
+		private readonly Browser admin = new Browser(Environment.UserName + ":" + AdminSite.WebSetting("WindowsSignIn.Password"), null);
 
 		public DeviceSetup()
 		{
-			string html = admin.Get("Admin/Status.aspx");
-			if (html.Contains(Rm.GetString("RES_DB_STATUS_NOT_INIT")))
-			{
-				Assert.Contains(Rm.GetString("RES_DB_STATUS_OK"), admin.Submit(html, "__EVENTTARGET", "initDBButton"));
-			}
-			html = admin.Get("Devices.aspx");
+			new AdminSite().EnsureInitialized();
+			string html = admin.Get("Devices.aspx");
 			admin.Submit(html, "__EVENTTARGET", "addButton", "deviceInputTextBox", Device, "adminUsernameTextbox", "admin", "adminPasswordTextBox", "1111");
-		}
-
-		/// <summary>
-		/// The sign-in password of the admin pages, from the web root's Web.config.
-		/// </summary>
-		private static string SignInPassword()
-		{
-			DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-			while (!File.Exists(Path.Combine(dir.FullName, "014_ObrefenMivaLixPluginAppWeb/src/Web.config")))
-				dir = dir.Parent;
-			string config = File.ReadAllText(Path.Combine(dir.FullName, "014_ObrefenMivaLixPluginAppWeb/src/Web.config"));
-			return Regex.Match(config, "key=\"WindowsSignIn.Password\" value=\"([^\"]*)\"").Groups[1].Value;
 		}
 
 		public string RepositoryFolder
