@@ -15,7 +15,6 @@ namespace Obrefen.MivaLix.PluginApp.Common
 		AdobePDFwithimageontext,
 		AdobePDFwithimagesubstitutes,
 		Unknown,
-		MultipageTIFF,
 		ocrfObrefen
 	};
 

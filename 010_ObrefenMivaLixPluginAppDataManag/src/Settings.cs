@@ -47,7 +47,7 @@ namespace Obrefen.MivaLix.PluginApp.DataManager
         protected static string id_RegistrationsMax = "RegistrationsMax";
         protected static string default_RegistrationsMax = "1000000";
         protected static string id_DefaultOcrFormat = "DefaultOcrFormat";
-        protected static OcrFormat default_defaultOcrFormat = OcrFormat.MultipageTIFF;
+        protected static OcrFormat default_defaultOcrFormat = OcrFormat.AdobePDFwithimageontext;
         protected static string id_AppWorkflowsCreated = "AppWorkflowsCreated";
         protected static string id_FolderAccessOkay = "FolderAccessOkay";
        

@@ -43,6 +43,8 @@ namespace MivaLix.Tests
 			// the services with their node accessors from the DSP server, and its preview workflow
 			Assert.Equal(4, Convert.ToInt32(AdminSite.AdminSql(true, "SELECT COUNT(*) FROM Services WHERE ServiceXML LIKE '%serviceID=%'")));
 			Assert.Equal("", AdminSite.Errors(site.PostBack(AdminSite.StatusPage, html, "wfCheckButton")));
+			// nothing stored yet: the default format is one the Settings page offers
+			Assert.Contains("<option selected=\"selected\" value=\"AdobePDFwithimageontext\">", site.Get("Settings.aspx"));
 			// the app logs under Log.Path from its start
 			Assert.NotEmpty(Array.FindAll(Directory.GetFiles(AdminSite.WebSetting("Obrefen.EIP.MivaLix.Log.Path"), "*-Ext-Web-*.log"),
 				delegate(string log) { return File.GetLastWriteTimeUtc(log) >= start; }));

@@ -269,7 +269,7 @@ namespace MivaLix.Tests
 			try
 			{
 				new JobSubmitter(f.Credential).SubmitStoreJob(new Uri(scan).AbsoluteUri, f.Node("scans"), "127.0.0.2",
-					Guid.NewGuid().ToString(), OcrFormat.MultipageTIFF, "invoice 7", "scans");
+					Guid.NewGuid().ToString(), OcrFormat.AdobePDFwithimageontext, "invoice 7", "scans");
 				string stored = Path.Combine(f.Repo("scans"), "invoice 7.tif");
 				Assert.True(WaitFor(stored), "not stored: " + stored);
 				Assert.Equal("scanned", File.ReadAllText(stored));
