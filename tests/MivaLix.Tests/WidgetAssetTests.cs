@@ -13,35 +13,11 @@ namespace MivaLix.Tests
 	/// </summary>
 	public class WidgetAssetTests
 	{
-		private static Uri BaseUrl
-		{
-			get
-			{
-				string url = Environment.GetEnvironmentVariable("MIVALIX_URL");
-				return new Uri((url == null || url.Length == 0) ? "http://localhost/MivaLixEXT/" : url);
-			}
-		}
+		private readonly AdminSite site = new AdminSite();
 
-		private static HttpWebResponse Get(Uri url)
+		private string Read(string page, string contentType)
 		{
-			HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
-			// the first request of a page compiles it
-			request.Timeout = 180000;
-			try
-			{
-				return (HttpWebResponse)request.GetResponse();
-			}
-			catch (WebException e)
-			{
-				if (e.Response == null)
-					throw;
-				return (HttpWebResponse)e.Response;
-			}
-		}
-
-		private static string Read(Uri url, string contentType)
-		{
-			using (HttpWebResponse response = Get(url))
+			using (HttpWebResponse response = site.Send(page, false, null))
 			using (StreamReader reader = new StreamReader(response.GetResponseStream()))
 			{
 				Assert.Equal(HttpStatusCode.OK, response.StatusCode);
@@ -53,14 +29,13 @@ namespace MivaLix.Tests
 		[Fact]
 		public void WidgetPageRendersWithTheSkinStylesheetAndBehaviorScript()
 		{
-			Uri page = new Uri(BaseUrl, "App/New_Widget_Test.aspx");
-			string html = Read(page, "text/html");
+			string html = Read("App/New_Widget_Test.aspx", "text/html");
 			Assert.Contains("onclick=\"BoundBox.Act('testBoundbox','toggle'", html);
 			string css = Regex.Match(html, "href=\"([^\"]*\\.stylesheets\\.gardetra_style\\.css)\"").Groups[1].Value;
 			string js = Regex.Match(html, "src=\"([^\"]*\\.scripts\\.gardetra_ui_behavior\\.js)\"").Groups[1].Value;
 			Assert.Equal("../assets/all/ld.aspx?x=skin_obrefen1.stylesheets.gardetra_style.css", css);
-			Assert.Contains(".BndBoxCollTitle", Read(new Uri(page, css), "text/css"));
-			Assert.Contains("var WidgetsJsFile", Read(new Uri(page, js), "application/x-javascript"));
+			Assert.Contains(".BndBoxCollTitle", Read("App/" + css, "text/css"));
+			Assert.Contains("var WidgetsJsFile", Read("App/" + js, "application/x-javascript"));
 		}
 
 		[Fact]
@@ -68,7 +43,7 @@ namespace MivaLix.Tests
 		{
 			foreach (string name in new string[] { "../Web.config", "skin_obrefen1.images.NoSuchImage.gif", "" })
 			{
-				using (HttpWebResponse response = Get(new Uri(BaseUrl, "assets/all/ld.aspx?x=" + name)))
+				using (HttpWebResponse response = site.Send("assets/all/ld.aspx?x=" + name, false, null))
 				{
 					Assert.Equal(HttpStatusCode.NotFound, response.StatusCode);
 				}
