@@ -1,6 +1,8 @@
--- MivaLix plugin database {2}: made anew, empty. The server keeps its files in its own
--- data folder; {0} is the data folder the installer made for it.
-DROP DATABASE IF EXISTS {2} WITH (FORCE)
+-- MivaLix plugin database {2}: made anew, empty, its data file in {0} and its log file in {1}.
+IF DB_ID(N'{2}') IS NOT NULL
+	DROP DATABASE [{2}];
 GO
-CREATE DATABASE {2}
+CREATE DATABASE [{2}]
+	ON (NAME = N'{2}_Data', FILENAME = N'{0}\{2}_Data.MDF')
+	LOG ON (NAME = N'{2}_Log', FILENAME = N'{1}\{2}_Log.LDF');
 GO

@@ -1,163 +1,292 @@
 -- MivaLix plugin database {0}: the stored procedures the application calls, and PluginUser's
--- rights on the tables and procedures. Parameters are named as the application passes them; a
--- parameter is written procedure.parameter wherever a column of the same name is near.
+-- rights on the tables and procedures. Parameters are named as the application passes them.
 USE [{0}]
 GO
 -- devices
-CREATE OR REPLACE FUNCTION Device_Delete(DeviceID uuid) RETURNS void LANGUAGE sql AS $$
-	DELETE FROM RegisteredPlugins WHERE RegisteredPlugins.DeviceID = Device_Delete.DeviceID;
-	DELETE FROM Devices WHERE Devices.DeviceID = Device_Delete.DeviceID;
-$$;
-CREATE OR REPLACE FUNCTION Device_Get(DeviceID uuid)
-	RETURNS TABLE ("DeviceID" uuid, "MivaLixDeviceID" uuid, "DeviceName" citext, "DeviceAddress" citext, "Status" integer)
-	LANGUAGE sql STABLE AS $$
-	SELECT d.DeviceID, d.MivaLixDeviceID, d.DeviceName, d.DeviceAddress, d.Status
-	FROM Devices d WHERE d.DeviceID = Device_Get.DeviceID;
-$$;
-CREATE OR REPLACE FUNCTION Device_Get_By_Name(DeviceName citext)
-	RETURNS TABLE ("DeviceID" uuid, "MivaLixDeviceID" uuid, "DeviceName" citext, "DeviceAddress" citext, "Status" integer)
-	LANGUAGE sql STABLE AS $$
-	SELECT d.DeviceID, d.MivaLixDeviceID, d.DeviceName, d.DeviceAddress, d.Status
-	FROM Devices d WHERE d.DeviceName = Device_Get_By_Name.DeviceName;
-$$;
-CREATE OR REPLACE FUNCTION Device_Get_All()
-	RETURNS TABLE ("DeviceID" uuid, "MivaLixDeviceID" uuid, "DeviceName" citext, "DeviceAddress" citext, "Status" integer)
-	LANGUAGE sql STABLE AS $$
-	SELECT d.DeviceID, d.MivaLixDeviceID, d.DeviceName, d.DeviceAddress, d.Status
-	FROM Devices d ORDER BY d.DeviceName;
-$$;
-CREATE OR REPLACE FUNCTION Device_Set(DeviceID uuid, MivaLixDeviceID uuid, DeviceName citext, DeviceAddress citext, Status integer)
-	RETURNS void LANGUAGE sql AS $$
-	INSERT INTO Devices (DeviceID, MivaLixDeviceID, DeviceName, DeviceAddress, Status)
-	VALUES (Device_Set.DeviceID, Device_Set.MivaLixDeviceID, Device_Set.DeviceName, Device_Set.DeviceAddress, Device_Set.Status)
-	ON CONFLICT (DeviceID) DO UPDATE SET MivaLixDeviceID = EXCLUDED.MivaLixDeviceID,
-		DeviceName = EXCLUDED.DeviceName, DeviceAddress = EXCLUDED.DeviceAddress, Status = EXCLUDED.Status;
-$$;
+IF OBJECT_ID(N'dbo.Device_Delete', N'P') IS NOT NULL
+	DROP PROCEDURE dbo.Device_Delete;
+GO
+CREATE PROCEDURE dbo.Device_Delete
+	@DeviceID uniqueidentifier
+AS
+	DELETE FROM dbo.RegisteredPlugins WHERE DeviceID = @DeviceID;
+	DELETE FROM dbo.Devices WHERE DeviceID = @DeviceID;
+GO
+IF OBJECT_ID(N'dbo.Device_Get', N'P') IS NOT NULL
+	DROP PROCEDURE dbo.Device_Get;
+GO
+CREATE PROCEDURE dbo.Device_Get
+	@DeviceID uniqueidentifier
+AS
+	SELECT DeviceID, MivaLixDeviceID, DeviceName, DeviceAddress, Status
+	FROM dbo.Devices WHERE DeviceID = @DeviceID;
+GO
+IF OBJECT_ID(N'dbo.Device_Get_By_Name', N'P') IS NOT NULL
+	DROP PROCEDURE dbo.Device_Get_By_Name;
+GO
+CREATE PROCEDURE dbo.Device_Get_By_Name
+	@DeviceName nvarchar(256)
+AS
+	SELECT DeviceID, MivaLixDeviceID, DeviceName, DeviceAddress, Status
+	FROM dbo.Devices WHERE DeviceName = @DeviceName;
+GO
+IF OBJECT_ID(N'dbo.Device_Get_All', N'P') IS NOT NULL
+	DROP PROCEDURE dbo.Device_Get_All;
+GO
+CREATE PROCEDURE dbo.Device_Get_All
+AS
+	SELECT DeviceID, MivaLixDeviceID, DeviceName, DeviceAddress, Status
+	FROM dbo.Devices ORDER BY DeviceName;
+GO
+IF OBJECT_ID(N'dbo.Device_Set', N'P') IS NOT NULL
+	DROP PROCEDURE dbo.Device_Set;
+GO
+CREATE PROCEDURE dbo.Device_Set
+	@DeviceID uniqueidentifier,
+	@MivaLixDeviceID uniqueidentifier,
+	@DeviceName nvarchar(256),
+	@DeviceAddress nvarchar(256),
+	@Status int
+AS
+	IF EXISTS (SELECT * FROM dbo.Devices WHERE DeviceID = @DeviceID)
+		UPDATE dbo.Devices SET MivaLixDeviceID = @MivaLixDeviceID, DeviceName = @DeviceName,
+			DeviceAddress = @DeviceAddress, Status = @Status
+		WHERE DeviceID = @DeviceID;
+	ELSE
+		INSERT INTO dbo.Devices (DeviceID, MivaLixDeviceID, DeviceName, DeviceAddress, Status)
+		VALUES (@DeviceID, @MivaLixDeviceID, @DeviceName, @DeviceAddress, @Status);
 GO
 -- plugins
-CREATE OR REPLACE FUNCTION Plugin_Get_All()
-	RETURNS TABLE ("PluginID" citext, "ResourceID" text, "DisplayName" citext, "Active" boolean)
-	LANGUAGE sql STABLE AS $$
-	SELECT p.PluginID, p.ResourceID, p.DisplayName, p.Active FROM Plugins p ORDER BY p.DisplayName;
-$$;
-CREATE OR REPLACE FUNCTION Plugin_Set(PluginID citext, ResourceID text, DisplayName citext, Active boolean)
-	RETURNS void LANGUAGE sql AS $$
-	INSERT INTO Plugins (PluginID, ResourceID, DisplayName, Active)
-	VALUES (Plugin_Set.PluginID, Plugin_Set.ResourceID, Plugin_Set.DisplayName, Plugin_Set.Active)
-	ON CONFLICT (PluginID) DO UPDATE SET ResourceID = EXCLUDED.ResourceID,
-		DisplayName = EXCLUDED.DisplayName, Active = EXCLUDED.Active;
-$$;
+IF OBJECT_ID(N'dbo.Plugin_Get_All', N'P') IS NOT NULL
+	DROP PROCEDURE dbo.Plugin_Get_All;
+GO
+CREATE PROCEDURE dbo.Plugin_Get_All
+AS
+	SELECT PluginID, ResourceID, DisplayName, Active FROM dbo.Plugins ORDER BY DisplayName;
+GO
+IF OBJECT_ID(N'dbo.Plugin_Set', N'P') IS NOT NULL
+	DROP PROCEDURE dbo.Plugin_Set;
+GO
+CREATE PROCEDURE dbo.Plugin_Set
+	@PluginID nvarchar(128),
+	@ResourceID nvarchar(128),
+	@DisplayName nvarchar(256),
+	@Active bit
+AS
+	IF EXISTS (SELECT * FROM dbo.Plugins WHERE PluginID = @PluginID)
+		UPDATE dbo.Plugins SET ResourceID = @ResourceID, DisplayName = @DisplayName, Active = @Active
+		WHERE PluginID = @PluginID;
+	ELSE
+		INSERT INTO dbo.Plugins (PluginID, ResourceID, DisplayName, Active)
+		VALUES (@PluginID, @ResourceID, @DisplayName, @Active);
 GO
 -- plugins registered on devices
-CREATE OR REPLACE FUNCTION RegPlugins_CountAll() RETURNS integer LANGUAGE sql STABLE AS $$
-	SELECT count(*)::integer FROM RegisteredPlugins;
-$$;
-CREATE OR REPLACE FUNCTION RegPlugins_Count_By_Device(DeviceID uuid) RETURNS integer LANGUAGE sql STABLE AS $$
-	SELECT count(*)::integer FROM RegisteredPlugins rp WHERE rp.DeviceID = RegPlugins_Count_By_Device.DeviceID;
-$$;
-CREATE OR REPLACE FUNCTION RegPlugins_Delete(DeviceID uuid, PluginID citext) RETURNS void LANGUAGE sql AS $$
-	DELETE FROM RegisteredPlugins
-	WHERE RegisteredPlugins.DeviceID = RegPlugins_Delete.DeviceID AND RegisteredPlugins.PluginID = RegPlugins_Delete.PluginID;
-$$;
-CREATE OR REPLACE FUNCTION RegPlugins_Get(DeviceID uuid, PluginID citext)
-	RETURNS TABLE ("PluginID" citext, "DeviceName" citext, "DeviceAddress" citext, "DeviceID" uuid, "DevStatus" integer, "Status" integer)
-	LANGUAGE sql STABLE AS $$
-	SELECT rp.PluginID, d.DeviceName, d.DeviceAddress, d.DeviceID, d.Status, rp.Status
-	FROM RegisteredPlugins rp INNER JOIN Devices d ON rp.DeviceID = d.DeviceID
-	WHERE rp.DeviceID = RegPlugins_Get.DeviceID AND rp.PluginID = RegPlugins_Get.PluginID;
-$$;
-CREATE OR REPLACE FUNCTION RegPlugins_Set(DeviceID uuid, PluginID citext, Status integer) RETURNS void LANGUAGE sql AS $$
-	INSERT INTO RegisteredPlugins (DeviceID, PluginID, Status)
-	VALUES (RegPlugins_Set.DeviceID, RegPlugins_Set.PluginID, RegPlugins_Set.Status)
-	ON CONFLICT (DeviceID, PluginID) DO UPDATE SET Status = EXCLUDED.Status;
-$$;
+IF OBJECT_ID(N'dbo.RegPlugins_CountAll', N'P') IS NOT NULL
+	DROP PROCEDURE dbo.RegPlugins_CountAll;
+GO
+CREATE PROCEDURE dbo.RegPlugins_CountAll
+AS
+	SELECT COUNT(*) FROM dbo.RegisteredPlugins;
+GO
+IF OBJECT_ID(N'dbo.RegPlugins_Count_By_Device', N'P') IS NOT NULL
+	DROP PROCEDURE dbo.RegPlugins_Count_By_Device;
+GO
+CREATE PROCEDURE dbo.RegPlugins_Count_By_Device
+	@DeviceID uniqueidentifier
+AS
+	SELECT COUNT(*) FROM dbo.RegisteredPlugins WHERE DeviceID = @DeviceID;
+GO
+IF OBJECT_ID(N'dbo.RegPlugins_Delete', N'P') IS NOT NULL
+	DROP PROCEDURE dbo.RegPlugins_Delete;
+GO
+CREATE PROCEDURE dbo.RegPlugins_Delete
+	@DeviceID uniqueidentifier,
+	@PluginID nvarchar(128)
+AS
+	DELETE FROM dbo.RegisteredPlugins WHERE DeviceID = @DeviceID AND PluginID = @PluginID;
+GO
+IF OBJECT_ID(N'dbo.RegPlugins_Get', N'P') IS NOT NULL
+	DROP PROCEDURE dbo.RegPlugins_Get;
+GO
+CREATE PROCEDURE dbo.RegPlugins_Get
+	@DeviceID uniqueidentifier,
+	@PluginID nvarchar(128)
+AS
+	SELECT RP.PluginID, D.DeviceName, D.DeviceAddress, D.DeviceID, D.Status AS DevStatus, RP.Status
+	FROM dbo.RegisteredPlugins RP INNER JOIN dbo.Devices D ON RP.DeviceID = D.DeviceID
+	WHERE RP.DeviceID = @DeviceID AND RP.PluginID = @PluginID;
+GO
+IF OBJECT_ID(N'dbo.RegPlugins_Set', N'P') IS NOT NULL
+	DROP PROCEDURE dbo.RegPlugins_Set;
+GO
+CREATE PROCEDURE dbo.RegPlugins_Set
+	@DeviceID uniqueidentifier,
+	@PluginID nvarchar(128),
+	@Status int
+AS
+	IF EXISTS (SELECT * FROM dbo.RegisteredPlugins WHERE DeviceID = @DeviceID AND PluginID = @PluginID)
+		UPDATE dbo.RegisteredPlugins SET Status = @Status WHERE DeviceID = @DeviceID AND PluginID = @PluginID;
+	ELSE
+		INSERT INTO dbo.RegisteredPlugins (DeviceID, PluginID, Status) VALUES (@DeviceID, @PluginID, @Status);
 GO
 -- named locations (destinations), each with the display name of its service
-CREATE OR REPLACE FUNCTION NamedLocation_Get(DisplayName citext)
-	RETURNS TABLE ("DisplayName" citext, "ServiceID" citext, "ServiceName" citext, "Handle" text, "IsFile" boolean, "PluginID" citext)
-	LANGUAGE sql STABLE AS $$
-	SELECT nl.DisplayName, nl.ServiceID, s.DisplayName, nl.Handle, nl.IsFile, nl.PluginID
-	FROM NamedLocations nl LEFT JOIN Services s ON nl.ServiceID = s.ServiceID
-	WHERE nl.DisplayName = NamedLocation_Get.DisplayName;
-$$;
-CREATE OR REPLACE FUNCTION NamedLocation_Count(ServiceID citext) RETURNS integer LANGUAGE sql STABLE AS $$
-	SELECT count(*)::integer
-	FROM NamedLocations nl INNER JOIN Services s ON nl.ServiceID = s.ServiceID
-	WHERE nl.ServiceID = NamedLocation_Count.ServiceID;
-$$;
-CREATE OR REPLACE FUNCTION Get_NamedLocations(ServiceID citext)
-	RETURNS TABLE ("DisplayName" citext, "ServiceID" citext, "ServiceName" citext, "Handle" text, "IsFile" boolean, "PluginID" citext)
-	LANGUAGE sql STABLE AS $$
-	SELECT nl.DisplayName, nl.ServiceID, s.DisplayName, nl.Handle, nl.IsFile, nl.PluginID
-	FROM NamedLocations nl INNER JOIN Services s ON nl.ServiceID = s.ServiceID
-	WHERE nl.ServiceID = Get_NamedLocations.ServiceID
-	ORDER BY nl.DisplayName;
-$$;
-CREATE OR REPLACE FUNCTION Get_NamedLocationsByPlugin(PluginID citext, AllPluginsID citext)
-	RETURNS TABLE ("DisplayName" citext, "ServiceID" citext, "ServiceName" citext, "Handle" text, "IsFile" boolean, "PluginID" citext)
-	LANGUAGE sql STABLE AS $$
-	SELECT nl.DisplayName, nl.ServiceID, s.DisplayName, nl.Handle, nl.IsFile, nl.PluginID
-	FROM NamedLocations nl INNER JOIN Services s ON nl.ServiceID = s.ServiceID
-	WHERE nl.PluginID = Get_NamedLocationsByPlugin.PluginID OR nl.PluginID = Get_NamedLocationsByPlugin.AllPluginsID
-	ORDER BY nl.DisplayName;
-$$;
-CREATE OR REPLACE FUNCTION NamedLocation_CountAll() RETURNS integer LANGUAGE sql STABLE AS $$
-	SELECT count(*)::integer FROM NamedLocations;
-$$;
-CREATE OR REPLACE FUNCTION NamedLocation_Delete(ServiceID citext, DisplayName citext) RETURNS void LANGUAGE sql AS $$
-	DELETE FROM NamedLocations
-	WHERE NamedLocations.ServiceID = NamedLocation_Delete.ServiceID AND NamedLocations.DisplayName = NamedLocation_Delete.DisplayName;
-$$;
-CREATE OR REPLACE FUNCTION NamedLocation_Set(ServiceID citext, DisplayName citext, Handle text, IsFile boolean, PluginID citext)
-	RETURNS void LANGUAGE sql AS $$
-	INSERT INTO NamedLocations (DisplayName, ServiceID, Handle, IsFile, PluginID)
-	VALUES (NamedLocation_Set.DisplayName, NamedLocation_Set.ServiceID, NamedLocation_Set.Handle, NamedLocation_Set.IsFile, NamedLocation_Set.PluginID)
-	ON CONFLICT (DisplayName) DO UPDATE SET ServiceID = EXCLUDED.ServiceID, Handle = EXCLUDED.Handle,
-		IsFile = EXCLUDED.IsFile, PluginID = EXCLUDED.PluginID;
-$$;
+IF OBJECT_ID(N'dbo.NamedLocation_Get', N'P') IS NOT NULL
+	DROP PROCEDURE dbo.NamedLocation_Get;
+GO
+CREATE PROCEDURE dbo.NamedLocation_Get
+	@DisplayName nvarchar(256)
+AS
+	SELECT NL.DisplayName, NL.ServiceID, S.DisplayName AS ServiceName, NL.Handle, NL.IsFile, NL.PluginID
+	FROM dbo.NamedLocations NL LEFT JOIN dbo.Services S ON NL.ServiceID = S.ServiceID
+	WHERE NL.DisplayName = @DisplayName;
+GO
+IF OBJECT_ID(N'dbo.NamedLocation_Count', N'P') IS NOT NULL
+	DROP PROCEDURE dbo.NamedLocation_Count;
+GO
+CREATE PROCEDURE dbo.NamedLocation_Count
+	@ServiceID nvarchar(128)
+AS
+	SELECT COUNT(*)
+	FROM dbo.NamedLocations NL INNER JOIN dbo.Services S ON NL.ServiceID = S.ServiceID
+	WHERE NL.ServiceID = @ServiceID;
+GO
+IF OBJECT_ID(N'dbo.Get_NamedLocations', N'P') IS NOT NULL
+	DROP PROCEDURE dbo.Get_NamedLocations;
+GO
+CREATE PROCEDURE dbo.Get_NamedLocations
+	@ServiceID nvarchar(128)
+AS
+	SELECT NL.DisplayName, NL.ServiceID, S.DisplayName AS ServiceName, NL.Handle, NL.IsFile, NL.PluginID
+	FROM dbo.NamedLocations NL INNER JOIN dbo.Services S ON NL.ServiceID = S.ServiceID
+	WHERE NL.ServiceID = @ServiceID
+	ORDER BY NL.DisplayName;
+GO
+IF OBJECT_ID(N'dbo.Get_NamedLocationsByPlugin', N'P') IS NOT NULL
+	DROP PROCEDURE dbo.Get_NamedLocationsByPlugin;
+GO
+CREATE PROCEDURE dbo.Get_NamedLocationsByPlugin
+	@PluginID nvarchar(128),
+	@AllPluginsID nvarchar(128)
+AS
+	SELECT NL.DisplayName, NL.ServiceID, S.DisplayName AS ServiceName, NL.Handle, NL.IsFile, NL.PluginID
+	FROM dbo.NamedLocations NL INNER JOIN dbo.Services S ON NL.ServiceID = S.ServiceID
+	WHERE NL.PluginID = @PluginID OR NL.PluginID = @AllPluginsID
+	ORDER BY NL.DisplayName;
+GO
+IF OBJECT_ID(N'dbo.NamedLocation_CountAll', N'P') IS NOT NULL
+	DROP PROCEDURE dbo.NamedLocation_CountAll;
+GO
+CREATE PROCEDURE dbo.NamedLocation_CountAll
+AS
+	SELECT COUNT(*) FROM dbo.NamedLocations;
+GO
+IF OBJECT_ID(N'dbo.NamedLocation_Delete', N'P') IS NOT NULL
+	DROP PROCEDURE dbo.NamedLocation_Delete;
+GO
+CREATE PROCEDURE dbo.NamedLocation_Delete
+	@ServiceID nvarchar(128),
+	@DisplayName nvarchar(256)
+AS
+	DELETE FROM dbo.NamedLocations WHERE ServiceID = @ServiceID AND DisplayName = @DisplayName;
+GO
+IF OBJECT_ID(N'dbo.NamedLocation_Set', N'P') IS NOT NULL
+	DROP PROCEDURE dbo.NamedLocation_Set;
+GO
+CREATE PROCEDURE dbo.NamedLocation_Set
+	@ServiceID nvarchar(128),
+	@DisplayName nvarchar(256),
+	@Handle nvarchar(2048),
+	@IsFile bit,
+	@PluginID nvarchar(128)
+AS
+	IF EXISTS (SELECT * FROM dbo.NamedLocations WHERE DisplayName = @DisplayName)
+		UPDATE dbo.NamedLocations SET ServiceID = @ServiceID, Handle = @Handle, IsFile = @IsFile, PluginID = @PluginID
+		WHERE DisplayName = @DisplayName;
+	ELSE
+		INSERT INTO dbo.NamedLocations (DisplayName, ServiceID, Handle, IsFile, PluginID)
+		VALUES (@DisplayName, @ServiceID, @Handle, @IsFile, @PluginID);
 GO
 -- destination services
-CREATE OR REPLACE FUNCTION Services_Active_Count() RETURNS integer LANGUAGE sql STABLE AS $$
-	SELECT count(*)::integer FROM Services s WHERE s.Active;
-$$;
-CREATE OR REPLACE FUNCTION Services_All_Count() RETURNS integer LANGUAGE sql STABLE AS $$
-	SELECT count(*)::integer FROM Services;
-$$;
-CREATE OR REPLACE FUNCTION Get_Active_Services()
-	RETURNS TABLE ("DisplayName" citext, "ServiceID" citext, "ServiceXML" text, "Active" boolean, "ExampleURI" text)
-	LANGUAGE sql STABLE AS $$
-	SELECT s.DisplayName, s.ServiceID, s.ServiceXML, s.Active, s.ExampleURI FROM Services s WHERE s.Active ORDER BY s.DisplayName;
-$$;
-CREATE OR REPLACE FUNCTION Get_All_Services()
-	RETURNS TABLE ("DisplayName" citext, "ServiceID" citext, "ServiceXML" text, "Active" boolean, "ExampleURI" text)
-	LANGUAGE sql STABLE AS $$
-	SELECT s.DisplayName, s.ServiceID, s.ServiceXML, s.Active, s.ExampleURI FROM Services s ORDER BY s.DisplayName;
-$$;
-CREATE OR REPLACE FUNCTION Service_Set(ServiceID citext, ServiceXML text, DisplayName citext, ExampleURI text, Active boolean)
-	RETURNS void LANGUAGE sql AS $$
-	INSERT INTO Services (ServiceID, ServiceXML, DisplayName, ExampleURI, Active)
-	VALUES (Service_Set.ServiceID, Service_Set.ServiceXML, Service_Set.DisplayName, Service_Set.ExampleURI, Service_Set.Active)
-	ON CONFLICT (ServiceID) DO UPDATE SET ServiceXML = EXCLUDED.ServiceXML, DisplayName = EXCLUDED.DisplayName,
-		ExampleURI = EXCLUDED.ExampleURI, Active = EXCLUDED.Active;
-$$;
+IF OBJECT_ID(N'dbo.Services_Active_Count', N'P') IS NOT NULL
+	DROP PROCEDURE dbo.Services_Active_Count;
+GO
+CREATE PROCEDURE dbo.Services_Active_Count
+AS
+	SELECT COUNT(*) FROM dbo.Services WHERE Active = 1;
+GO
+IF OBJECT_ID(N'dbo.Services_All_Count', N'P') IS NOT NULL
+	DROP PROCEDURE dbo.Services_All_Count;
+GO
+CREATE PROCEDURE dbo.Services_All_Count
+AS
+	SELECT COUNT(*) FROM dbo.Services;
+GO
+IF OBJECT_ID(N'dbo.Get_Active_Services', N'P') IS NOT NULL
+	DROP PROCEDURE dbo.Get_Active_Services;
+GO
+CREATE PROCEDURE dbo.Get_Active_Services
+AS
+	SELECT DisplayName, ServiceID, ServiceXML, Active, ExampleURI FROM dbo.Services WHERE Active = 1 ORDER BY DisplayName;
+GO
+IF OBJECT_ID(N'dbo.Get_All_Services', N'P') IS NOT NULL
+	DROP PROCEDURE dbo.Get_All_Services;
+GO
+CREATE PROCEDURE dbo.Get_All_Services
+AS
+	SELECT DisplayName, ServiceID, ServiceXML, Active, ExampleURI FROM dbo.Services ORDER BY DisplayName;
+GO
+IF OBJECT_ID(N'dbo.Service_Set', N'P') IS NOT NULL
+	DROP PROCEDURE dbo.Service_Set;
+GO
+CREATE PROCEDURE dbo.Service_Set
+	@ServiceID nvarchar(128),
+	@ServiceXML ntext,
+	@DisplayName nvarchar(256),
+	@ExampleURI nvarchar(1024),
+	@Active bit
+AS
+	IF EXISTS (SELECT * FROM dbo.Services WHERE ServiceID = @ServiceID)
+		UPDATE dbo.Services SET ServiceXML = @ServiceXML, DisplayName = @DisplayName, ExampleURI = @ExampleURI, Active = @Active
+		WHERE ServiceID = @ServiceID;
+	ELSE
+		INSERT INTO dbo.Services (ServiceID, ServiceXML, DisplayName, ExampleURI, Active)
+		VALUES (@ServiceID, @ServiceXML, @DisplayName, @ExampleURI, @Active);
 GO
 -- settings
-CREATE OR REPLACE FUNCTION Setting_Get(ApplicationID citext, OwnerID citext, SettingID citext, LangCode citext)
-	RETURNS TABLE ("SettingValue" text, "Metadata" text)
-	LANGUAGE sql STABLE AS $$
-	SELECT s.SettingValue, s.Metadata FROM Settings s
-	WHERE s.ApplicationID = Setting_Get.ApplicationID AND s.OwnerID = Setting_Get.OwnerID
-		AND s.SettingID = Setting_Get.SettingID AND s.LangCode = Setting_Get.LangCode;
-$$;
-CREATE OR REPLACE FUNCTION Setting_Set(ApplicationID citext, OwnerID citext, SettingID citext, LangCode citext, SettingValue text, Metadata text)
-	RETURNS void LANGUAGE sql AS $$
-	INSERT INTO Settings (ApplicationID, OwnerID, SettingID, LangCode, SettingValue, Metadata)
-	VALUES (Setting_Set.ApplicationID, Setting_Set.OwnerID, Setting_Set.SettingID, Setting_Set.LangCode, Setting_Set.SettingValue, Setting_Set.Metadata)
-	ON CONFLICT (ApplicationID, OwnerID, SettingID, LangCode) DO UPDATE SET SettingValue = EXCLUDED.SettingValue,
-		Metadata = EXCLUDED.Metadata;
-$$;
+IF OBJECT_ID(N'dbo.Setting_Get', N'P') IS NOT NULL
+	DROP PROCEDURE dbo.Setting_Get;
 GO
--- the application's login
-GRANT SELECT, INSERT, UPDATE, DELETE ON ALL TABLES IN SCHEMA public TO PluginUser;
-GRANT EXECUTE ON ALL FUNCTIONS IN SCHEMA public TO PluginUser;
+CREATE PROCEDURE dbo.Setting_Get
+	@ApplicationID nvarchar(128),
+	@OwnerID nvarchar(128),
+	@SettingID nvarchar(128),
+	@LangCode nvarchar(16)
+AS
+	SELECT SettingValue, Metadata FROM dbo.Settings
+	WHERE ApplicationID = @ApplicationID AND OwnerID = @OwnerID AND SettingID = @SettingID AND LangCode = @LangCode;
+GO
+IF OBJECT_ID(N'dbo.Setting_Set', N'P') IS NOT NULL
+	DROP PROCEDURE dbo.Setting_Set;
+GO
+CREATE PROCEDURE dbo.Setting_Set
+	@ApplicationID nvarchar(128),
+	@OwnerID nvarchar(128),
+	@SettingID nvarchar(128),
+	@LangCode nvarchar(16),
+	@SettingValue ntext,
+	@Metadata ntext
+AS
+	IF EXISTS (SELECT * FROM dbo.Settings
+			WHERE ApplicationID = @ApplicationID AND OwnerID = @OwnerID AND SettingID = @SettingID AND LangCode = @LangCode)
+		UPDATE dbo.Settings SET SettingValue = @SettingValue, Metadata = @Metadata
+		WHERE ApplicationID = @ApplicationID AND OwnerID = @OwnerID AND SettingID = @SettingID AND LangCode = @LangCode;
+	ELSE
+		INSERT INTO dbo.Settings (ApplicationID, OwnerID, SettingID, LangCode, SettingValue, Metadata)
+		VALUES (@ApplicationID, @OwnerID, @SettingID, @LangCode, @SettingValue, @Metadata);
+GO
+-- the application's login: a user of this database, with its rights on the tables and procedures
+IF USER_ID(N'PluginUser') IS NULL
+	CREATE USER PluginUser FOR LOGIN PluginUser;
+GO
+GRANT SELECT, INSERT, UPDATE, DELETE, EXECUTE ON SCHEMA::dbo TO PluginUser;
 GO

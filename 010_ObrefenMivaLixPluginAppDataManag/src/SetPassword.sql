@@ -1,12 +1,7 @@
--- MivaLix plugin database: the PluginUser login the application connects with,
--- created, or given the new password {0} when it is there already.
-DO $$
-BEGIN
-	IF EXISTS (SELECT 1 FROM pg_roles WHERE rolname = 'pluginuser') THEN
-		ALTER ROLE PluginUser WITH LOGIN PASSWORD '{0}';
-	ELSE
-		CREATE ROLE PluginUser WITH LOGIN PASSWORD '{1}';
-	END IF;
-END
-$$
+-- MivaLix plugin database: the PluginUser login the application connects with, created with the
+-- password {0}, or given the new password {1} when it is there already.
+IF SUSER_ID(N'PluginUser') IS NULL
+	CREATE LOGIN PluginUser WITH PASSWORD = N'{0}', CHECK_POLICY = OFF;
+ELSE
+	ALTER LOGIN PluginUser WITH PASSWORD = N'{1}';
 GO

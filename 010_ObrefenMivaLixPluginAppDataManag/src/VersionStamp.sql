@@ -1,6 +1,20 @@
 -- MivaLix plugin database {0}: stamps the database version {2} and the procedure version {1}.
 USE [{0}]
 GO
-CREATE OR REPLACE FUNCTION DbVersion() RETURNS text LANGUAGE sql STABLE AS $$ SELECT '{2}'::text $$;
-CREATE OR REPLACE FUNCTION DbProcVersion() RETURNS text LANGUAGE sql STABLE AS $$ SELECT '{1}'::text $$;
+IF OBJECT_ID(N'dbo.DbVersion', N'FN') IS NOT NULL
+	DROP FUNCTION dbo.DbVersion;
+IF OBJECT_ID(N'dbo.DbProcVersion', N'FN') IS NOT NULL
+	DROP FUNCTION dbo.DbProcVersion;
+GO
+CREATE FUNCTION dbo.DbVersion() RETURNS nvarchar(16)
+AS
+BEGIN
+	RETURN N'{2}'
+END
+GO
+CREATE FUNCTION dbo.DbProcVersion() RETURNS nvarchar(16)
+AS
+BEGIN
+	RETURN N'{1}'
+END
 GO

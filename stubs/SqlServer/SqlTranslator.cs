@@ -1,6 +1,6 @@
 // Stand-in for SQL Server over PostgreSQL: maps the few things of SQL Server's dialect that the
-// product's text commands use and PostgreSQL spells otherwise: [bracketed] identifiers, dbo. names,
-// N'unicode' literals, COUNT(...) being int, @named parameters of sp_executesql, USE [db].
+// product's statements use and PostgreSQL spells otherwise: [bracketed] identifiers, dbo. names,
+// N'unicode' literals, COUNT(...) being int, @named parameters and variables.
 // String literals, quoted identifiers and comments are left as they are.
 using System;
 using System.Collections.Generic;
@@ -11,44 +11,7 @@ namespace MivaLix.Stubs.SqlServer
 {
 	public static class SqlTranslator
 	{
-		private static readonly Regex UseStatement = new Regex(
-			@"\G\s*use\s+(?:\[(?<db>[^\]]+)\]|""(?<db>[^""]+)""|(?<db>[A-Za-z_][\w$#@]*))\s*;?",
-			RegexOptions.IgnoreCase);
-
 		private static readonly Regex Identifier = new Regex(@"[A-Za-z_][A-Za-z0-9_]*");
-
-		/// <summary>Splits a leading USE statement off a batch.</summary>
-		public static bool TryParseUse(string sql, out string database, out string rest)
-		{
-			// comments before it
-			int start = 0;
-			while (true)
-			{
-				while (start < sql.Length && char.IsWhiteSpace(sql[start])) start++;
-				if (string.CompareOrdinal(sql, start, "--", 0, 2) == 0)
-				{
-					int end = sql.IndexOf('\n', start);
-					start = end < 0 ? sql.Length : end + 1;
-				}
-				else if (string.CompareOrdinal(sql, start, "/*", 0, 2) == 0)
-				{
-					int end = sql.IndexOf("*/", start + 2, StringComparison.Ordinal);
-					start = end < 0 ? sql.Length : end + 2;
-				}
-				else
-					break;
-			}
-			Match m = UseStatement.Match(sql, start);
-			if (!m.Success)
-			{
-				database = null;
-				rest = sql;
-				return false;
-			}
-			database = m.Groups["db"].Value;
-			rest = sql.Substring(m.Index + m.Length);
-			return true;
-		}
 
 		/// <summary>
 		/// The spelling each identifier has in the text, so result columns PostgreSQL folded to lower
@@ -68,10 +31,10 @@ namespace MivaLix.Stubs.SqlServer
 		}
 
 		/// <summary>
-		/// Translates a SQL Server text. parameterNames, if given, receives the @names met (in order
-		/// of first use) and each is replaced by its PostgreSQL position $n.
+		/// Translates a SQL Server text. parameter, if given, gives the text that stands for each
+		/// @name met (its PostgreSQL position $n, say).
 		/// </summary>
-		public static string Translate(string sql, List<string> parameterNames)
+		public static string Translate(string sql, Func<string, string> parameter)
 		{
 			StringBuilder sb = new StringBuilder(sql.Length + 16);
 			int i = 0;
@@ -140,18 +103,11 @@ namespace MivaLix.Stubs.SqlServer
 					}
 				}
 				// @parameter of a parameterized text
-				if (c == '@' && parameterNames != null && i + 1 < n && (char.IsLetter(sql[i + 1]) || sql[i + 1] == '_') && !IsIdentChar(prev))
+				if (c == '@' && parameter != null && i + 1 < n && (char.IsLetter(sql[i + 1]) || sql[i + 1] == '_') && !IsIdentChar(prev))
 				{
 					int j = i + 1;
 					while (j < n && IsIdentChar(sql[j])) j++;
-					string name = sql.Substring(i, j - i);
-					int index = parameterNames.FindIndex(p => p.Equals(name, StringComparison.OrdinalIgnoreCase));
-					if (index < 0)
-					{
-						parameterNames.Add(name);
-						index = parameterNames.Count - 1;
-					}
-					sb.Append('$').Append(index + 1);
+					sb.Append(parameter(sql.Substring(i, j - i)));
 					i = j;
 					continue;
 				}
@@ -176,7 +132,7 @@ namespace MivaLix.Stubs.SqlServer
 							if (close > 0)
 							{
 								// SQL Server's COUNT is int, PostgreSQL's bigint
-								string inner = Translate(sql.Substring(k + 1, close - k - 1), parameterNames);
+								string inner = Translate(sql.Substring(k + 1, close - k - 1), parameter);
 								sb.Append(word).Append('(').Append(inner).Append(")::int");
 								i = close + 1;
 								continue;

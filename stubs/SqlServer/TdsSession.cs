@@ -1,8 +1,9 @@
 // Stand-in for SQL Server over PostgreSQL: one client connection. Answers PRELOGIN without
 // encryption, logs the SQL login in as the PostgreSQL role of that name, and runs SQL batches,
-// RPC calls (a stored procedure is the PostgreSQL function of that name, called with its named
-// parameters; sp_executesql runs parameterized text) and transaction-manager requests on that
-// role's PostgreSQL connection, answering with SQL Server's tokens (MS-TDS 2.2.7).
+// RPC calls (a stored procedure, called with its named parameters; sp_executesql runs
+// parameterized text) and transaction-manager requests on that
+// role's PostgreSQL connection, answering with SQL Server's tokens (MS-TDS 2.2.7). The T-SQL
+// itself is run in TdsSession.TSql.cs.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -16,7 +17,7 @@ using NpgsqlTypes;
 
 namespace MivaLix.Stubs.SqlServer
 {
-	public class TdsSession
+	public partial class TdsSession
 	{
 		// DONE status bits
 		private const int DoneMore = 0x0001;
@@ -274,6 +275,7 @@ namespace MivaLix.Stubs.SqlServer
 			b.Timeout = 15;
 			b.CommandTimeout = 0;
 			b.ApplicationName = "sqlserver-stand-in";
+			b.SearchPath = "public, sqlserver";
 			b.ServerCompatibilityMode = ServerCompatibilityMode.NoTypeLoading;
 			NpgsqlConnection c = new NpgsqlConnection(b.ConnectionString);
 			try
@@ -351,47 +353,23 @@ namespace MivaLix.Stubs.SqlServer
 			PayloadReader r = new PayloadReader(data, 0);
 			r.AllHeaders();
 			string text = r.Chars(r.Remaining / 2);
-
-			string database;
-			string rest;
-			if (SqlTranslator.TryParseUse(text, out database, out rest))
-			{
-				if (!UseDatabase(w, database))
-				{
-					Done(w, 0xFD, DoneError, 0, 0);
-					return;
-				}
-				if (rest.Trim().Trim(';').Trim().Length == 0)
-				{
-					Done(w, 0xFD, 0, 0, 0);
-					return;
-				}
-				Done(w, 0xFD, DoneMore, 0, 0);
-			}
-
 			try
 			{
 				EnsurePg();
-				using (NpgsqlCommand cmd = new NpgsqlCommand(SqlTranslator.Translate(rest, null), pg))
-				{
-					long affected = Run(w, cmd, SqlTranslator.IdentifierCasing(rest), 0xFD, false);
-					Done(w, 0xFD, affected >= 0 ? DoneCount : 0, 0, Math.Max(affected, 0));
-				}
+				RunTSql(w, text, new Scope());
+				Done(w, 0xFD, 0, 0, 0);
 			}
-			catch (Exception e) when (e is NpgsqlException || e is InvalidOperationException || e is NotSupportedException)
+			catch (Exception e) when (e is NpgsqlException || e is InvalidOperationException || e is NotSupportedException || e is TSqlException)
 			{
 				PgError(w, e, "");
 				Done(w, 0xFD, DoneError, 0, 0);
 			}
 		}
 
-		private bool UseDatabase(TokenWriter w, string database)
+		private void UseDatabase(TokenWriter w, string database)
 		{
 			if (inTransaction)
-			{
-				Error(w, 226, 16, "USE statement not allowed within multi-statement transaction.", "");
-				return false;
-			}
+				throw new TSqlException(226, "USE statement not allowed within multi-statement transaction.");
 			NpgsqlConnection next;
 			try
 			{
@@ -399,8 +377,7 @@ namespace MivaLix.Stubs.SqlServer
 			}
 			catch (Exception)
 			{
-				Error(w, 911, 16, string.Format("Database '{0}' does not exist. Make sure that the name is entered correctly.", database), "");
-				return false;
+				throw new TSqlException(911, string.Format("Database '{0}' does not exist. Make sure that the name is entered correctly.", database));
 			}
 			ClosePg();
 			pg = next;
@@ -408,7 +385,7 @@ namespace MivaLix.Stubs.SqlServer
 			currentDatabase = database;
 			EnvChange(w, 1, database, old);
 			Info(w, 5701, string.Format("Changed database context to '{0}'.", database));
-			return true;
+			Done(w, 0xFD, DoneMore, 0, 0);
 		}
 
 		private class RpcParameter
@@ -456,7 +433,7 @@ namespace MivaLix.Stubs.SqlServer
 						Done(w, 0xFE, DoneError, 0, 0);
 					}
 				}
-				catch (Exception e) when (e is NpgsqlException || e is InvalidOperationException || e is NotSupportedException)
+				catch (Exception e) when (e is NpgsqlException || e is InvalidOperationException || e is NotSupportedException || e is TSqlException)
 				{
 					PgError(w, e, shown);
 					Done(w, 0xFE, DoneError, 0, 0);
@@ -480,41 +457,30 @@ namespace MivaLix.Stubs.SqlServer
 		private void ExecuteSql(TokenWriter w, List<RpcParameter> parameters)
 		{
 			string statement = parameters.Count > 0 ? Convert.ToString(parameters[0].Value) : "";
-			List<string> names = new List<string>();
-			string sql = SqlTranslator.Translate(statement, names);
-			using (NpgsqlCommand cmd = new NpgsqlCommand(sql, pg))
-			{
-				foreach (string n in names)
-				{
-					RpcParameter found = parameters.Find(p => p.Name.Equals(n, StringComparison.OrdinalIgnoreCase));
-					NpgsqlParameter np = new NpgsqlParameter();
-					np.Value = found != null && found.Value != null ? found.Value : DBNull.Value;
-					if (found != null && found.Value == null)
-						np.NpgsqlDbType = found.Type;
-					cmd.Parameters.Add(np);
-				}
-				long affected = Run(w, cmd, SqlTranslator.IdentifierCasing(statement), 0xFF, false);
-				ReturnStatus(w, 0);
-				Done(w, 0xFE, affected >= 0 ? DoneCount : 0, 0, Math.Max(affected, 0));
-			}
+			Scope scope = new Scope();
+			scope.InProcedure = true;
+			for (int i = 2; i < parameters.Count; i++)
+				scope.Variables[parameters[i].Name] = new Binding { Value = parameters[i].Value, Type = parameters[i].Type };
+			RunTSql(w, statement, scope);
+			ReturnStatus(w, 0);
+			Done(w, 0xFE, 0, 0, 0);
 		}
 
 		private class ProcedureInfo
 		{
 			public string Name;
-			public bool ReturnsVoid;
 			public List<string> InputNames = new List<string>();
 			public List<string> InputTypes = new List<string>();
 		}
 
+		/// <summary>The function that stands for a stored procedure (see TdsSession.TSql.cs).</summary>
 		private ProcedureInfo FindProcedure(string name)
 		{
 			const string sql =
-				"SELECT p.proname, p.prorettype = 'void'::regtype, " +
-				"COALESCE(p.proargnames, ARRAY[]::text[]), COALESCE(p.proargmodes::text[], ARRAY[]::text[]), " +
+				"SELECT p.proname, COALESCE(p.proargnames, ARRAY[]::text[]), " +
 				"ARRAY(SELECT format_type(t.oid_, NULL) FROM unnest(p.proargtypes::oid[]) WITH ORDINALITY AS t(oid_, n) ORDER BY t.n) " +
-				"FROM pg_proc p WHERE lower(p.proname) = $1 AND p.prokind = 'f' AND pg_function_is_visible(p.oid) " +
-				"ORDER BY p.pronargs DESC LIMIT 1";
+				"FROM pg_proc p WHERE lower(p.proname) = $1 AND p.prorettype = 'sqlserver.tsql_procedure'::regtype " +
+				"AND pg_function_is_visible(p.oid) LIMIT 1";
 			using (NpgsqlCommand cmd = new NpgsqlCommand(sql, pg))
 			{
 				cmd.Parameters.Add(new NpgsqlParameter { Value = name });
@@ -524,69 +490,22 @@ namespace MivaLix.Stubs.SqlServer
 						return null;
 					ProcedureInfo info = new ProcedureInfo();
 					info.Name = reader.GetString(0);
-					info.ReturnsVoid = reader.GetBoolean(1);
-					string[] argNames = reader.GetFieldValue<string[]>(2);
-					string[] argModes = reader.GetFieldValue<string[]>(3);
-					string[] inTypes = reader.GetFieldValue<string[]>(4);
-					int input = 0;
-					for (int i = 0; i < Math.Max(argNames.Length, inTypes.Length); i++)
-					{
-						string mode = i < argModes.Length ? argModes[i] : "i";
-						if (mode == "o" || mode == "t")
-							continue;
-						if (input >= inTypes.Length)
-							break;
-						info.InputNames.Add(i < argNames.Length ? argNames[i] : "");
-						info.InputTypes.Add(inTypes[input]);
-						input++;
-					}
+					info.InputNames.AddRange(reader.GetFieldValue<string[]>(1));
+					info.InputTypes.AddRange(reader.GetFieldValue<string[]>(2));
 					return info;
 				}
 			}
 		}
 
-		/// <summary>A stored procedure: the PostgreSQL function of that name, its parameters passed by name.</summary>
+		/// <summary>A stored procedure called by RPC, its parameters passed by name.</summary>
 		private void ExecuteProcedure(TokenWriter w, string name, List<RpcParameter> parameters)
 		{
-			ProcedureInfo info = FindProcedure(NormalizeProcName(name));
-			if (info == null)
-			{
-				Error(w, 2812, 16, string.Format("Could not find stored procedure '{0}'.", name), name);
-				Done(w, 0xFE, DoneError, 0, 0);
-				return;
-			}
-
-			StringBuilder args = new StringBuilder();
-			using (NpgsqlCommand cmd = new NpgsqlCommand())
-			{
-				cmd.Connection = pg;
-				foreach (RpcParameter p in parameters)
-				{
-					string bare = p.Name.TrimStart('@');
-					int index = info.InputNames.FindIndex(n => n.Equals(bare, StringComparison.OrdinalIgnoreCase));
-					if (index < 0)
-					{
-						Error(w, 8145, 16, string.Format("{0} is not a parameter for procedure {1}.", p.Name, name), name);
-						Done(w, 0xFE, DoneError, 0, 0);
-						return;
-					}
-					NpgsqlParameter np = new NpgsqlParameter();
-					np.Value = p.Value ?? DBNull.Value;
-					if (p.Value == null)
-						np.NpgsqlDbType = p.Type;
-					cmd.Parameters.Add(np);
-					if (args.Length > 0)
-						args.Append(", ");
-					args.Append(QuoteIdent(info.InputNames[index])).Append(" => $").Append(cmd.Parameters.Count)
-						.Append("::").Append(info.InputTypes[index]);
-				}
-				cmd.CommandText = info.ReturnsVoid
-					? string.Format("SELECT {0}({1})", QuoteIdent(info.Name), args)
-					: string.Format("SELECT * FROM {0}({1})", QuoteIdent(info.Name), args);
-				Run(w, cmd, null, 0xFF, info.ReturnsVoid);
-				ReturnStatus(w, 0);
-				Done(w, 0xFE, 0, 0, 0);
-			}
+			List<KeyValuePair<string, Binding>> args = new List<KeyValuePair<string, Binding>>();
+			foreach (RpcParameter p in parameters)
+				args.Add(new KeyValuePair<string, Binding>(string.IsNullOrEmpty(p.Name) ? null : p.Name, new Binding { Value = p.Value, Type = p.Type }));
+			CallProcedure(w, NormalizeProcName(name), args);
+			ReturnStatus(w, 0);
+			Done(w, 0xFE, 0, 0, 0);
 		}
 
 		private static string QuoteIdent(string name)
@@ -685,18 +604,17 @@ namespace MivaLix.Stubs.SqlServer
 		/// Every column comes as text and is converted by its type's OID, so types the server adds
 		/// later (an extension's, say) read as text and nothing depends on cached type information.
 		/// </summary>
-		private long Run(TokenWriter w, NpgsqlCommand cmd, Dictionary<string, string> casing, int doneToken, bool discardResults)
+		private long Run(TokenWriter w, NpgsqlCommand cmd, Dictionary<string, string> casing, int doneToken, out int results)
 		{
+			results = 0;
 			cmd.AllResultTypesAreUnknown = true;
 			using (NpgsqlDataReader reader = cmd.ExecuteReader())
 			{
 				do
 				{
-					if (reader.FieldCount == 0 || discardResults)
-					{
-						while (reader.Read()) { }
+					if (reader.FieldCount == 0)
 						continue;
-					}
+					results++;
 					Kind[] kinds = new Kind[reader.FieldCount];
 					w.Byte(0x81);
 					w.UShort(kinds.Length);
@@ -1027,7 +945,7 @@ namespace MivaLix.Stubs.SqlServer
 		/// <summary>A PostgreSQL error as the SQL Server error a client would get for it.</summary>
 		private void PgError(TokenWriter w, Exception e, string procedure)
 		{
-			int number = 50000;
+			int number = e is TSqlException ? ((TSqlException)e).Number : 50000;
 			PostgresException pe = e as PostgresException;
 			if (pe != null)
 			{

@@ -84,6 +84,12 @@ SELECT format(CASE WHEN EXISTS (SELECT 1 FROM pg_roles WHERE rolname = :'u')
 	ELSE 'CREATE ROLE %I WITH SUPERUSER LOGIN PASSWORD %L' END, :'u', :'p') \gexec
 SQL
 
+# what the T-SQL of the product's scripts needs of the server (compat.sql), in template1, from
+# which new databases are made, and in the databases there already
+for db in $(as_pg "$pgbin/psql" -h "$sockdir" -p "$pgport" -d postgres -At -c "SELECT datname FROM pg_database WHERE datallowconn"); do
+	as_pg "$pgbin/psql" -h "$sockdir" -p "$pgport" -d "$db" -q -v ON_ERROR_STOP=1 <"$here/compat.sql" >/dev/null
+done
+
 # the TDS server, built when its sources are newer than the copy it runs from
 bindir=$state/bin
 if [ ! -f "$bindir/SqlServerStandIn.dll" ] || [ -n "$(find "$here" -maxdepth 1 \( -name '*.cs' -o -name '*.csproj' \) -newer "$bindir/SqlServerStandIn.dll")" ]; then

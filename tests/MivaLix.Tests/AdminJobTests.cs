@@ -53,16 +53,19 @@ namespace MivaLix.Tests
 		[Fact]
 		public void StatusRepairsALostDatabaseLoginAndUpdatesAnOlderDatabase()
 		{
-			// the app's database login stops working
-			AdminSite.AdminSql(false, "ALTER ROLE PluginUser WITH PASSWORD 'lost-" + id + "'");
-			AdminSite.AdminSql(false, "SELECT COUNT(pg_terminate_backend(pid)) FROM pg_stat_activity WHERE usename = 'pluginuser'");
-			string html = site.Get(AdminSite.StatusPage);
+			// the app's database login stops working: the restarted app's connections fail
+			string html = site.PostBack(AdminSite.StatusPage, site.Get(AdminSite.StatusPage), "startMaintButton");
+			AdminSite.AdminSql(false, "ALTER LOGIN PluginUser WITH PASSWORD = N'lost-" + id + "'");
+			site.Restart(html);
+			site.WaitForApp();
+			html = site.Get(AdminSite.StatusPage);
 			Assert.Equal(rm.GetString("RES_DB_STATUS_NOT_READY"), AdminSite.InstallStatus(html));
 			html = site.PostBack(AdminSite.StatusPage, html, "repairDBButton");
 			Assert.Equal(rm.GetString("RES_DB_STATUS_OK"), AdminSite.InstallStatus(html));
+			site.PostBack(AdminSite.StatusPage, site.Get(AdminSite.StatusPage), "stopMaintButton");
 
 			// procedures of the version before
-			AdminSite.AdminSql(true, "CREATE OR REPLACE FUNCTION DbProcVersion() RETURNS text LANGUAGE sql STABLE AS $$ SELECT '1.2'::text $$");
+			AdminSite.AdminSql(true, "ALTER FUNCTION dbo.DbProcVersion() RETURNS nvarchar(16) AS BEGIN RETURN N'1.2' END");
 			html = site.Get(AdminSite.StatusPage);
 			Assert.Equal(rm.GetString("RES_DB_STATUS_NOT_UPDATED"), AdminSite.InstallStatus(html));
 			html = site.PostBack(AdminSite.StatusPage, html, "updateButton");

@@ -216,8 +216,8 @@ namespace MivaLix.Tests
 		}
 
 		/// <summary>
-		/// Runs SQL on the database server with the admin login (the database Master, or the
-		/// product's), as the stand-in's engine understands it.
+		/// Runs T-SQL on the database server with the admin login (the database Master, or the
+		/// product's).
 		/// </summary>
 		public static object AdminSql(bool productDatabase, string sql)
 		{
@@ -235,7 +235,36 @@ namespace MivaLix.Tests
 
 		public static void DropDatabase()
 		{
-			AdminSql(false, "DROP DATABASE IF EXISTS " + WebSetting("Obrefen.EIP.MivaLix.DB.Name") + " WITH (FORCE)");
+			AdminSql(false, string.Format("IF DB_ID(N'{0}') IS NOT NULL BEGIN ALTER DATABASE [{0}] SET SINGLE_USER WITH ROLLBACK IMMEDIATE; DROP DATABASE [{0}]; END",
+				WebSetting("Obrefen.EIP.MivaLix.DB.Name")));
+		}
+
+		/// <summary>
+		/// Restarts the app from the Status page <paramref name="html"/> (in maintenance mode), as
+		/// its Restart button does.
+		/// </summary>
+		public void Restart(string html)
+		{
+			PostBack(StatusPage, html, "resetAppButton");
+			// a request while the old application is unloading is lost (Mono's fastcgi host), and
+			// what it still had to write to the registry is written by then
+			Thread.Sleep(2000);
+		}
+
+		/// <summary>
+		/// Waits until the restarted app serves its pages again.
+		/// </summary>
+		public void WaitForApp()
+		{
+			for (int i = 0; i < 60; i++)
+			{
+				using (HttpWebResponse response = Send("About.aspx", false, null))
+				{
+					if (response.StatusCode == HttpStatusCode.OK)
+						return;
+				}
+				Thread.Sleep(1000);
+			}
 		}
 
 		/// <summary>
@@ -246,10 +275,7 @@ namespace MivaLix.Tests
 		{
 			string html = PostBack(StatusPage, Get(StatusPage), "startMaintButton");
 			DropDatabase();
-			PostBack(StatusPage, html, "resetAppButton");
-			// a request while the old application is unloading is lost (Mono's fastcgi host), and
-			// what it still had to write to the registry is written by then
-			Thread.Sleep(2000);
+			Restart(html);
 			using (RegistryKey key = Registry.LocalMachine.OpenSubKey(WebSetting("Obrefen.EIP.MivaLix.RegistryRoot") + "\\dbConnection", true))
 			{
 				if (key != null)
@@ -258,6 +284,7 @@ namespace MivaLix.Tests
 					key.Flush();
 				}
 			}
+			WaitForApp();
 		}
 
 		/// <summary>

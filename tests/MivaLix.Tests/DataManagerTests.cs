@@ -1,4 +1,5 @@
 using System;
+using System.Data.SqlClient;
 using System.IO;
 using Obrefen.MivaLix.PluginApp.Common;
 using Obrefen.MivaLix.PluginApp.DataManager;
@@ -31,6 +32,8 @@ namespace MivaLix.Tests
 			// the admin connection as ConfigureDB.GetInitDB builds it for a SQL login
 			AdminConnection = string.Format("database=Master;server={0};User ID={1};Password={2}",
 				Server, (user == null || user.Length == 0) ? "sa" : user, password);
+			// a database in use can't be made anew: the connections a fixture before left pooled go
+			SqlConnection.ClearAllPools();
 			string path = Path.Combine(Path.GetTempPath(), "mivalix-db-" + Guid.NewGuid().ToString("N"));
 			new InitDB(AdminConnection).CreateDatabase(Server, Name, path, Server);
 		}
