@@ -447,7 +447,7 @@ namespace Obrefen.MivaLix.PluginApp.ConfigurationLogic
                         connectionString = String.Format( "database={0};server={1};User ID={2};Password={3};Pooling=false", settings.ConnectDB, settings.ConnectServer, ConnectUsername, ConnectPassword );
                     }
 
-                    Logger.LogInfo( "InstalledDB", "Check {0}", connectionString );
+                    Logger.LogInfo( "InstalledDB", "Check {0}", connectionString.Replace("Password=" + ConnectPassword, "Password=****") );
 
                     InitDB iDb = new InitDB(connectionString);
                     Logger.LogInfo( "InstalledDB", "InitDB {0}", (iDb != null).ToString() );

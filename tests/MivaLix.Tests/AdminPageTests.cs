@@ -46,8 +46,12 @@ namespace MivaLix.Tests
 			// nothing stored yet: the default format is one the Settings page offers
 			Assert.Contains("<option selected=\"selected\" value=\"AdobePDFwithimageontext\">", site.Get("Settings.aspx"));
 			// the app logs under Log.Path from its start
-			Assert.NotEmpty(Array.FindAll(Directory.GetFiles(AdminSite.WebSetting("Obrefen.EIP.MivaLix.Log.Path"), "*-Ext-Web-*.log"),
-				delegate(string log) { return File.GetLastWriteTimeUtc(log) >= start; }));
+			string[] logs = Array.FindAll(Directory.GetFiles(AdminSite.WebSetting("Obrefen.EIP.MivaLix.Log.Path"), "*-Ext-Web-*.log"),
+				delegate(string log) { return File.GetLastWriteTimeUtc(log) >= start; });
+			Assert.NotEmpty(logs);
+			// with the database login's password masked where it checks the database
+			Assert.Contains("Password=****;", Array.FindLast(File.ReadAllLines(logs[logs.Length - 1]),
+				delegate(string line) { return line.Contains("\tInstalledDB\t") && line.Contains("Check "); }));
 		}
 
 		[Fact]

@@ -248,6 +248,17 @@ namespace MivaLix.Tests
 		}
 
 		[Fact]
+		public void TheTestPagesStartAScanOnThePreviewAndAfterTheirLogin()
+		{
+			setup.AddDestination();
+			Assert.Contains("<div id=\"scanTemplate\">", device.Get("TestLargePreview.aspx"));
+			string html = device.Get("BrowseScanLogin.aspx");
+			// a login with its domain goes past the login page to the one the application chose
+			html = device.Submit(html, "userNameTextBox", User, "passwordTextBox", Password, "domainTextBox", "LAB", "loginInfoButton", "OK");
+			Assert.Contains("<form method=\"post\" action=\"selectItem.aspx\"", html);
+		}
+
+		[Fact]
 		public void WithoutASessionADevicePageLandsOnTheApplications()
 		{
 			string html = device.Get("selectItem.aspx");

@@ -1,0 +1,16 @@
+using Xunit;
+
+namespace MivaLix.Tests
+{
+	/// <summary>
+	/// 014's client of the hello service, against the service's stand-in the start command serves.
+	/// </summary>
+	public class HelloServiceTests
+	{
+		[Fact]
+		public void HelloWorldAnswers()
+		{
+			Assert.Equal("Hello World", new global::Web.HelloService.Service1().HelloWorld());
+		}
+	}
+}
