@@ -2,8 +2,8 @@
 // runs. Statements end at ';' or at the ELSE or END of their block. What PostgreSQL runs as it is
 // (SELECT, INSERT, UPDATE, DELETE, GRANT on a table) goes through SqlTranslator; the rest is
 // mapped here:
-//   IF cond stmt [ELSE stmt], BEGIN ... END, USE, RETURN, SET NOCOUNT, EXEC proc [@p =] value, ...
-//   CREATE TABLE             SQL Server's types as PostgreSQL's (the character types as citext)
+//   IF cond stmt [ELSE stmt], BEGIN ... END, USE, EXEC proc [@p =] value, ...
+//   CREATE TABLE             SQL Server's types as PostgreSQL's (nvarchar and ntext as citext)
 //   CREATE/ALTER PROCEDURE   a function of the database returning sqlserver.tsql_procedure (the
 //                            procedure's T-SQL), its parameters those of the procedure; calling it
 //                            checks EXECUTE and the parameters, then its T-SQL runs here
@@ -65,7 +65,6 @@ namespace MivaLix.Stubs.SqlServer
 		{
 			public readonly Dictionary<string, Binding> Variables = new Dictionary<string, Binding>(StringComparer.OrdinalIgnoreCase);
 			public bool InProcedure;
-			public bool Returned;
 		}
 
 		/// <summary>The statements a batch, a procedure and sp_executesql run.</summary>
@@ -182,7 +181,7 @@ namespace MivaLix.Stubs.SqlServer
 			TSqlText t = Lex(text);
 			int i = 0;
 			while (i < t.Count)
-				Statement(w, t, ref i, scope, !scope.Returned);
+				Statement(w, t, ref i, scope, true);
 		}
 
 		/// <summary>One statement from toks[i]; it runs only when run is true, else it is passed over.</summary>
@@ -202,11 +201,9 @@ namespace MivaLix.Stubs.SqlServer
 					If(w, t, ref i, scope, run);
 					return;
 				case "BEGIN":
-					if (next == "TRAN" || next == "TRANSACTION")
-						break;
 					i++;
 					while (i < t.Count && !t[i].Is("END"))
-						Statement(w, t, ref i, scope, run && !scope.Returned);
+						Statement(w, t, ref i, scope, run);
 					i++;
 					return;
 				case "USE":
@@ -217,18 +214,6 @@ namespace MivaLix.Stubs.SqlServer
 							UseDatabase(w, database);
 						return;
 					}
-				case "RETURN":
-					i = End(t, i);
-					if (run)
-						scope.Returned = true;
-					return;
-				case "SET":
-					if (next == "NOCOUNT")
-					{
-						i = End(t, i);
-						return;
-					}
-					break;
 				case "EXEC":
 				case "EXECUTE":
 					ExecStatement(w, t, ref i, scope, run);
@@ -339,7 +324,7 @@ namespace MivaLix.Stubs.SqlServer
 		private static readonly HashSet<string> StatementWords = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
 		{
 			"BEGIN", "SELECT", "INSERT", "UPDATE", "DELETE", "CREATE", "ALTER", "DROP", "GRANT", "EXEC",
-			"EXECUTE", "SET", "RETURN", "IF", "USE",
+			"EXECUTE", "IF", "USE",
 		};
 
 		private void If(TokenWriter w, TSqlText t, ref int i, Scope scope, bool run)
@@ -354,16 +339,7 @@ namespace MivaLix.Stubs.SqlServer
 					depth--;
 				i++;
 			}
-			bool yes = false;
-			if (run)
-			{
-				List<NpgsqlParameter> parameters = new List<NpgsqlParameter>();
-				using (NpgsqlCommand cmd = new NpgsqlCommand("SELECT coalesce((" + Bind(t.Slice(start, i), scope, parameters) + "), false)", pg))
-				{
-					cmd.Parameters.AddRange(parameters.ToArray());
-					yes = (bool)cmd.ExecuteScalar();
-				}
-			}
+			bool yes = run && (bool)Scalar("coalesce((" + t.Slice(start, i) + "), false)", scope);
 			if (i < t.Count)
 				Statement(w, t, ref i, scope, run && yes);
 			while (i < t.Count && t[i].IsSymbol(";"))
@@ -387,16 +363,33 @@ namespace MivaLix.Stubs.SqlServer
 				int position;
 				if (!positions.TryGetValue(name, out position))
 				{
-					NpgsqlParameter p = new NpgsqlParameter();
-					p.Value = b.Value ?? DBNull.Value;
-					if (b.Value == null)
-						p.NpgsqlDbType = b.Type;
-					parameters.Add(p);
+					parameters.Add(ToParameter(b));
 					position = parameters.Count;
 					positions[name] = position;
 				}
 				return "$" + position + (b.PgType == null ? "" : "::" + b.PgType);
 			});
+		}
+
+		/// <summary>A binding's value as a PostgreSQL parameter.</summary>
+		private static NpgsqlParameter ToParameter(Binding b)
+		{
+			NpgsqlParameter p = new NpgsqlParameter();
+			p.Value = b.Value ?? DBNull.Value;
+			if (b.Value == null)
+				p.NpgsqlDbType = b.Type;
+			return p;
+		}
+
+		/// <summary>SELECT expression: its value.</summary>
+		private object Scalar(string expression, Scope scope)
+		{
+			List<NpgsqlParameter> parameters = new List<NpgsqlParameter>();
+			using (NpgsqlCommand cmd = new NpgsqlCommand("SELECT " + Bind(expression, scope, parameters), pg))
+			{
+				cmd.Parameters.AddRange(parameters.ToArray());
+				return cmd.ExecuteScalar();
+			}
 		}
 
 		private static int Token(Scope scope)
@@ -448,11 +441,7 @@ namespace MivaLix.Stubs.SqlServer
 			{
 				case "uniqueidentifier": return "uuid";
 				case "nvarchar":
-				case "varchar":
-				case "nchar":
-				case "char":
-				case "ntext":
-				case "text": return "citext";
+				case "ntext": return "citext";
 				case "bit": return "boolean";
 				case "int": return "integer";
 				default: return type;
@@ -476,8 +465,6 @@ namespace MivaLix.Stubs.SqlServer
 					Parameter p = new Parameter();
 					p.Name = t[j].Text.ToLowerInvariant();
 					j++;
-					if (t[j].Is("AS"))
-						j++;
 					p.PgType = PgType(t, ref j);
 					list.Add(p);
 				}
@@ -499,14 +486,6 @@ namespace MivaLix.Stubs.SqlServer
 				sb.Append(p.PgType);
 			}
 			return sb.ToString();
-		}
-
-		private static string DollarQuoted(string body)
-		{
-			string tag = "$tsql$";
-			while (body.Contains(tag))
-				tag = "$" + tag.Trim('$') + "x$";
-			return tag + body + tag;
 		}
 
 		/// <summary>CREATE or ALTER PROCEDURE or FUNCTION at toks[i], the rest of the batch.</summary>
@@ -536,7 +515,7 @@ namespace MivaLix.Stubs.SqlServer
 				body = "SELECT '" + t.Text.Substring(t[j + 1].Start).Replace("'", "''") + "'::sqlserver.tsql_procedure";
 			}
 			Exec(string.Format("{0} FUNCTION {1}({2}) RETURNS {3} LANGUAGE sql STABLE AS {4}", alter ? "CREATE OR REPLACE" : "CREATE",
-				QuoteIdent(name), Signature(parameters, true), returns, DollarQuoted(body)));
+				QuoteIdent(name), Signature(parameters, true), returns, "$tsql$" + body + "$tsql$"));
 			if (!alter)
 				Exec(string.Format("REVOKE ALL ON FUNCTION {0}({1}) FROM PUBLIC", QuoteIdent(name), Signature(parameters, false)));
 		}
@@ -703,14 +682,9 @@ namespace MivaLix.Stubs.SqlServer
 				else
 				{
 					// its text, cast to the parameter's type when the procedure is called
-					List<NpgsqlParameter> parameters = new List<NpgsqlParameter>();
-					using (NpgsqlCommand cmd = new NpgsqlCommand("SELECT (" + Bind(t.Slice(start, j), scope, parameters) + ")::text", pg))
-					{
-						cmd.Parameters.AddRange(parameters.ToArray());
-						value = new Binding();
-						object v = cmd.ExecuteScalar();
-						value.Value = v is DBNull ? null : v;
-					}
+					object v = Scalar("(" + t.Slice(start, j) + ")::text", scope);
+					value = new Binding();
+					value.Value = v is DBNull ? null : v;
 				}
 				args.Add(new KeyValuePair<string, Binding>(parameter, value));
 				j++;
@@ -746,11 +720,7 @@ namespace MivaLix.Stubs.SqlServer
 					b.Type = args[k].Value.Type;
 					b.PgType = info.InputTypes[index];
 					scope.Variables[info.InputNames[index]] = b;
-					NpgsqlParameter p = new NpgsqlParameter();
-					p.Value = b.Value ?? DBNull.Value;
-					if (b.Value == null)
-						p.NpgsqlDbType = b.Type;
-					cmd.Parameters.Add(p);
+					cmd.Parameters.Add(ToParameter(b));
 					call.Append(call.Length > 0 ? ", " : "").Append(QuoteIdent(info.InputNames[index])).Append(" => $")
 						.Append(cmd.Parameters.Count).Append("::").Append(b.PgType);
 				}

@@ -1,9 +1,8 @@
 // Stand-in for SQL Server over PostgreSQL: one client connection. Answers PRELOGIN without
 // encryption, logs the SQL login in as the PostgreSQL role of that name, and runs SQL batches,
 // RPC calls (a stored procedure, called with its named parameters; sp_executesql runs
-// parameterized text) and transaction-manager requests on that
-// role's PostgreSQL connection, answering with SQL Server's tokens (MS-TDS 2.2.7). The T-SQL
-// itself is run in TdsSession.TSql.cs.
+// parameterized text) and transaction-manager requests on that role's PostgreSQL connection,
+// answering with SQL Server's tokens (MS-TDS 2.2.7). The T-SQL itself runs in TdsSession.TSql.cs.
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -6,7 +6,7 @@ SET client_min_messages = warning;
 CREATE SCHEMA IF NOT EXISTS sqlserver;
 GRANT USAGE ON SCHEMA sqlserver TO PUBLIC;
 
--- nvarchar and the other character types: compared without regard to case, as under SQL
+-- nvarchar and ntext: compared without regard to case, as under SQL
 -- Server's default collation
 CREATE EXTENSION IF NOT EXISTS citext SCHEMA sqlserver;
 
