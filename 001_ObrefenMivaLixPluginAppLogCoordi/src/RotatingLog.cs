@@ -223,7 +223,7 @@ namespace Obrefen.MivaLix.PluginApp.LogCoordinator {
 			/// The logging procedure
 			/// </summary>
 			public void LoggingProc() {
-				IntPtr[] events = new IntPtr[] {_shutdownEvent.Handle, _configChangedEvent};
+				IntPtr[] events = _configChangedEvent != IntPtr.Zero ? new IntPtr[] {_shutdownEvent.Handle, _configChangedEvent} : new IntPtr[] {_shutdownEvent.Handle};
 				const int WAIT_TIMEOUT = 0x00000102;
 				int retval = WAIT_TIMEOUT;
 				
@@ -294,7 +294,14 @@ namespace Obrefen.MivaLix.PluginApp.LogCoordinator {
 
 				// For each log file, take the date from the last three hyphen-separated parts
 				// and delete the file if it's older than _saveDays
-				foreach(String file in System.IO.Directory.GetFiles(_logRoot, "*.log")) {
+				String[] files;
+				try {
+					files = System.IO.Directory.GetFiles(_logRoot, "*.log");
+				}
+				catch {
+					return;
+				}
+				foreach(String file in files) {
 					try {
 						string date = System.IO.Path.GetFileNameWithoutExtension(file);
 						string[] parts = date.Split('-');
