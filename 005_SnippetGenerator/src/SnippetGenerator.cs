@@ -63,6 +63,11 @@ namespace SnippetGenerator
                 pageNumber = Convert.ToInt32(args[1].ToString().Trim());
                 outputWidth = Convert.ToInt32(args[2].ToString().Trim());
                 sliceHeight = Convert.ToInt32(args[3].ToString().Trim());
+                if (sliceHeight <= 0)
+                {
+                    RotatingLog.Error("SnippetGenerator", "The slice height must be greater than 0.");
+                    Environment.Exit(System.Convert.ToInt32(ReturnTypes.INVALID_ARGUMENT_PASSED));
+                }
 
                 strOutputFolderPath = args[4].ToString().Trim();
 
@@ -231,6 +236,9 @@ namespace SnippetGenerator
                                 if (!FreeImage.Save(FREE_IMAGE_FORMAT.FIF_JPEG, CopiedBitmap, strOutputFolderPath + Path.DirectorySeparatorChar + System.IO.Path.GetFileNameWithoutExtension(strFilePath) + "-" + pageNumber + "-" + Snippet.ToString().PadLeft(2, '0') + ".jpg", 0))
                                 {
                                     RotatingLog.Error("SnippetGenerator", "Failed to save the snippet number " + Snippet);
+                                    FreeImage.Unload(CopiedBitmap);
+                                    FreeImage.UnlockPage(Bitmap, LockedPage, false);
+                                    Environment.Exit(System.Convert.ToInt32(ReturnTypes.SAVE_FILE_FAILED));
                                 }
                                 RotatingLog.Info("SnippetGenerator", " Saved the snippet " + Snippet);
 
