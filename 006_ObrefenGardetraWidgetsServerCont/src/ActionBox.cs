@@ -230,30 +230,33 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 								atLeastOneVisibleAction = true;
 					}
 				if(!atLeastOneVisibleAction) {
-					// Marks the panel as hidden by zeroing all three of its indexes. The
-					// compaction below treats a zero head index as an empty slot.
-					headIndex[a] = bodyIndex[a] = footIndex[a] = 0;
+					// Marks the panel as hidden by setting its head index to -1 and zeroing the
+					// other two. The compaction below treats a head index of -1 as an empty slot.
+					headIndex[a] = -1;
+					bodyIndex[a] = footIndex[a] = 0;
 					noVisibleBoxes--;
 				}
 			}
 
 
 			// Compacts the three index slots so the surviving panels sit in slots 0 to
-			// noVisibleBoxes-1 in their original order. A slot whose head index is 0 counts as
+			// noVisibleBoxes-1 in their original order. A slot whose head index is -1 counts as
 			// empty here, because that is the value the hiding step writes. Example: if panel 0 is
 			// hidden and panels 1 and 2 remain, slot 0 takes panel 1's indexes, slot 1 takes panel
 			// 2's, and slot 2 is cleared.
 			if(noVisibleBoxes > 0) {
 				for(int a=0;a<noVisibleBoxes;a++)
 					for(int b=a;b<3;b++) 
-						if(headIndex[b] != 0) {
+						if(headIndex[b] != -1) {
 							headIndex[a] = headIndex[b];
 							bodyIndex[a] = bodyIndex[b];
 							footIndex[a] = footIndex[b];
 							// Clears the source slot only when it differs from the target, so a
 							// panel already in place is not wiped.
-							if(b != a)
-								headIndex[b] = bodyIndex[b] = footIndex[b] = 0;
+							if(b != a) {
+								headIndex[b] = -1;
+								bodyIndex[b] = footIndex[b] = 0;
+							}
 							break;
 						}
 			}
@@ -423,7 +426,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 		int			noVisibleBoxes = 0;
 		/// <summary>
 		/// One slot per possible panel, holding indexes into Controls. After the check, slot n
-		/// holds panel n, and a head index of 0 marks an empty slot.
+		/// holds panel n, and a head index of -1 marks an empty slot.
 		/// </summary>
 		int[]		headIndex = new int[3], bodyIndex = new int[3], footIndex = new int[3];
 	}
