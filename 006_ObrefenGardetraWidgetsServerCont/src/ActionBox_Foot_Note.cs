@@ -218,7 +218,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 		{
 			if(Visible)
 			{
-				string note = TranslateText.getTranslation(this, s);
+				string note = HttpUtility.JavaScriptStringEncode(TranslateText.getTranslation(this, s));
 				return "BoundBox.NoteText('" + ClientID + "','" + note + "');";
 			}
 			else
