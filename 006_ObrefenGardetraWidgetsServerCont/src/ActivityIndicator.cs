@@ -26,7 +26,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 		 */
 		[
 			Category("Appearance"), 
-			DefaultValue(BusyIndicatorType.Standard),
+			DefaultValue(BusyIndicatorType.VistaLarge),
 			Description("Type of Indicator. {Standard, Small, GearLarge, GearSmall, GearLargeDouble, GearSmallDouble, ClockSmall, ClockLarge, ClockFadeSmall, ClockFadeLarge, VistaSmall, VistaLarge}")
 		]
 		public virtual BusyIndicatorType Type
