@@ -215,7 +215,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls {
 				// The text is translated for this control before it is placed inside the
 				// single-quoted script argument.
 				string newText = TranslateText.getTranslation( this, s );
-				return( "BoundBox.NoteText('" + ClientID + "','" + newText + "');" );
+				return( "BoundBox.NoteText('" + ClientID + "','" + HttpUtility.JavaScriptStringEncode( newText ) + "');" );
 			}
 			return( String.Empty );
 		}
