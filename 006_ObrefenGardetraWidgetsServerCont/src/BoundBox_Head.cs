@@ -65,8 +65,8 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 
 		/// <summary>
 		/// Returns script that sets the title text in the browser, or an empty string when hidden,
-		/// since a hidden header emits no markup for the script to find. The translated text is put
-		/// between single quotes as it is, so a quote or backslash in it ends up inside the script
+		/// since a hidden header emits no markup for the script to find. The translated text is
+		/// escaped before it is put between single quotes, so it always stays one script string
 		/// literal.
 		/// </summary>
 		public virtual string JavaScript_setText(string s)
@@ -74,7 +74,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 			if (Visible)
 			{
 				string translation = Obrefen.Gardetra.WidgetsServerControls.TranslateText.getTranslation(this, s);
-				return "BoundBox.Text('" + Parent.ClientID + "','" + translation + "');";
+				return "BoundBox.Text('" + Parent.ClientID + "','" + System.Web.HttpUtility.JavaScriptStringEncode(translation) + "');";
 			}
 			else return String.Empty;
 		}
