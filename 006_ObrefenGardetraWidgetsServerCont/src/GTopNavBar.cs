@@ -41,18 +41,19 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 		[BindableAttribute(true)]
 		public virtual string SelectedButtonId
 		{
-			// Resolves the selection in a fixed order: the cached value, the hidden field, the raw
-			// posted form value, the value set in markup before the Page existed, then the last
-			// visible child button marked selected in markup. The first non-empty one is cached in
-			// idSelectedLater, so later reads skip the lookups. Returns an empty string when none
-			// is set.
+			// Resolves the selection in a fixed order: the cached value (also an empty one set by
+			// code), the hidden field, the raw posted form value, the value set in markup before the
+			// Page existed, then the last visible child button marked selected in markup. The first
+			// non-empty one is cached in idSelectedLater, so later reads skip the lookups. Returns an
+			// empty string when none is set.
 			get
 				{
 				// this will read HTML (to set the states even if the page is not loaded). Forcing this to happen
 				EnsureChildControls();
 				
 				// this is false when the page is loaded, back and forward buttons will set this to false also
-				if (idSelectedLater != null && idSelectedLater.Length != 0)
+				// once the code has set (or cleared) the selection, the posted and default values no longer apply
+				if (idSelectedSetByCode || (idSelectedLater != null && idSelectedLater.Length != 0))
 					{
 					return idSelectedLater;
 					}
@@ -113,6 +114,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 				
 				// if this is not set.. idSelectedLater will be used later!
 				Control foundControl = null;
+				idSelectedSetByCode = true;
 						
 				// the value could be a control ID or a ClientID
 				if (value != null && value.Length != 0 && HasControls())
@@ -756,6 +758,9 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 		
 		// this is set by HTML before the Page is created and it is after that we check for it
 		private string idSelectedInHtml = "";
+
+		// true once the selection has been assigned after the Page exists
+		private bool idSelectedSetByCode = false;
 		
 		// when there are buttons we can avoid outputing some HMLT.
 		private bool hasButtons = false;
