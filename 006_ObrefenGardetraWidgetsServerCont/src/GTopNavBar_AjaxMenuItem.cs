@@ -89,10 +89,11 @@ namespace Obrefen.Gardetra.WidgetsServerControls
         writer.Write("\r\n\t\t\t\tonclick=\"KCancelEventBubble(event)\"\r\n\t\t\t\toncontextmenu=\"return false;\"");
       else
       {
-        // Single quotes in Value are backslash-escaped so the value stays one JavaScript string
-        // literal inside the handler. For example, O'Neil is written as O\'Neil. The parent's
+        // Backslashes and single quotes in Value are backslash-escaped so the value stays one JavaScript string
+        // literal inside the handler, and the result is attribute-encoded so it stays inside the attribute.
+        // For example, O'Neil reaches the script as O\'Neil. The parent's
         // ClientID tells the script which menu owns this item.
-        writer.Write("\r\n\t\t\t\tonclick=\"AjaxMenus.ItemAct('" + this.Parent.ClientID + "',id,'click','" + this.Value.Replace("'", "\\'") + "')\"\r\n\t\t\t\tonmouseover=\"AjaxMenus.ItemAct('" + this.Parent.ClientID + "',id,'over')\"\r\n\t\t\t\toncontextmenu=\"return false;\"");
+        writer.Write("\r\n\t\t\t\tonclick=\"AjaxMenus.ItemAct('" + this.Parent.ClientID + "',id,'click','" + System.Web.HttpUtility.HtmlAttributeEncode(this.Value.Replace("\\", "\\\\").Replace("'", "\\'")) + "')\"\r\n\t\t\t\tonmouseover=\"AjaxMenus.ItemAct('" + this.Parent.ClientID + "',id,'over')\"\r\n\t\t\t\toncontextmenu=\"return false;\"");
       }
       writer.Write(" nowrap");
       // The class attribute opens here and closes at the quote written below. Each optional class
