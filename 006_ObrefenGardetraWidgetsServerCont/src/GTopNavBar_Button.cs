@@ -144,7 +144,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 			if (this.Visible)
 			{
 				// The text is translated before it goes into the script.
-				string translateS = TranslateText.getTranslation(this, s);
+				string translateS = HttpUtility.JavaScriptStringEncode(TranslateText.getTranslation(this, s));
 				return "GTopNavBar.Text('"+ ClientID +"','"+ translateS +"');";
 			}
 			else
