@@ -77,7 +77,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 			{
 				// The text passes through TranslateText before it is placed in the quoted
 				// argument.
-				string translatedS = TranslateText.getTranslation(this, s);
+				string translatedS = System.Web.HttpUtility.JavaScriptStringEncode(TranslateText.getTranslation(this, s));
 				return "Menus.ItemText('" + ClientID + "','" + translatedS + "');";
 			}
 			else
