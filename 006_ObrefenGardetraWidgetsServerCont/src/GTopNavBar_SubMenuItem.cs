@@ -150,7 +150,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
             if (Visible == true)
                 {
                 // The text is translated on the server before it is written between single quotes.
-                string sX = TranslateText.getTranslation(this, s);
+                string sX = HttpUtility.JavaScriptStringEncode(TranslateText.getTranslation(this, s));
                 return "Menus.ItemText('" + ClientID + "','" + sX + "');";
                 }
             else
