@@ -5,7 +5,7 @@ using System.Web.UI;
 namespace Obrefen.Gardetra.WidgetsServerControls
 {
     /// <summary>
-    /// Rendered text goes into the output buffer, not the wrapped writer. Each Write overload
+    /// Rendered text goes into the output buffer, not the wrapped writer. Each overridden Write overload
     /// compacts its own piece with CompressionWriter.CompressString before appending, so text split
     /// across calls is never compacted as one string.
     /// </summary>
@@ -17,6 +17,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
         public MyHtmlStringWriter(System.IO.TextWriter writer) : base(writer)
         {
             this.writer = writer;
+            InnerWriter = new StringWriter(output);
         }
 
         /// <summary> 
