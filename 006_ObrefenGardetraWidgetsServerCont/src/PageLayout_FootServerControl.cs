@@ -277,7 +277,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls {
 				} else if(this.NavigateUrl.StartsWith("~/")) {
 					// For example, "~/legal" under an application at /app becomes /app/legal. This
 					// reads HttpContext.Current, so it needs a live request.
-					writer.Write(HttpContext.Current.Request.ApplicationPath) ;
+					writer.Write(HttpContext.Current.Request.ApplicationPath.TrimEnd('/')) ;
 					writer.Write(GlobalUtilities.EscapeSingleQuotes(this.NavigateUrl.Substring(1))) ;
 				} else {
 					writer.Write(GlobalUtilities.EscapeSingleQuotes(this.NavigateUrl)) ;
@@ -316,7 +316,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls {
 					writer.Write(GlobalUtilities.EscapeSingleQuotes(this.NavigateUrl)) ;//Do NOT use ResovleClientURL at Design Time, so to avoid 
 					//Error from being thrown and a big red box.
 				} else if(this.NavigateUrl.StartsWith("~/")) {
-					writer.Write(HttpContext.Current.Request.ApplicationPath) ;
+					writer.Write(HttpContext.Current.Request.ApplicationPath.TrimEnd('/')) ;
 					writer.Write(GlobalUtilities.EscapeSingleQuotes(this.NavigateUrl.Substring(1))) ;
 				} else {
 					writer.Write(GlobalUtilities.EscapeSingleQuotes(this.NavigateUrl)) ;
