@@ -265,7 +265,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 								{
 									for (int iLanguageSupported = 0; iLanguageSupported < iLanguageSupport && !Found; iLanguageSupported++)
 									{
-										if (UserLanguages[iUserLanguages].Substring(0,2).ToLower() == LanguageSupport[iLanguageSupported])
+										if (UserLanguages[iUserLanguages].Length >= 2 && UserLanguages[iUserLanguages].Substring(0,2).ToLower() == LanguageSupport[iLanguageSupported])
 										{
 											Language = UserLanguages[iUserLanguages].Substring(0,2).ToLower();
 											Found = true;
@@ -352,7 +352,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 								{
 									for (int iLanguageSupported = 0; iLanguageSupported < iLanguageSupport && !Found; iLanguageSupported++)
 									{
-										if (UserLanguages[iUserLanguages].Substring(0,2).ToLower() == LanguageSupport[iLanguageSupported])
+										if (UserLanguages[iUserLanguages].Length >= 2 && UserLanguages[iUserLanguages].Substring(0,2).ToLower() == LanguageSupport[iLanguageSupported])
 										{
 											Language = UserLanguages[iUserLanguages].Substring(0,2).ToLower();
 											Found = true;
