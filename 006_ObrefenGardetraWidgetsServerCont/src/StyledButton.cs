@@ -448,7 +448,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls {
 
 		public virtual string JavaScript_setText(string s) {
 			if (Visible) {				
-				String translatedS = TranslateText.getTranslation(this, s);  // This forces re-translation of any tokens if this button is over-rendered with client side CSS changes.
+				String translatedS = System.Web.HttpUtility.JavaScriptStringEncode(TranslateText.getTranslation(this, s));  // This forces re-translation of any tokens if this button is over-rendered with client side CSS changes.
 				switch (Type) {
 				
 					case ButtonType.System:
