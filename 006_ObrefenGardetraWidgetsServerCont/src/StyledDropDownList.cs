@@ -167,7 +167,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 		}
 
 		[Category("Behavior"),
-		DefaultValue(true),
+		DefaultValue(false),
 		Bindable(true),
 		Description("Causes Validation of Page for the JavaScript. {true, false} Default False.")]
 		public virtual bool JavaScriptCausesValidation {
