@@ -63,7 +63,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
             {
                 string val = (string)ViewState["ImageName"];
                 // An unset ImageName falls back to "spacer". The name is written into src directly
-                // after the image path, unchanged apart from the dark-region swap below.
+                // after the image path, attribute-encoded and with the dark-region swap below.
                 if (val == null) return "spacer";
                 return val;
             }
@@ -160,16 +160,16 @@ namespace Obrefen.Gardetra.WidgetsServerControls
                 writer.Write(Internal_CommonImagePath);
                 writer.Write("");
                 if (this.InternalSettings_RegionDark)
-                    writer.Write(ImageName.Replace("icon", "iconDark"));
+                    writer.Write(HttpUtility.HtmlAttributeEncode(ImageName.Replace("icon", "iconDark")));
                 else
-                    writer.Write(ImageName);
+                    writer.Write(HttpUtility.HtmlAttributeEncode(ImageName));
                 writer.Write("\"");
             }
             else
             {
                 writer.Write(Internal_ImagePath);
                 writer.Write("");
-                writer.Write(ImageName);
+                writer.Write(HttpUtility.HtmlAttributeEncode(ImageName));
                 writer.Write("\"");
             }
             RenderWidth (writer);
