@@ -327,7 +327,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
                 // The text is translated first and then placed inside a single-quoted JavaScript
                 // string literal.
                 string t = TranslateText.getTranslation(this, s);
-                return "Label.Text('" + this.ClientID + "','" + t + "');";
+                return "Label.Text('" + this.ClientID + "','" + HttpUtility.JavaScriptStringEncode(t) + "');";
             }
             else
                 return string.Empty;
