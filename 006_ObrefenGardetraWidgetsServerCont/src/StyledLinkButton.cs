@@ -114,7 +114,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 		{
 			if (Visible)
 			{
-				String translatedString = TranslateText.getTranslation(this, s) ;
+				String translatedString = System.Web.HttpUtility.JavaScriptStringEncode(TranslateText.getTranslation(this, s)) ;
 				return "ExtButton.Text('" + ClientID + "','" + translatedString + "');";
 			}
 			else
