@@ -585,7 +585,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 				// The text is translated on the server before it is placed in the call, so the
 				// browser receives the final string.
 				string translatedString = TranslateText.getTranslation(this, s);
-				return "Subsection.Text('" + ClientID + "','" + translatedString + "');";
+				return "Subsection.Text('" + ClientID + "','" + System.Web.HttpUtility.JavaScriptStringEncode(translatedString) + "');";
 			}
 			else
 				return string.Empty;
