@@ -202,7 +202,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls {
 		public virtual string JavaScript_setText(string s) {
 			if (Visible) { 
 				// The text is translated before it is embedded as a quoted string.
-				string ss = TranslateText.getTranslation(this, s);
+				string ss = HttpUtility.JavaScriptStringEncode(TranslateText.getTranslation(this, s));
 				return "DoubleSubTab.Text('" + ClientID + "','" + ss + "');";
 			} else { return String.Empty; }
 		}
@@ -276,7 +276,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls {
 				if (WidgetWithSkin.InDesignMode) {
 					writer.Write(Image);
 				} else if (Image.StartsWith("~/")) {
-					writer.Write(HttpContext.Current.Request.ApplicationPath);
+					writer.Write(HttpContext.Current.Request.ApplicationPath.TrimEnd('/'));
 					writer.Write(Image.Substring(1));
 				} else {
 					writer.Write(Image);
