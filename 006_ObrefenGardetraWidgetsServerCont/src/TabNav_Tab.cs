@@ -386,7 +386,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls {
 		public virtual String JavaScript_setText(string s) {
 			if(Visible) {
 				//check for translation
-				string t = TranslateText.getTranslation(this, s);
+				string t = HttpUtility.JavaScriptStringEncode(TranslateText.getTranslation(this, s));
 
 				if(!((TabNav)Parent).Internal_hasSubTabs)
 					return "SingleTab.Text('" + this.ClientID + "','" + t + "');";
@@ -486,7 +486,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls {
 				else if(this.Image.StartsWith("~/")){
 					// A leading ~ is replaced by the application path, e.g. "/app" with
 					// "~/img/t.gif" gives "/app/img/t.gif".
-					writer.Write(HttpContext.Current.Request.ApplicationPath);
+					writer.Write(HttpContext.Current.Request.ApplicationPath.TrimEnd('/'));
 					writer.Write(this.Image.Substring(1));
 				} else 
 					writer.Write(this.Image);
@@ -517,7 +517,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls {
 				if (InDesignMode) 
 					writer.Write(((TabNav)this.Parent).MarkImage);
 				else if(((TabNav)this.Parent).MarkImage.StartsWith("~/")){
-					writer.Write(HttpContext.Current.Request.ApplicationPath);
+					writer.Write(HttpContext.Current.Request.ApplicationPath.TrimEnd('/'));
 					writer.Write(((TabNav)this.Parent).MarkImage.Substring(1));
 				} else 
 					writer.Write(((TabNav)this.Parent).MarkImage);
