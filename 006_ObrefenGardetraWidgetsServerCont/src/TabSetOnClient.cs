@@ -1129,7 +1129,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 			// draws the whole tab strip with its own tab highlighted. With visible tabs A, B and
 			// C, the box for B gets selNumber 1.
 			int ErrCnt = 0;
-			string selectedID = SelectedTabId;
+			string selectedID = SelectedTabId ?? string.Empty;
 			int controlCount = Controls.Count;
 			for (int cont = 0; cont < controlCount; ++cont)
 			{
