@@ -168,7 +168,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls {
 		[Description("Selected or Not. {true, false}.")]
 		[Category("Behavior")]
 		public virtual bool Selected {
-			get { return (((LeftNavPanel)this.Parent.Parent.Parent).SelectedItemId == this.ClientID); }
+			get { return (((TabSetOnClient)this.Parent).SelectedTabId == this.ClientID); }
 			set {
 				// Before the tab has a parent, the choice is kept in Internal_SelectedInHtml. With
 				// a parent, only true has an effect; false never clears the parent's selection.
