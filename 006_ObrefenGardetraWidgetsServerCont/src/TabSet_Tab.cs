@@ -257,7 +257,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls {
 					// "/app/img/a.gif". Design mode writes the path unchanged because there is no
 					// request.
 					if (Image.StartsWith("~/")) {
-						writer.Write(System.Web.HttpContext.Current.Request.ApplicationPath);
+						writer.Write(System.Web.HttpContext.Current.Request.ApplicationPath.TrimEnd('/'));
 						writer.Write(Image.Substring(1));
 					} else {
 						writer.Write(Image);
@@ -290,7 +290,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls {
 					writer.Write(((TabSet)Parent).MarkImage);
 				} else {
 					if(((TabSet)Parent).MarkImage.StartsWith("~/")) {
-						writer.Write(System.Web.HttpContext.Current.Request.ApplicationPath);
+						writer.Write(System.Web.HttpContext.Current.Request.ApplicationPath.TrimEnd('/'));
 						writer.Write(((TabSet)Parent).MarkImage.Substring(1));
 					} else {
 						writer.Write(((TabSet)Parent).MarkImage);
