@@ -285,7 +285,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 		[
 		Category("Behavior"),
 		Description("Action to Perform. {None, Event, URL, JavaScript, FileDownload, Refresh}. The default is Refresh."),
-		DefaultValue(typeof(ButtonAction), "URL"),
+		DefaultValue(typeof(ButtonAction), "Refresh"),
 		Bindable(true)
 		]
 		public override ButtonAction Action
@@ -293,8 +293,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 			get
 			{
 				object o = ViewState["Action"]; 
-				// With nothing set, Refresh is returned, even though the designer DefaultValue
-				// names URL; the designer will therefore serialize an explicit Refresh.
+				// With nothing set, Refresh is returned, matching the designer DefaultValue.
 				return (o == null)?ButtonAction.Refresh:(ButtonAction) o;
 			}
 
@@ -555,9 +554,9 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 			if (WidgetWithSkin.InDesignMode)
 			{
 				if (this.HtmlEncodeText)
-					writer.Write(GlobalUtilities.HtmlEncode_Normal(AddTextArgs(Text, displayTarget)));
+					writer.Write(AddTextArgs(GlobalUtilities.HtmlEncode_Normal(Text), displayTarget));
 				else
-					writer.Write(GlobalUtilities.HtmlEncode_Basic(AddTextArgs(Text, displayTarget)));
+					writer.Write(AddTextArgs(GlobalUtilities.HtmlEncode_Basic(Text), displayTarget));
 			}
 			else
 			{
@@ -568,16 +567,16 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 				if (this.HtmlEncodeText)
 				{
 					if ((page==null) || (this.LocalizeText == false))
-						writer.Write(GlobalUtilities.HtmlEncode_Normal(AddTextArgs(Text, displayTarget)));
+						writer.Write(AddTextArgs(GlobalUtilities.HtmlEncode_Normal(Text), displayTarget));
 					else
-						writer.Write(GlobalUtilities.HtmlEncode_Normal(AddTextArgs(page.getString(Text), displayTarget)));
+						writer.Write(AddTextArgs(GlobalUtilities.HtmlEncode_Normal(page.getString(Text)), displayTarget));
 				}
 				else
 				{
 					if ((page==null) || (this.LocalizeText == false))
-						writer.Write(GlobalUtilities.HtmlEncode_Basic(AddTextArgs(Text, displayTarget)));
+						writer.Write(AddTextArgs(GlobalUtilities.HtmlEncode_Basic(Text), displayTarget));
 					else
-						writer.Write(GlobalUtilities.HtmlEncode_Basic(AddTextArgs(page.getString(Text), displayTarget)));
+						writer.Write(AddTextArgs(GlobalUtilities.HtmlEncode_Basic(page.getString(Text)), displayTarget));
 				}
 			}
 		}
