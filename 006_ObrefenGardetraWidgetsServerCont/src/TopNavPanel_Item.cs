@@ -148,7 +148,7 @@ public class TopNavPanel_Item : WidgetWithSkin_TextButtonSelectable,
       return
          Visible ?
          "TopNavPanel." +
-         "Text('" + ClientID + "','" + TranslateText.getTranslation(this, s) + "');"
+         "Text('" + ClientID + "','" + HttpUtility.JavaScriptStringEncode(TranslateText.getTranslation(this, s)) + "');"
          : string.Empty;
    }
 
