@@ -1247,9 +1247,8 @@ namespace Obrefen.Gardetra.WidgetsServerControls {
                     app = HttpContext.Current.Request.ApplicationPath.ToLower();
                     // Replace removes every occurrence of the application path, not only the
                     // leading one, and both strings are lowercased first. At the site root
-                    // ApplicationPath is "/", so every slash is stripped and no "../" is added,
-                    // whatever the page depth.
-                    current = current.Replace(app,"");
+                    // ApplicationPath is "/", and the request path is then kept whole.
+                    if (app != "/") current = current.Replace(app,"");
                     currentCount = 0;
                     appLength = current.Length;
                     for(loop = 0;loop < appLength;loop++) if (current[loop] == '/') currentCount++;
