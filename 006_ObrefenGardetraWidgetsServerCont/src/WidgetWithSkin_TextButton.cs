@@ -280,7 +280,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 		[DescriptionAttribute("Whether clicking the Widget causes Validation of Page for the JavaScript action. {true, false} Default False."),
 		CategoryAttribute("Behavior"),
 		BindableAttribute(true),
-		DefaultValueAttribute(true)]
+		DefaultValueAttribute(false)]
 		public virtual bool JavaScriptCausesValidation 
 		{
 			get
@@ -1028,7 +1028,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 									else
 										if (((IWidgetClickable)ctl).NavigateUrl.StartsWith("~/"))
 										{
- 											s.Append(System.Web.HttpContext.Current.Request.ApplicationPath);
+ 											s.Append(System.Web.HttpContext.Current.Request.ApplicationPath.TrimEnd('/'));
 											s.Append(GlobalUtilities.EscapeSingleQuotes(((IWidgetClickable)ctl).NavigateUrl.Substring(1)));
 										}
 										else
@@ -1062,7 +1062,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 										else
 											if (((IWidgetClickable)ctl).NavigateUrl.StartsWith("~/"))
 											{
-												s.Append(System.Web.HttpContext.Current.Request.ApplicationPath);
+												s.Append(System.Web.HttpContext.Current.Request.ApplicationPath.TrimEnd('/'));
 												s.Append(GlobalUtilities.EscapeSingleQuotes(((IWidgetClickable)ctl).NavigateUrl.Substring(1)));
 											}
 											else
