@@ -101,12 +101,9 @@ namespace Obrefen.MivaLix.PluginApp.Common
 		/// <returns>A byte array of the decrypted bytes.</returns>
 		public byte[] DesDecrypt(byte[] encryptedData)
 		{
-			string s = this.DesDecryptToString(encryptedData);
-			byte[] b = new byte[s.Length];
-			for (int iBuf = 0; iBuf < s.Length; iBuf++)
-			{
-				b[iBuf] = System.Convert.ToByte(s[iBuf]);
-			}
+			DESCryptoServiceProvider XDesProvider = CreateDesInstance();
+			ICryptoTransform decryptor = XDesProvider.CreateDecryptor();
+			byte[] b = decryptor.TransformFinalBlock(encryptedData, 0, encryptedData.Length);
 			return b;
 		}
 	}
