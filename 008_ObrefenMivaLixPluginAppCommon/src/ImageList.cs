@@ -74,7 +74,7 @@ namespace Obrefen.MivaLix.PluginApp.Common
 				currentPageIndex--;
 				// Moving back from the first image wraps to the last. For example, with 3 images
 				// the index goes 0 -> 2.
-				if( -1 == currentPageIndex )
+				if( -1 == currentPageIndex || currentPageIndex >= images.Length )
 					currentPageIndex = images.Length - 1;
 
 				return images[currentPageIndex];
