@@ -27,8 +27,8 @@ namespace Obrefen.MivaLix.PluginApp.Common
 				// inside "|.pdf|". A name with no extension gives "||", which the closing bars of
 				// the list contain, so such a file counts as printable.
 				string fileExt = "|" + System.IO.Path.GetExtension( filename ) + "|";
-				// The match is case-sensitive, so ".PDF" is not treated as printable.
-				fileIsPrintable = (printableTypes.IndexOf( fileExt ) >= 0);
+				// The match ignores case, so ".PDF" is treated as printable.
+				fileIsPrintable = (printableTypes.IndexOf( fileExt, StringComparison.OrdinalIgnoreCase ) >= 0);
 			}
 			catch( Exception e )
 			{
