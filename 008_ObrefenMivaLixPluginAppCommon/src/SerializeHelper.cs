@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using System.Collections.Generic;
 using System.Xml;
 using System.Xml.Serialization;
 using System.IO;
@@ -134,7 +135,7 @@ namespace Obrefen.MivaLix.PluginApp.Common
                                            Type type,
                                            Type[] extraTypes)
         {
-            XmlSerializer xmlSerializer = new XmlSerializer(type, extraTypes);
+            XmlSerializer xmlSerializer = GetSerializer(type, extraTypes);
             XmlNodeReader nodeReader = null;
             
             try
@@ -212,7 +213,7 @@ namespace Obrefen.MivaLix.PluginApp.Common
                                                Type type,
                                                Type[] extraTypes)
         {
-            XmlSerializer xmlSerializer = new XmlSerializer(type, extraTypes);
+            XmlSerializer xmlSerializer = GetSerializer(type, extraTypes);
             
             StringWriter strWriter = new StringWriter();
             xmlSerializer.Serialize(strWriter, obj);
@@ -303,6 +304,34 @@ namespace Obrefen.MivaLix.PluginApp.Common
             XmlTextWriter xmlTextWriter = new XmlTextWriter(memoryStream, Encoding.UTF8);
             return xs.Deserialize(memoryStream);
         }
+
+        ///<summary>
+        /// Returns a cached serializer for the given type and extra types.
+        ///</summary>
+        private static XmlSerializer GetSerializer(Type type, Type[] extraTypes)
+        {
+            StringBuilder key = new StringBuilder(type != null ? type.AssemblyQualifiedName : "");
+            if (extraTypes != null)
+            {
+                foreach (Type extra in extraTypes)
+                {
+                    key.Append('|').Append(extra != null ? extra.AssemblyQualifiedName : "");
+                }
+            }
+            string cacheKey = key.ToString();
+            lock (_serializerCache)
+            {
+                XmlSerializer serializer;
+                if (!_serializerCache.TryGetValue(cacheKey, out serializer))
+                {
+                    serializer = new XmlSerializer(type, extraTypes);
+                    _serializerCache.Add(cacheKey, serializer);
+                }
+                return serializer;
+            }
+        }
+
+        private static readonly Dictionary<string, XmlSerializer> _serializerCache = new Dictionary<string, XmlSerializer>();
 
         // Attributes
         private XmlSerializer _xmlSerializer = null;
