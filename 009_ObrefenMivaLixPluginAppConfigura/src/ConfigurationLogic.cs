@@ -283,8 +283,8 @@ namespace Obrefen.MivaLix.PluginApp.ConfigurationLogic
 				"</dspdata:Handle>" +
 				"</ssServiceNodeAccessor>";
 			// serviceID fills the attribute and handle becomes the url element text; both are
-			// inserted as given, with no XML escaping.
-			string serviceHandleXML = String.Format( XML, serviceID, handle );
+			// XML-escaped before insertion.
+			string serviceHandleXML = String.Format( XML, System.Security.SecurityElement.Escape( serviceID ), System.Security.SecurityElement.Escape( handle ) );
 
 			// Save the Named Location
 			if( this._nameMan.Set( displayName, serviceID, serviceHandleXML, isFile, strApplicationID ) == false )
