@@ -248,10 +248,9 @@ namespace Obrefen.MivaLix.PluginApp.ConfigurationLogic
                 // matches; it returns true when the device must be inserted or its address
                 // updated.
                 bSaveToDB = ShouldDeviceBeUpdatedInDB(a_deviceData, out deviceID);
-                if (Guid.Empty != deviceID)
                 {
-                    // Existing device...
-                    DeviceRegistrationData regData = registerMgr.Get(deviceID, a_strApplicationID);
+                    // Existing device may already hold this registration; a new device holds none...
+                    DeviceRegistrationData regData = (Guid.Empty != deviceID) ? registerMgr.Get(deviceID, a_strApplicationID) : null;
                     // The limit applies only to a new registration; re-registering an existing
                     // device/application pair is allowed even when the maximum has been reached.
                     if (null == regData)
