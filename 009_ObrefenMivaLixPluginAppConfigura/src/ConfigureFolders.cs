@@ -26,8 +26,8 @@ namespace Obrefen.MivaLix.PluginApp.ConfigurationLogic
         /// </summary>
         public OpResult SetFolderAccess()
         {
-            // Grants the web service account modify rights on the preview inbox and everyone
-            // modify rights on the log folder, then records the outcome in Settings.
+            // Grants the web service account modify rights on the preview inbox and the
+            // log folder, then records the outcome in Settings.
             Settings settings = new Settings();
             OpResult opResult = new OpResult();
 
@@ -79,9 +79,9 @@ namespace Obrefen.MivaLix.PluginApp.ConfigurationLogic
             {
                 // Log folders - all apps (WinNT/IIS/aspnet & WinNT/IIS/localsystem) need access
                 Logger.LogInfo("SetFolderAccess", "{0}", new string[] { ci.LogPath });
-                // The world SID covers every account that writes logs, so no per-account grant is
-                // needed.
-                AccessUtils.SetFileAccess(ci.LogPath, Sids.World, (AccessType.GenericRead | AccessType.GenericWrite | AccessType.GenericExecute | AccessType.Delete));
+                // The web service account is granted access; LocalSystem already has full access
+                // by default.
+                AccessUtils.SetFileAccess(ci.LogPath, user, (AccessType.GenericRead | AccessType.GenericWrite | AccessType.GenericExecute | AccessType.Delete));
             }
             catch (Exception ex)
             {
