@@ -92,8 +92,13 @@ namespace Obrefen.MivaLix.PluginApp.ConfigurationLogic
             MFDData[] devices = new MFDData[0];
             ArrayList itemList = new ArrayList();
 
-            // This throws if List() has never loaded the cache, or if the last load returned null.
-            foreach (MFDData dev in MivaLixDeviceArray)
+            // The cache is loaded on first use, as in Get; nothing matches if no devices could be loaded.
+            if (null == MivaLixDeviceArray)
+            {
+                List();
+            }
+
+            foreach (MFDData dev in (MivaLixDeviceArray ?? new MFDData[0]))
             {
                 // Matching is case-sensitive and looks for a substring, first in the name and then
                 // in the address; a device that matches both is still added only once.
