@@ -158,6 +158,7 @@ namespace Obrefen.MivaLix.PluginApp.ConfigurationLogic
                 throw new ArgumentNullException();
             }
 
+            GCHandle hTokenInfo = new GCHandle();
             try
             {
                 // We get the buffer size and allocate it prior to getting the SID string from the token
@@ -168,6 +169,8 @@ namespace Obrefen.MivaLix.PluginApp.ConfigurationLogic
 
                 // Dump our SID results in here
                 byte[] tokenInformation = new byte[uiSidSize];
+                // Pinned so the SID pointer written into the buffer stays valid until conversion.
+                hTokenInfo = GCHandle.Alloc(tokenInformation, GCHandleType.Pinned);
 
                 // This kicks off the job of determining the security identifier associated with the token
                 if (GetTokenInformation(a_strToken, 1, tokenInformation, uiSidSize, out uiSidSize))
@@ -196,6 +199,13 @@ namespace Obrefen.MivaLix.PluginApp.ConfigurationLogic
                 // Every failure, including the ones thrown just above, is logged again and
                 // rethrown as the same generic error, losing the inner exception.
                 throw new Exception("ERROR_SID_LOOKUP");
+            }
+            finally
+            {
+                if (hTokenInfo.IsAllocated)
+                {
+                    hTokenInfo.Free();
+                }
             }
 
             return strSID;
