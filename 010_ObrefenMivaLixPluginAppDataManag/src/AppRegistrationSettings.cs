@@ -102,8 +102,9 @@ namespace Obrefen.MivaLix.PluginApp.DataManager
                     cfgSection);
                 // A missing section makes GetConfig return null rather than throw, so this branch
                 // also persists the disabled flag; the configuration-backed properties below then
-                // have no collection to read from.
+                // read from an empty collection.
                 Enabled = false;
+                _appCfgSettings = new NameValueCollection();
             }
         }
         #endregion
@@ -206,7 +207,7 @@ namespace Obrefen.MivaLix.PluginApp.DataManager
                         // turns that into a null return value.
                         appDisplayText.label = AppLabel;
                     }
-                    // An empty extra-types array selects the two-argument XmlSerializer
+                    // An empty extra-types array selects the single-argument XmlSerializer
                     // constructor. The result is the same as passing no extra types.
                     appDispTextXml = Serialize(appDisplayText, 
                                                 typeof(displayText), 
@@ -462,7 +463,7 @@ namespace Obrefen.MivaLix.PluginApp.DataManager
         {
             // A null list of extra types uses the single-argument constructor; an empty array
             // gives the same result.
-            XmlSerializer s = extraTypes == null ? new XmlSerializer(type) : new XmlSerializer(type, extraTypes);
+            XmlSerializer s = (extraTypes == null || extraTypes.Length == 0) ? new XmlSerializer(type) : new XmlSerializer(type, extraTypes);
             StringWriter writer = new StringWriter();
             s.Serialize(writer, obj);
             writer.Close();
@@ -476,7 +477,7 @@ namespace Obrefen.MivaLix.PluginApp.DataManager
         // Deserialize a given element into an object of the given type
         static private object Deserialize(XmlElement elem, Type type, Type[] extraTypes) 
         {
-            XmlSerializer s = extraTypes == null ? new XmlSerializer(type) : new XmlSerializer(type, extraTypes);
+            XmlSerializer s = (extraTypes == null || extraTypes.Length == 0) ? new XmlSerializer(type) : new XmlSerializer(type, extraTypes);
             XmlNodeReader r = null;
             try 
             {
