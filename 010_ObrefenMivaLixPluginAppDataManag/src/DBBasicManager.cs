@@ -1144,12 +1144,11 @@ namespace Obrefen.MivaLix.PluginApp.DataManager
 						// search for next occurence of the 'GO'
 						iGoIndex = sqlScript.IndexOf("GO", iStartSearch);
 						// IndexOf returns -1 when "GO" is absent, so the candidate falls back to
-						// the last index, which ends the batch one character before the end of the
-						// script.
+						// the script length, which ends the batch at the end of the script.
 						if(iGoIndex < iStartSearch || iGoIndex > sqlScript.Length - 1)
 						{
 							//to the end of line
-							iGoIndex = sqlScript.Length - 1;
+							iGoIndex = sqlScript.Length;
 						}
 
 						// search for next occurence of the different version of 'GO' :  'Go' 'go' 'gO'
@@ -1174,9 +1173,9 @@ namespace Obrefen.MivaLix.PluginApp.DataManager
 							iGoIndex = iCurrentFound;
 						}
 
-						// A candidate at the last index is treated as a separator without any
+						// A candidate at the script end is treated as a separator without any
 						// checks, so the final batch always ends there.
-						if(iGoIndex == sqlScript.Length - 1)
+						if(iGoIndex == sqlScript.Length)
 						{
 							bIsGo = true;
 						}
@@ -1208,7 +1207,7 @@ namespace Obrefen.MivaLix.PluginApp.DataManager
 									}
 								}
 
-								int iLineComment = sqlScript.IndexOf("--",iStartSearch,iGoIndex - iStartSearch);
+								int iLineComment = iGoIndex > iCurIndex ? sqlScript.LastIndexOf("--",iGoIndex - 1,iGoIndex - iCurIndex) : -1;
 								if(iLineComment != -1)
 								{
 									// A "--" with no line break between it and the candidate means
