@@ -93,6 +93,7 @@ namespace Obrefen.MivaLix.PluginApp.DataManager
             catch (Exception e) 
             {
                 Logger.LogError("DeviceDataManager", e.Message);
+                throw e;
             }
             finally 
             {
@@ -125,6 +126,7 @@ namespace Obrefen.MivaLix.PluginApp.DataManager
             catch (Exception e) 
             {
                 Logger.LogError("DeviceDataManager", e.Message);
+                throw e;
             }
             finally 
             {
