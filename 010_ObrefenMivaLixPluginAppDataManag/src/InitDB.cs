@@ -177,7 +177,7 @@ namespace Obrefen.MivaLix.PluginApp.DataManager
 		}	// UpdateDatabase
 
 		/// <summary>
-		/// Generate a password consisting of 4 random lowercase letters
+		/// Generate a password consisting of 16 random lowercase letters
 		///	followed by a random number below 10000.
 		/// </summary>
 		/// <returns>String with new unique password.</returns>
@@ -187,9 +187,9 @@ namespace Obrefen.MivaLix.PluginApp.DataManager
 
 			using (RandomNumberGenerator objRandom = RandomNumberGenerator.Create())
 			{
-				// The loop runs four times, i = 0 to 3, each adding a letter from 'a' (97) to 'z'
+				// The loop runs sixteen times, i = 0 to 15, each adding a letter from 'a' (97) to 'z'
 				// (97 + 25).
-				for(int i=0;i<=3;i++)
+				for(int i=0;i<=15;i++)
 				{
 					sRandom += Convert.ToChar(97 + NextRandom(objRandom, 26));
 				}		
