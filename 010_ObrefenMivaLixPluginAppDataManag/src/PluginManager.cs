@@ -26,7 +26,7 @@ namespace Obrefen.MivaLix.PluginApp.DataManager
 		public PluginData[] GetList(bool active)
 		{
 			// DB data exchange variables
-			SortedList list = new SortedList();
+			SortedList list = new SortedList(new PluginNameComparer());
 
 			try
 			{
@@ -43,10 +43,9 @@ namespace Obrefen.MivaLix.PluginApp.DataManager
 
 					if(!active || pd.Active)
 					{
-						// The list is keyed by DisplayName, so results are sorted by name. A
-						// duplicate name throws, which ends the read and returns only the plugins
-						// collected so far.
-						list.Add(pd.DisplayName, pd);
+						// The list is keyed by DisplayName, so results are sorted by name. Plugins
+						// sharing a name are ordered by PluginID and all kept.
+						list.Add(pd, pd);
 					}
 				}
 				reader.Close();
@@ -125,6 +124,24 @@ namespace Obrefen.MivaLix.PluginApp.DataManager
 			}
 
 			return success;
+		}
+
+		/// <summary>
+		/// Orders plugins by DisplayName, then by PluginID.
+		/// </summary>
+		private class PluginNameComparer : IComparer
+		{
+			public int Compare(object x, object y)
+			{
+				PluginData a = (PluginData)x;
+				PluginData b = (PluginData)y;
+				int result = Comparer.Default.Compare(a.DisplayName, b.DisplayName);
+				if(result == 0)
+				{
+					result = Comparer.Default.Compare(a.PluginID, b.PluginID);
+				}
+				return result;
+			}
 		}
 	}
 }
