@@ -174,7 +174,7 @@ namespace Obrefen.MivaLix.PluginApp.DataManager
         /// </summary>
         public bool TrustCertName
         {
-            get { return GetBoolSetting(id_TrustCertName, true); }
+            get { return GetBoolSetting(id_TrustCertName, false); }
             set { SetBoolSetting(id_TrustCertName, value); }
         }
 
@@ -183,7 +183,7 @@ namespace Obrefen.MivaLix.PluginApp.DataManager
         /// </summary>
         public bool TrustCertAuthority
         {
-            get { return GetBoolSetting(id_TrustCertAuthority, true); }
+            get { return GetBoolSetting(id_TrustCertAuthority, false); }
             set { SetBoolSetting(id_TrustCertAuthority, value); }
         }
 
@@ -192,7 +192,7 @@ namespace Obrefen.MivaLix.PluginApp.DataManager
         /// </summary>
         public bool TrustCertExpiration
         {
-            get { return GetBoolSetting(id_TrustCertExpiration, true); }
+            get { return GetBoolSetting(id_TrustCertExpiration, false); }
             set { SetBoolSetting(id_TrustCertExpiration, value); }
         }
 
