@@ -71,7 +71,7 @@ namespace Obrefen.MivaLix.PluginApp.DSPWebAPIConnection
 					this._longName = urlLoc.InnerText;
 				}
 
-				if (this.nodeName == null || this.nodeName.Length == 0)
+				if ((this.nodeName == null || this.nodeName.Length == 0) && this._longName != null)
 				{
 					// Keeps the last path segment, e.g. ".../docs/report.pdf" gives "report.pdf".
 					// If there is no url, _longName is null or empty here.
