@@ -281,6 +281,10 @@ namespace Obrefen.MivaLix.PluginApp.PreviewManager
                                 {
                                     Logger.LogError(moduleName, "Delete job directory '{0}' failed: " + e, jobDirName);
                                 }
+                                catch (UnauthorizedAccessException e)
+                                {
+                                    Logger.LogError(moduleName, "Delete job directory '{0}' failed: " + e, jobDirName);
+                                }
                             } // exipred
                             else
                             {
