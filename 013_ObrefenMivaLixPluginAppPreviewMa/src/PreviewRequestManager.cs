@@ -197,7 +197,7 @@ namespace Obrefen.MivaLix.PluginApp.PreviewManager
 						string imageUri = new Uri(filename).AbsoluteUri;
 							previewImageList.Add(imageUri);
 					}
-					else if (filename.EndsWith("PreviewStatus.xml"))
+					else if (filename.EndsWith(s_PreviewStatusFilename, StringComparison.OrdinalIgnoreCase))
 					{
 						// get number of pages from PreviewStatus file
 						try
