@@ -36,8 +36,8 @@ namespace Obrefen.MivaLix.PluginApp.Web.App
             object temp = Session["BrowseApplication"];
             if (temp != null)
             {
-                // _browseApp stays null without a session application, and Render would then throw
-                // on its first access.
+                // _browseApp stays null without a session application, and Render then returns
+                // empty data.
                 _browseApp = (BrowseApplication)temp;
             }
             // NOTE: Do NOT call the ReinstateApplication() method because that
@@ -67,7 +67,7 @@ namespace Obrefen.MivaLix.PluginApp.Web.App
 
             Logger.LogInfo(thisPage, "-------------Begin AjaxPreviewUpdate.Render ----------------------");
             Logger.LogInfo(thisPage, "Starting poll for thumbnails");
-            while (true)
+            while (_browseApp != null)
             {
                 Logger.LogVerbose(thisPage, "Looking for thumbnails for job '{0}'", _browseApp.JobID);
                 if ((_browseApp.ThumbnailList != null) && (_browseApp.ThumbnailList.NumberOfImages > 0))
