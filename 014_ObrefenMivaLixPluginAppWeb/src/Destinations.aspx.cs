@@ -614,11 +614,11 @@ namespace Obrefen.MivaLix.PluginApp.Web {
             // Element style change.
             delButton.Text = rm.GetString("RES_DELETE_LABEL");
             // Add confirmation on delete button.
-            string confirmationText = String.Format(rm.GetString("RES_DELETE_DESTINATION_CONFIRM"),
-                ((TableRow)gridItem).Cells[NAME_INDEX].Text);
+            string confirmationText = HttpUtility.JavaScriptStringEncode(String.Format(rm.GetString("RES_DELETE_DESTINATION_CONFIRM"),
+                ((TableRow)gridItem).Cells[NAME_INDEX].Text));
             
-            // The row's name cell text is placed inside a double-quoted JavaScript string argument
-            // of getdeleteconfirm.
+            // The row's name cell text is encoded for and placed inside a double-quoted JavaScript
+            // string argument of getdeleteconfirm.
             string confirmation = string.Format("return getdeleteconfirm(\"{0}\");",
                 confirmationText);
 
