@@ -1174,7 +1174,7 @@ namespace Obrefen.MivaLix.PluginApp.Web
             delButton.Text = rm.GetString("RES_DELETE_LABEL");
 
             // Delete confirm string
-            string confirm = String.Format(rm.GetString("RES_DELETE_REGISTRATION_CONFIRM"), gridItem.Cells[REGISTRATIONS_DEVICE_ADDRESS_INDEX].Text, gridItem.Cells[REGISTRATIONS_DEVICE_NAME_INDEX].Text);
+            string confirm = System.Web.HttpUtility.JavaScriptStringEncode(String.Format(rm.GetString("RES_DELETE_REGISTRATION_CONFIRM"), gridItem.Cells[REGISTRATIONS_DEVICE_ADDRESS_INDEX].Text, gridItem.Cells[REGISTRATIONS_DEVICE_NAME_INDEX].Text));
             string confirmString = String.Format("return getdeleteconfirm(\"{0}\");", confirm);
             delButton.Attributes.Add("onclick", confirmString);
         }
