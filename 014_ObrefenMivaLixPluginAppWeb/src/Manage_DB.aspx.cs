@@ -368,19 +368,23 @@ namespace Obrefen.MivaLix.PluginApp.Web
 		{
 			// Impersonation allows the code below to work with a custom username & password.
 			WindowsIdentity wi = (WindowsIdentity)Context.User.Identity;
-			// Undo is not inside a finally block here, so an exception from the configDB setters
-			// would leave the thread impersonating.
+			// Undo is inside a finally block, so an exception from the configDB setters
+			// does not leave the thread impersonating.
 			WindowsImpersonationContext wic = wi.Impersonate();
-			
-			// An empty password box means the stored password is kept unchanged. Only the username
-			// is overwritten every time.
-			if (passwordTextBox.Text.Length > 0)
+			try
 			{
-				configDB.ConnectPassword = passwordTextBox.Text;
+				// An empty password box means the stored password is kept unchanged. Only the username
+				// is overwritten every time.
+				if (passwordTextBox.Text.Length > 0)
+				{
+					configDB.ConnectPassword = passwordTextBox.Text;
+				}
+				configDB.ConnectUsername = usernameTextBox.Text;
 			}
-			configDB.ConnectUsername = usernameTextBox.Text;
-
-			wic.Undo();
+			finally
+			{
+				wic.Undo();
+			}
 		}
 
         /// <summary>
@@ -413,11 +417,15 @@ namespace Obrefen.MivaLix.PluginApp.Web
 
 		private void ApplyJobExpirSettingsButton_Click(object sender, System.EventArgs e)
 		{
-			// Convert.ToInt32 throws FormatException on non-numeric input and OverflowException on
-			// values outside Int32. Empty text also fails to parse. The second setting is applied
-			// only if the first one succeeds.
-			configDB.JobExpirMinutes = Convert.ToInt32(JobExpirMinsBox.Text);
-			configDB.JobExpirTimerMinutes = Convert.ToInt32(JobCleanupFreqBox.Text);
+			// Both values are parsed first. Non-numeric, empty or out-of-range text fails to parse,
+			// and the settings are applied only when both values parse.
+			int expirMinutes;
+			int timerMinutes;
+			if (int.TryParse(JobExpirMinsBox.Text, out expirMinutes) && int.TryParse(JobCleanupFreqBox.Text, out timerMinutes))
+			{
+				configDB.JobExpirMinutes = expirMinutes;
+				configDB.JobExpirTimerMinutes = timerMinutes;
+			}
 		}
 	}
 }
