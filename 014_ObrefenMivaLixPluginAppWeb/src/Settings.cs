@@ -340,7 +340,8 @@ namespace Obrefen.MivaLix.PluginApp.Web
 				string selection = defaultFileFormatListBox.SelectedValue;
 				configInfo.DefaultOcrFormat = (OcrFormat) Enum.Parse( typeof(OcrFormat), selection);
 
-				int result = Convert.ToInt32(maxPreviewsTextbox.Text);
+				int result;
+				int.TryParse(maxPreviewsTextbox.Text, out result);
 				if (result > 0)
 				{
 					configInfo.DefaultNumPreviewPages = result;
@@ -359,11 +360,12 @@ namespace Obrefen.MivaLix.PluginApp.Web
 				// Save all admin based changes to database
 				configDB.MivaLixURL = urlMivaLix.Text;
 
-				int result = Convert.ToInt32(txtLogFileDays.Text);
+				int result;
+				int.TryParse(txtLogFileDays.Text, out result);
 
 				if (result > 0)
 				{
-					configInfo.NumDaysToKeepLogs = Convert.ToInt32(txtLogFileDays.Text);
+					configInfo.NumDaysToKeepLogs = result;
 				}
 				else
 				{
