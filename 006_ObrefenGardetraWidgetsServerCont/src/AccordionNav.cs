@@ -20,6 +20,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 
 		string idSelectedLater = "";
 		string idSelectedInHtml = "";
+		bool idSelectedSetByCode = false; // true once code has set (or cleared) the selection
 		int firstItemIndex = 0;
 		int lastItemIndex = 0;
 		string idSelectedInHtmlByChild = "";
@@ -34,7 +35,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 			get 
 			{ 
 				EnsureChildControls();
-				if (idSelectedLater != null && idSelectedLater.Length > 0) 
+				if (idSelectedSetByCode || (idSelectedLater != null && idSelectedLater.Length > 0)) 
 				{ 
 					// Already set
 				} 
@@ -82,6 +83,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 				else 
 				{
 					EnsureChildControls();
+					idSelectedSetByCode = true;
 					Control ctrl=null; 
 					if (value != null && value.Length > 0 && HasControls()) 
 					{

@@ -27,6 +27,8 @@ public class LeftNavPanel : WidgetWithSkin, IWidgetBottomSpacer, IWidgetOpenBoxB
 	// ================
 
 	private string idSelectedLater = "";
+	// true once code has set (or cleared) the selection
+	private bool idSelectedSetByCode = false;
 	/// <summary>
 	/// Selection id taken from markup before the control joined a Page.
 	/// </summary>
@@ -292,7 +294,7 @@ public class LeftNavPanel : WidgetWithSkin, IWidgetBottomSpacer, IWidgetOpenBoxB
 		// this instance always return it.
 		get {
 			EnsureChildControls();
-			if (idSelectedLater != null && idSelectedLater.Length > 0) { } 
+			if (idSelectedSetByCode || (idSelectedLater != null && idSelectedLater.Length > 0)) { } 
 			else if (_selectedItemTextBox.Value != null && _selectedItemTextBox.Value.Length > 0) 
 			{
 				idSelectedLater = _selectedItemTextBox.Value;
@@ -328,6 +330,7 @@ public class LeftNavPanel : WidgetWithSkin, IWidgetBottomSpacer, IWidgetOpenBoxB
 			}
 			else {
 				EnsureChildControls();
+				idSelectedSetByCode = true;
 				Control ctl = null;
 				// Only children of LeftNavPanel_Body controls are searched, three levels deep:
 				// items, their sub-items and their sub-sub-items. Both ClientID and server ID

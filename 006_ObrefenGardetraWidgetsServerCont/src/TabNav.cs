@@ -23,6 +23,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls {
 		private HtmlInputHidden _selectedTabTextBox =  null;
 		private HtmlInputHidden _selectedSubTabTextBox =  null;
 		private string idSelectedLater = "";
+		private bool idSelectedSetByCode = false; // true once code has set (or cleared) the selected tab
 		private string idSelectedInHtml = "";
 		private string idOfSubItemSelectedLater = "";
 		private string idOfSubItemSelectedInHtml = "";
@@ -60,7 +61,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls {
 			// later reads in the same request return it even if the form or children change.
 			get {
 				EnsureChildControls();
-				if(idSelectedLater!=null && idSelectedLater.Length>0){ return idSelectedLater; }
+				if(idSelectedSetByCode || (idSelectedLater!=null && idSelectedLater.Length>0)){ return idSelectedLater; }
 				else if(_selectedTabTextBox.Value!=null && _selectedTabTextBox.Value.Length>0) {
 					idSelectedLater = _selectedTabTextBox.Value;
 					return idSelectedLater;
@@ -90,6 +91,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls {
 				if (Page==null){ idSelectedInHtml = value;
 				}else {
 					EnsureChildControls();
+					idSelectedSetByCode = true;
 
 					System.Web.UI.Control ctrlTest=null;
 					// Only direct children are searched, and either the server ID or the ClientID

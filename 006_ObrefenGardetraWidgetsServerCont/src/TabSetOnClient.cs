@@ -54,10 +54,10 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 				// The lookup order is: an ID already chosen this request, the hidden field's
 				// value, the raw posted form value, the ID given before the control joined a page,
 				// then a child marked selected. The first non-empty one is cached in
-				// idSelectedLater. An empty cache is not treated as a choice, so the later sources
-				// are still consulted.
+				// idSelectedLater. An empty cache is not treated as a choice unless code set it, so
+				// the later sources are still consulted.
 				EnsureChildControls();
-				if (idSelectedLater != null && idSelectedLater.Length > 0)
+				if (idSelectedSetByCode || (idSelectedLater != null && idSelectedLater.Length > 0))
 				{ }
 				else if (_selectedTabTextBox.Value != null && _selectedTabTextBox.Value.Length > 0)
 					idSelectedLater = _selectedTabTextBox.Value;
@@ -87,6 +87,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 					return;
 				}
 				EnsureChildControls();
+				idSelectedSetByCode = true;
 				Control target = null;
 				if (value != null && value.Length > 0 && HasControls())
 				{
@@ -123,6 +124,8 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 		}
 		private string idSelectedLater = "";
 		private string idSelectedInHtml = "";
+		// true once code has set (or cleared) the selected tab
+		private bool idSelectedSetByCode = false;
 		private string idSelectedInHtmlByChild = "";
 		private HtmlInputHidden _selectedTabTextBox;
 

@@ -20,6 +20,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 	{
 		private string      idSelectedLater      =  "";
 		private string      idSelectedInHtml     =  "";
+		private bool        idSelectedSetByCode  = false;		// true once code has set (or cleared) the selection
 		private int         firstItemIndex       = 0;
 		private int         lastItemIndex        = 0;
 		private HtmlInputHidden _selectedItemTextBox;
@@ -43,7 +44,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 				// then a child marked selected. The first non-empty one is cached in
 				// idSelectedLater, so later sources are ignored until the setter changes it.
 				// Returns "" when none applies.
-				if (idSelectedLater!=null && idSelectedLater.Length>0)
+				if (idSelectedSetByCode || (idSelectedLater!=null && idSelectedLater.Length>0))
 				{ /* already have tabSelectedInHtml - done - leave it  */ }
 				else if (_selectedItemTextBox.Value!=null && _selectedItemTextBox.Value.Length>0)
 				{ /* tab clicked since see this webpage second time and passed back the selected id in the hidden control*/
@@ -71,6 +72,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 				// unchecked, and the getter uses it as a fallback.
 				if (Page==null) { idSelectedInHtml = value;return;}   // initial set that occurs from .aspx page - moreorless do not do anything.
 				EnsureChildControls();				// make sure have children controls
+				idSelectedSetByCode = true;
 
 				Control  itemObject =null;							// control corresponding to the id
 				// Either the ClientID or the plain ID matches. The ClientID is what gets stored,
