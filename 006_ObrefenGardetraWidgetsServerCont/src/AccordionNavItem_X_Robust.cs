@@ -262,7 +262,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 			if (Visible)
 			{
 				// The text is translated before it is placed into the script call.
-				var news = TranslateText.getTranslation(this, s);
+				var news = HttpUtility.JavaScriptStringEncode(TranslateText.getTranslation(this, s));
 				return "AccordionNav.Text('" + ClientID + "','" + news + "');";
 			}
 			return string.Empty;
@@ -347,7 +347,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 					// ApplicationPath "/app" and Image "~/img/a.gif" give "/app/img/a.gif".
 					if (Image.StartsWith("~/"))
 					{
-						writer.Write(HttpContext.Current.Request.ApplicationPath);
+						writer.Write(HttpContext.Current.Request.ApplicationPath.TrimEnd('/'));
 						writer.Write(Image.Substring(1));
 					}
 					else

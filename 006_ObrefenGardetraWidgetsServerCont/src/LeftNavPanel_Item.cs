@@ -172,7 +172,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 			if(this.Visible == false) return "";
 			else
 			{
-				string innerHTML = TranslateText.getTranslation(this,s);
+				string innerHTML = HttpUtility.JavaScriptStringEncode(TranslateText.getTranslation(this,s));
 				return "LeftNavPanel.Text('"	+				
 					 this.ClientID+"','" + innerHTML + "');";
 			}

@@ -116,7 +116,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 		public virtual string JavaScript_setText(string s)
 		{
 			if(this.Visible == false) return "";
-			return "LeftNavPanel.Text('" + this.ClientID + "','" + TranslateText.getTranslation(this,s) + "');";
+			return "LeftNavPanel.Text('" + this.ClientID + "','" + HttpUtility.JavaScriptStringEncode(TranslateText.getTranslation(this,s)) + "');";
 		}
 
 		public virtual string JavaScript_setTextFromJavascriptVariable(string varName)

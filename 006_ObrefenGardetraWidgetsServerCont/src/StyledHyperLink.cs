@@ -458,7 +458,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
                         // An application-relative URL has its "~" dropped and the application path
                         // prepended. For example, ApplicationPath "/app" and "~/files/a.pdf" give
                         // "/app/files/a.pdf".
-                        writer.Write(HttpContext.Current.Request.ApplicationPath);
+                        writer.Write(HttpContext.Current.Request.ApplicationPath.TrimEnd('/'));
                         writer.Write(GlobalUtilities.EscapeSingleQuotes(this.NavigateUrl.Substring(1)));
                     }
                     else
@@ -521,7 +521,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
                     writer.Write(GlobalUtilities.EscapeSingleQuotes(this.NavigateUrl));
                 else if (this.NavigateUrl.StartsWith("~/"))
                 {
-                    writer.Write(HttpContext.Current.Request.ApplicationPath);
+                    writer.Write(HttpContext.Current.Request.ApplicationPath.TrimEnd('/'));
                     writer.Write(GlobalUtilities.EscapeSingleQuotes(this.NavigateUrl.Substring(1)));
                 }
                 else

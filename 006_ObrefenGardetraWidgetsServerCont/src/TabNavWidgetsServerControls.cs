@@ -301,7 +301,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls {
 				if (WidgetWithSkin.InDesignMode) {
 					writer.Write(((TabNav) Parent.Parent).MarkImage);
 				} else if (((TabNav) Parent.Parent).MarkImage.StartsWith("~/")) {
-					writer.Write(HttpContext.Current.Request.ApplicationPath);
+					writer.Write(HttpContext.Current.Request.ApplicationPath.TrimEnd('/'));
 					writer.Write(((TabNav) Parent.Parent).MarkImage.Substring(1));
 				} else {
 					writer.Write(((TabNav) Parent.Parent).MarkImage);

@@ -287,7 +287,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls {
 				if (InDesignMode)
 					writer.Write(this.Image);
 				else if (Image.StartsWith("~/")) {
-					writer.Write(HttpContext.Current.Request.ApplicationPath);
+					writer.Write(HttpContext.Current.Request.ApplicationPath.TrimEnd('/'));
 					writer.Write(this.Image.Substring(1));
 				}
 				else
@@ -314,7 +314,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls {
 				if (InDesignMode)
 					writer.Write(((TabSetOnClient)Parent).MarkImage);
 				else if (((TabSetOnClient)Parent).MarkImage.StartsWith("~/")) {
-					writer.Write(HttpContext.Current.Request.ApplicationPath);
+					writer.Write(HttpContext.Current.Request.ApplicationPath.TrimEnd('/'));
 					writer.Write(((TabSetOnClient)Parent).MarkImage.Substring(1));
 				}
 				else

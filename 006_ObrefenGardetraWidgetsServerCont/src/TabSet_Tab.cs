@@ -166,7 +166,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls {
 		///summary
 		public virtual string JavaScript_setText(string s) {
 			if(this.Visible) {
-				string strText = WidgetsServerControls.TranslateText.getTranslation(this,s);
+				string strText = HttpUtility.JavaScriptStringEncode(WidgetsServerControls.TranslateText.getTranslation(this,s));
 				return "ServerTabs.Text('" + ClientID + "','" + strText + "');";
 			}
 			else return String.Empty;
