@@ -170,7 +170,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 		private void RenderItem(HtmlTextWriter writer)
 		{
 			// border is needed - because of Text alignment.
-			writer.Write("<img id=" + ClientID + " alt=\"\" src=\"" + Internal_CustomIconImagePath + "" + ImageName + "\"");
+			writer.Write("<img id=" + ClientID + " alt=\"\" src=\"" + Internal_CustomIconImagePath + "" + HttpUtility.HtmlAttributeEncode(ImageName) + "\"");
 			RenderWidth(writer);
 			RenderHeight(writer);
 			RenderTooltipTitle(writer);

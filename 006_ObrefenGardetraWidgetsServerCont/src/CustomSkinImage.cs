@@ -173,7 +173,7 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 			if(path==null) return;
 
 			// border is needed - because of Text alignment.
-			writer.Write("<img id=" + ClientID + " alt=\"\" src=\"" + path + "" + ImageName + "\"");
+			writer.Write("<img id=" + ClientID + " alt=\"\" src=\"" + path + "" + HttpUtility.HtmlAttributeEncode(ImageName) + "\"");
 			RenderWidth(writer);
 			RenderHeight(writer);
 			RenderTooltipTitle(writer);

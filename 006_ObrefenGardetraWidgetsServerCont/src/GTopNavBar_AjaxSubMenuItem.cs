@@ -160,9 +160,9 @@ namespace Obrefen.Gardetra.WidgetsServerControls
 				writer.Write("\r\n\t\t\t\tonclick=\"KCancelEventBubble(event)\"\r\n\t\t\t\toncontextmenu=\"return false;\"");
 			else 
 			{
-					// Single quotes in Value are escaped because it sits in a single-quoted
-					// JavaScript string. Here id is the cell's own id, ClientID.
-					writer.Write("\r\n\t\t\t\tonclick=\"AjaxMenus.ItemAct('" + this.Parent.ClientID + "',id,'click','" + Value.Replace("'", "\\'") + "')\"\r\n\t\t\t\tonmouseover=\"AjaxMenus.ItemAct('" + this.Parent.ClientID + "',id,'over')\"\r\n\t\t\t\toncontextmenu=\"return false;\"");
+					// Backslashes and single quotes in Value are escaped because it sits in a single-quoted
+					// JavaScript string, and the result is attribute-encoded. Here id is the cell's own id, ClientID.
+					writer.Write("\r\n\t\t\t\tonclick=\"AjaxMenus.ItemAct('" + this.Parent.ClientID + "',id,'click','" + HttpUtility.HtmlAttributeEncode(Value.Replace("\\", "\\\\").Replace("'", "\\'")) + "')\"\r\n\t\t\t\tonmouseover=\"AjaxMenus.ItemAct('" + this.Parent.ClientID + "',id,'over')\"\r\n\t\t\t\toncontextmenu=\"return false;\"");
 			}
 		    
 			writer.Write(" nowrap");
