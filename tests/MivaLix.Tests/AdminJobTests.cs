@@ -2,6 +2,7 @@ using System;
 using System.Collections.Specialized;
 using System.IO;
 using System.Resources;
+using System.Web;
 using Obrefen.MivaLix.PluginApp.Common;
 using Xunit;
 
@@ -84,6 +85,9 @@ namespace MivaLix.Tests
 			{
 				html = site.PostBack(page, html, "advApplyButton", "urlMivaLix=http://localhost:80/MivaLix", "loggingEnabledChk", "txtLogFileDays=9");
 				html = site.PostBack(page, html, "prefApplyButton", "maxPreviewsTextbox=7", "defaultFileFormatListBox=AdobePDFwithimagesubstitutes");
+				// a count that is not a number, or none, keeps the stored one
+				html = site.PostBack(page, html, "advApplyButton", "txtLogFileDays=x");
+				html = site.PostBack(page, html, "prefApplyButton", "maxPreviewsTextbox=");
 				html = site.PostBack(page, html, "defaultUserCheckBox", "defaultUserCheckBox=on");
 				// a password that is not confirmed saves nothing
 				site.PostBack(page, html, "securityApplyButton", "usernameTextBox=" + user, "passwordTextBox=pw-" + id, "comfirmTextBox=other");
@@ -154,6 +158,13 @@ namespace MivaLix.Tests
 			html = site.PostBack(page, html, AdminSite.RowControl(html, grid, a, "DeleteButtonId"));
 			Assert.Equal(new string[] { b + "|Print|DocuShare|http://docs.example/dsweb/View/Collection-2|No|Edit|Delete" }, Mine(site.Get(page), grid));
 			site.PostBack(page, html, AdminSite.RowControl(html, grid, b, "DeleteButtonId"));
+
+			// a quote in the name stays inside the delete confirmation's script string; an address with a query is kept
+			string c = "dest \"c\" " + id;
+			html = site.PostBack(page, site.Get(page), "addButton", "displayNameTextBox=" + c, "destinationTextbox=http://docs.example/dsweb/View/Collection-3?sort=name&view=list");
+			Assert.Equal(new string[] { c + "|All Custom Services|DocuShare|http://docs.example/dsweb/View/Collection-3?sort=name&view=list|No|Edit|Delete" }, Mine(html, grid));
+			Assert.Contains("getdeleteconfirm(\"" + HttpUtility.JavaScriptStringEncode(String.Format(rm.GetString("RES_DELETE_DESTINATION_CONFIRM"), c)) + "\")", HttpUtility.HtmlDecode(html));
+			site.PostBack(page, html, AdminSite.RowControl(html, grid, c, "DeleteButtonId"));
 		}
 
 		[Fact]
@@ -167,6 +178,11 @@ namespace MivaLix.Tests
 			string html = site.Get(page);
 			Assert.Contains("id=\"statusDB\">Configured<", html);
 			Assert.Equal(services, Array.FindAll(AdminSite.Grid(html, "serviceGrid"), delegate(string r) { return r.EndsWith("|Select"); }));
+			// job expiration times: with one left empty neither is saved
+			NameValueCollection expiration = AdminSite.Form(html);
+			site.PostBack(page, html, null, "JobExpirMinsBox=", "JobCleanupFreqBox=" + expiration["JobCleanupFreqBox"] + "1", "ApplyJobExpirSettingsButton=Apply");
+			NameValueCollection shown = AdminSite.Form(site.Get(page));
+			Assert.Equal(new string[] { expiration["JobExpirMinsBox"], expiration["JobCleanupFreqBox"] }, new string[] { shown["JobExpirMinsBox"], shown["JobCleanupFreqBox"] });
 			// a service's destinations
 			html = site.PostBack(page, html, AdminSite.RowControl(html, "serviceGrid", "NetworkFolder|", "ctl01"));
 			html = site.PostBack(page, html, null, "addNameTextbox=mdb " + id, @"addLocationTextbox=\\files.example\mdb", "addNamedLocationButton=Add");

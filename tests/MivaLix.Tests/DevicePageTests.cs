@@ -232,11 +232,15 @@ namespace MivaLix.Tests
 		{
 			setup.AddDestination();
 			string file = "0-print-" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".pdf";
+			string upper = Path.ChangeExtension(file, ".PDF");
 			File.WriteAllText(Path.Combine(setup.RepositoryFolder, file), "%PDF-1.4\n");
+			File.WriteAllText(Path.Combine(setup.RepositoryFolder, upper), "%PDF-1.4\n");
 			try
 			{
 				string html = Start("BrowsePrint.aspx");
 				html = LocationLogin(device.Submit(html, "SelectFolderList", Browser.Option(html, "Scans"), "ExpandButton", "Open"));
+				// an extension in capitals is printable too
+				Browser.Option(html, upper);
 				device.Submit(html, "SelectFolderList", Browser.Option(html, file), "NextButton", "Print");
 				string spool = Path.Combine(setup.DspState, "spool", setup.Device);
 				Assert.Single(Directory.GetFiles(spool, "*-" + file));
@@ -244,6 +248,7 @@ namespace MivaLix.Tests
 			finally
 			{
 				File.Delete(Path.Combine(setup.RepositoryFolder, file));
+				File.Delete(Path.Combine(setup.RepositoryFolder, upper));
 			}
 		}
 
@@ -265,6 +270,8 @@ namespace MivaLix.Tests
 			Assert.EndsWith("/SelectPluginApp.aspx", device.Url.AbsolutePath);
 			Assert.Contains("<a href=\"BrowseScan.aspx\">Scan</a>", html);
 			Assert.Contains("<a href=\"BrowsePrint.aspx\">Print</a>", html);
+			// the preview poll answers that there is nothing yet
+			Assert.Contains("pageCount=\"0\"", device.Get("App/AjaxPreviewUpdate.aspx"));
 		}
 
 		[Fact]

@@ -87,7 +87,12 @@ namespace MivaLix.Tests
 			string folder = Path.Combine(root, "snippets");
 			Assert.Equal(2, Run("SnippetGenerator.exe", new Uri(Path.Combine(root, "none.tif")).AbsoluteUri, "1", "300", "150", folder));
 			Assert.Equal(6, Run("SnippetGenerator.exe", new Uri(tiff).AbsoluteUri, "4", "300", "150", folder));
+			// INVALID_ARGUMENT_PASSED: no slice height
+			Assert.Equal(5, Run("SnippetGenerator.exe", new Uri(tiff).AbsoluteUri, "1", "300", "0", folder));
 			Assert.Empty(Directory.GetFiles(folder));
+			// SAVE_FILE_FAILED: a folder stands where the first strip goes
+			Directory.CreateDirectory(Path.Combine(folder, "scan-1-01.jpg"));
+			Assert.Equal(4, Run("SnippetGenerator.exe", new Uri(tiff).AbsoluteUri, "1", "300", "150", folder));
 		}
 
 		/// <summary>
