@@ -45,12 +45,12 @@ namespace MivaLix.Tests
 		public static string WebSetting(string key)
 		{
 			DirectoryInfo dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-			while (!File.Exists(Path.Combine(dir.FullName, "014_ObrefenMivaLixPluginAppWeb/src/Web.config")))
+			while (!File.Exists(Path.Combine(dir.FullName, "Obrefen.MivaLix.PluginApp.Web/src/Web.config")))
 			{
 				dir = dir.Parent;
 			}
 			XmlDocument config = new XmlDocument();
-			config.Load(Path.Combine(dir.FullName, "014_ObrefenMivaLixPluginAppWeb/src/Web.config"));
+			config.Load(Path.Combine(dir.FullName, "Obrefen.MivaLix.PluginApp.Web/src/Web.config"));
 			return config.SelectSingleNode("/configuration/appSettings/add[@key='" + key + "']/@value").Value;
 		}
 
