@@ -1,5 +1,5 @@
-// Stand-in for the FreeImage .NET wrapper (FreeImageAPI): only the members PreviewGenerator (004)
-// and SnippetGenerator (005) call, handing on to Debian's libfreeimage3 (libfreeimage.so.3).
+// Stand-in for the FreeImage .NET wrapper (FreeImageAPI): only the members PreviewGenerator
+// and SnippetGenerator call, handing on to Debian's libfreeimage3 (libfreeimage.so.3).
 // The callers hold bitmaps as 32-bit uint handles, 0 meaning none; native pointers are 64-bit
 // here, so each handle is an entry in a table of native pointers, dropped on Unload and
 // UnlockPage.

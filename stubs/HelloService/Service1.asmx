@@ -1,4 +1,4 @@
-<%-- Stand-in for the hello service that 014's Web.HelloService.Service1 calls, served by the start command as /Indiana/HelloService: its one call, HelloWorld --%>
+<%-- Stand-in for the hello service that the web app's Web.HelloService.Service1 calls, served by the start command as /Indiana/HelloService: its one call, HelloWorld --%>
 <%@ WebService Language="C#" Class="Indiana.HelloService.Service1" %>
 using System.Web.Services;
 

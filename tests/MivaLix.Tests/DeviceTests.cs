@@ -8,7 +8,7 @@ using Xunit;
 namespace MivaLix.Tests
 {
 	/// <summary>
-	/// App registration and template pool jobs through MFDConnection (002) against a running device
+	/// App registration and template pool jobs through MFDConnection against a running device
 	/// stand-in (stubs/Device) at MIVALIX_TEST_DEVICE (default 127.0.0.9), whose administrator is
 	/// MIVALIX_TEST_DEVICE_USER / MIVALIX_TEST_DEVICE_PASSWORD (default admin / 1111).
 	/// </summary>

@@ -104,7 +104,7 @@ namespace MivaLix.Tests
 	}
 
 	/// <summary>
-	/// 011's connections against the running DSP stand-in (stubs/Dsp).
+	/// DSPWebAPIConnection's connections against the running DSP stand-in (stubs/Dsp).
 	/// </summary>
 	public class DspTests : IClassFixture<DspFixture>
 	{

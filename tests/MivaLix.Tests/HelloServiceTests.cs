@@ -3,7 +3,7 @@ using Xunit;
 namespace MivaLix.Tests
 {
 	/// <summary>
-	/// 014's client of the hello service, against the service's stand-in the start command serves.
+	/// The web app's client of the hello service, against the service's stand-in the start command serves.
 	/// </summary>
 	public class HelloServiceTests
 	{

@@ -8,7 +8,7 @@ using Xunit;
 namespace MivaLix.Tests
 {
 	/// <summary>
-	/// Runs PreviewGenerator.exe (004) and SnippetGenerator.exe (005), copied beside this assembly
+	/// Runs PreviewGenerator.exe and SnippetGenerator.exe, copied beside this assembly
 	/// by the test project's references, under mono on a multi-page TIFF written here.
 	/// </summary>
 	public class ImageToolTests : IDisposable

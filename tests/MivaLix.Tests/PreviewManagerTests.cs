@@ -12,7 +12,7 @@ using Xunit;
 namespace MivaLix.Tests
 {
 	/// <summary>
-	/// The preview manager (013) in this process, on the preview inbox of App.config (Preview.Path,
+	/// The preview manager (PreviewManager) in this process, on the preview inbox of App.config (Preview.Path,
 	/// the app's): job folders written there as PreviewGenerator leaves them reach their listeners,
 	/// whose failures on the watcher's thread are logged.
 	/// </summary>

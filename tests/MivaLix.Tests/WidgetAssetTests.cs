@@ -7,7 +7,7 @@ using Xunit;
 namespace MivaLix.Tests
 {
 	/// <summary>
-	/// The widgets (006) at run time, through the started web app (`./mivalix start`) at MIVALIX_URL
+	/// The widgets (WidgetsServerControls) at run time, through the started web app (`./mivalix start`) at MIVALIX_URL
 	/// (default http://localhost/MivaLixEXT/): a widget page renders with its skin, and the asset
 	/// loader assets/all/ld.aspx serves the widgets assembly's resources and nothing else.
 	/// </summary>

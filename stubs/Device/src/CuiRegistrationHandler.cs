@@ -1,6 +1,6 @@
 // Device stand-in (stubs/Device): the device's CUI registration service
 // (https://<device>/webservices/office/cuiregistration/1/), written from the calls the
-// CUIRegistrationService proxy and CuiRegistrationManager (002) make: Put, Get, Delete and
+// CUIRegistrationService proxy and CuiRegistrationManager (MFDConnection) make: Put, Get, Delete and
 // ListRegistrations. Every call must carry a wsse:Security UsernameToken of the device's
 // administrator (AdminUser / AdminPassword in the device's settings file).
 using System;

@@ -1,5 +1,5 @@
 // Device stand-in (stubs/Device): a multifunction device's app registry (CUI registration) and
-// scan-template pool, as the MFDConnection proxies (002) use them. One stand-in device per local
+// scan-template pool, as the MFDConnection proxies use them. One stand-in device per local
 // address the request arrived on (127.0.0.2, 127.0.0.3 ...); its state lives on disk in
 // <DeviceStateFolder>/<address>/:
 //   settings           AdminUser, AdminPassword (the device's administrator, checked against the

@@ -2,7 +2,7 @@
 // with the page image as the request body scans that page with the device's pooled template
 // <name>: the image goes with the template to the DSP server's inbox (appSetting DspInboxFolder, or
 // the environment variable MIVALIX_DSP_INBOX when set)
-// the way VirtualScan (007 ScanApplication.cs) drops a scan there: a <base>.lck folder first,
+// the way VirtualScan (BrowseLogic's ScanApplication.cs) drops a scan there: a <base>.lck folder first,
 // then <base>.xst (the template, naming the document) and <base>.<image extension>, then the
 // .lck folder is removed. <base> is the image file's name without its extension.
 using System;

@@ -1,6 +1,6 @@
 // Device stand-in (stubs/Device): the device's scan-template pool
 // (https://<device>/webservices/office/template_management/1/), written from the calls the
-// TalriraTemplateManagementService proxy and TalriraTemplateManager (002) make: Put, Get and
+// TalriraTemplateManagementService proxy and TalriraTemplateManager (MFDConnection) make: Put, Get and
 // DeleteTemplate and GetInterfaceVersion. The proxy sends no credentials, so none are checked.
 using System;
 using System.Xml;
