@@ -258,6 +258,9 @@ namespace MivaLix.Tests
 			string job = Path.Combine(f.Previews, jobID);
 			Assert.True(WaitFor(Path.Combine(job, "PreviewStatus.xml")), "no previews in " + job);
 			Assert.True(File.Exists(Path.Combine(job, "t" + jobID + "-000.jpeg")));
+			// the template goes once the whole workflow has run, after the previews
+			for (int i = 0; i < 600 && File.Exists(scan + ".xst"); i++)
+				Thread.Sleep(100);
 			Assert.False(File.Exists(scan + ".xst"));
 		}
 
