@@ -308,7 +308,7 @@ namespace Obrefen.MivaLix.PluginApp.Common
         ///<summary>
         /// Returns a cached serializer for the given type and extra types.
         ///</summary>
-        private static XmlSerializer GetSerializer(Type type, Type[] extraTypes)
+        public static XmlSerializer GetSerializer(Type type, Type[] extraTypes)
         {
             StringBuilder key = new StringBuilder(type != null ? type.AssemblyQualifiedName : "");
             if (extraTypes != null)

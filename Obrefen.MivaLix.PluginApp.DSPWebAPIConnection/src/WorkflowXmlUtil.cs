@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Xml.Serialization;
 using System.Xml;
@@ -8,36 +7,11 @@ namespace Obrefen.MivaLix.PluginApp.DSPWebAPIConnection
 {
 	public class WorkflowXmlUtil
 	{
-		private static readonly Dictionary<string, XmlSerializer> serializerCache = new Dictionary<string, XmlSerializer>();
-
-		private static XmlSerializer GetSerializer(System.Type type, System.Type[] extraTypes)
-		{
-			System.Text.StringBuilder key = new System.Text.StringBuilder(type.AssemblyQualifiedName);
-			if (extraTypes != null)
-			{
-				foreach (System.Type t in extraTypes)
-				{
-					key.Append('|').Append(t.AssemblyQualifiedName);
-				}
-			}
-			string k = key.ToString();
-			lock (serializerCache)
-			{
-				XmlSerializer serzr;
-				if (!serializerCache.TryGetValue(k, out serzr))
-				{
-					serzr = new XmlSerializer(type, extraTypes);
-					serializerCache[k] = serzr;
-				}
-				return serzr;
-			}
-		}
-
 		public static XmlElement Serialize(object obj, System.Type type, System.Type[] extraTypes)
 		{
 			// extraTypes lets the serializer handle derived types that appear in fields declared
 			// as a base type, such as the property subclasses.
-			XmlSerializer serzr = GetSerializer(type, extraTypes);
+			XmlSerializer serzr = Obrefen.MivaLix.PluginApp.Common.SerializeHelper.GetSerializer(type, extraTypes);
 			StringWriter writer = new StringWriter();
 			serzr.Serialize(writer, obj);
 			writer.Close();
@@ -51,7 +25,7 @@ namespace Obrefen.MivaLix.PluginApp.DSPWebAPIConnection
 
 		public static object Deserialize(XmlElement elem, System.Type type, System.Type[] extraTypes)
 		{
-			XmlSerializer serzr = GetSerializer(type, extraTypes);
+			XmlSerializer serzr = Obrefen.MivaLix.PluginApp.Common.SerializeHelper.GetSerializer(type, extraTypes);
 			XmlNodeReader xmlR = null;
 			try 
 			{
