@@ -1,5 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
+using System.Security.AccessControl;
+using System.Security.Principal;
 
 namespace Obrefen.MivaLix.PluginApp.LogCoordinator
 {
@@ -92,11 +94,19 @@ namespace Obrefen.MivaLix.PluginApp.LogCoordinator
 				return NamedEvent(eventName).Handle;
 			IntPtr pSD = Marshal.AllocHGlobal(SECURITY_DESCRIPTOR.SizeOf);
 			IntPtr pSA = Marshal.AllocHGlobal(SECURITY_ATTRIBUTES.SizeOf);
+			IntPtr pDacl = IntPtr.Zero;
 			IntPtr handle = IntPtr.Zero;
 
 			try {
+				// Full access for SYSTEM, Administrators and this process's account; other signed-in
+				// users may only wait on the event and set it (SYNCHRONIZE | EVENT_MODIFY_STATE)
+				RawAcl dacl = new RawSecurityDescriptor("D:(A;;0x1f0003;;;SY)(A;;0x1f0003;;;BA)(A;;0x1f0003;;;" + WindowsIdentity.GetCurrent().User.Value + ")(A;;0x100002;;;AU)").DiscretionaryAcl;
+				byte[] daclBytes = new byte[dacl.BinaryLength];
+				dacl.GetBinaryForm(daclBytes, 0);
+				pDacl = Marshal.AllocHGlobal(daclBytes.Length);
+				Marshal.Copy(daclBytes, 0, pDacl, daclBytes.Length);
 				InitializeSecurityDescriptor(pSD, (UInt32)SecurityDescriptorRevision.SECURITY_DESCRIPTOR_REVISION);
-				SetSecurityDescriptorDacl(pSD, true, IntPtr.Zero, false);
+				SetSecurityDescriptorDacl(pSD, true, pDacl, false);
 				SECURITY_ATTRIBUTES sa = new SECURITY_ATTRIBUTES();
 				sa.bInheritHandle = false;
 				sa.lpSecurityDescriptor = pSD;
@@ -111,6 +121,7 @@ namespace Obrefen.MivaLix.PluginApp.LogCoordinator
 			finally {
 				Marshal.FreeHGlobal(pSA);
 				Marshal.FreeHGlobal(pSD);
+				Marshal.FreeHGlobal(pDacl);
 			}
 			return handle;
 		}
