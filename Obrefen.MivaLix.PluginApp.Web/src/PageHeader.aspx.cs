@@ -80,11 +80,10 @@ namespace Obrefen.MivaLix.PluginApp.Web
         /// <param name="backButtonCallback">IHeaderButtons object</param>
         public void EnableBackButton(IHeaderButtons backButtonCallback)
         {
-            this.backButtonCallback = backButtonCallback;
             // Clearing the page path makes the callback the only Back target. The BackButtonPage
-            // setter also nulls the callback, so it must run before the assignment above would be
-            // kept; this order leaves the callback set.
+            // setter also nulls the callback, so it runs before the callback is stored.
             this.BackButtonPage = String.Empty;
+            this.backButtonCallback = backButtonCallback;
             this.backPluginButton.Enabled = this.backButtonCallback != null;
         }
 
