@@ -264,6 +264,17 @@ namespace MivaLix.Tests
 		}
 
 		[Fact]
+		public void TheRepositoryURLTestPageCutsTheLastSegments()
+		{
+			string html = device.Get("App/TestRegEx.aspx");
+			html = device.Submit(html, "docuShareURLTextBox", "http://docs.example/dsweb/Get/Document-9/x.pdf", "getURLButton", "Get URL");
+			Assert.Contains("<span id=\"strManipGenLabel\">http://docs.example/dsweb/Get/Document-9</span>", html);
+			// text with no slash is left whole
+			html = device.Submit(html, "docuShareURLTextBox", "x.pdf", "getURLButton", "Get URL");
+			Assert.Contains("<span id=\"strManipGenLabel\">x.pdf</span>", html);
+		}
+
+		[Fact]
 		public void WithoutASessionADevicePageLandsOnTheApplications()
 		{
 			string html = device.Get("selectItem.aspx");

@@ -97,10 +97,10 @@ namespace Obrefen.MivaLix.PluginApp.Web.App
                 this.regExStrLabel.Text = regExStr;
 
                 // Second method cuts only the last segment: the same sample becomes
-                // .../Get/Document-937; with no slash LastIndexOf gives -1 and Substring throws.
+                // .../Get/Document-937; text with no slash is left whole.
                 int pos = originalUrl.LastIndexOf("/");
 
-                string genUrl2 = originalUrl.Substring(0, pos); 
+                string genUrl2 = pos >= 0 ? originalUrl.Substring(0, pos) : originalUrl; 
                 this.strManipGenLabel.Text = HttpUtility.HtmlEncode(genUrl2);
             }
 		}
